@@ -37,7 +37,7 @@ DataChanged_handlers = new Dictionary<Map.Contracts.IGeometryEventHandler,EventH
         /// </summary>
         public IPointContract Origin { get { return IPointHostAdapter.ViewToContractAdapter(_view.Origin); } set { _view.Origin=IPointHostAdapter.ContractToViewAdapter(value); } }
 
-        public AnnotationContractType AnnotationType { get { return AnnotationContractTypeHostAdapter.ViewToContractAdapter(_view.AnnotationType); } set { _view.AnnotationType=AnnotationContractTypeHostAdapter.ContractToViewAdapter(value); } }
+        public Map.Contracts.AnnotationContractType AnnotationType { get { return AnnotationContractTypeHostAdapter.ViewToContractAdapter(_view.AnnotationType); } set { _view.AnnotationType=AnnotationContractTypeHostAdapter.ContractToViewAdapter(value); } }
 
         /// <summary>
         /// Adds the annotation's child geometries as a live list adapter, converting each element

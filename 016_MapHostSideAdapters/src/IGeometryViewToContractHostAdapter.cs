@@ -24,14 +24,14 @@ namespace Map.HostSideAdapters
                 // A new list adapter is built on each get, so the contract side receives a wrapper
                 // over the view's live list rather than a snapshot. The two converters map every
                 // element in each direction as it is read or written.
-                return (System.AddIn.Pipeline.CollectionAdapters.ToIListContract<Map.HostSideAdapters.IGeometry, Map.Contracts.IGeometryContract>(this._view.Geometries, new Converter<IGeometry, Map.Contracts.IGeometryContract>(IGeometryHostAdapter.ViewToContractAdapter), new Converter<Map.Contracts.IGeometryContract, IGeometry>(IGeometryHostAdapter.ContractToViewAdapter)));
+                return (System.AddIn.Pipeline.CollectionAdapters.ToIListContract<Map.IGeometry, Map.Contracts.IGeometryContract>(this._view.Geometries, new Converter<IGeometry, Map.Contracts.IGeometryContract>(IGeometryHostAdapter.ViewToContractAdapter), new Converter<Map.Contracts.IGeometryContract, IGeometry>(IGeometryHostAdapter.ContractToViewAdapter)));
             }
             set
             {
                 // The incoming contract list is wrapped rather than copied, so the view's
                 // Geometries stays tied to the remote list. Its elements are converted to views
                 // only when they are accessed.
-                this._view.Geometries = System.AddIn.Pipeline.CollectionAdapters.ToIList<Map.Contracts.IGeometryContract, Map.HostSideAdapters.IGeometry>(value, new Converter<Map.Contracts.IGeometryContract, IGeometry>(IGeometryHostAdapter.ContractToViewAdapter), new Converter<IGeometry, Map.Contracts.IGeometryContract>(IGeometryHostAdapter.ViewToContractAdapter));
+                this._view.Geometries = System.AddIn.Pipeline.CollectionAdapters.ToIList<Map.Contracts.IGeometryContract, Map.IGeometry>(value, new Converter<Map.Contracts.IGeometryContract, IGeometry>(IGeometryHostAdapter.ContractToViewAdapter), new Converter<IGeometry, Map.Contracts.IGeometryContract>(IGeometryHostAdapter.ViewToContractAdapter));
             }
         }
         public Map.Contracts.IDataItemContract Data

@@ -175,7 +175,7 @@ public IModelViewToContractHostAdapter(IModel view)
     public virtual void UseAnnotationScaleChangedEventAdd(Map.Contracts.IModelEventHandler handler) {
 	// A fresh wrapper is made on every add, so its Handler delegate is the only reference able to
 	// unsubscribe it later.
-	EventHandler<Map.HostSideAdapters.ModelEventArgs> eh = new IModelEventHandlerContractToViewHostAdapter(handler).Handler;
+	EventHandler<Map.ModelEventArgs> eh = new IModelEventHandlerContractToViewHostAdapter(handler).Handler;
 _view.UseAnnotationScaleChanged += eh;
 	// Indexer assignment overwrites any earlier entry for the same handler; if an add-in adds the
 	// same handler twice, the first delegate stays on the event but is no longer recorded.
@@ -183,7 +183,7 @@ _view.UseAnnotationScaleChanged += eh;
 }
 
     public virtual void UseAnnotationScaleChangedEventRemove(Map.Contracts.IModelEventHandler handler) {
-	EventHandler<Map.HostSideAdapters.ModelEventArgs> eh;
+	EventHandler<Map.ModelEventArgs> eh;
 	// A handler that was never added, or already removed, is ignored instead of throwing.
 	if (this.UseAnnotationScaleChanged_handlers.TryGetValue(handler, out eh)){
 	// The entry is dropped before unsubscribing, so the dictionary no longer holds it even if the
@@ -197,13 +197,13 @@ _view.UseAnnotationScaleChanged += eh;
     /// event.
     /// </summary>
     public virtual void CoordinateSystemChangedEventAdd(Map.Contracts.ICoordinateSystemChangedEventHandler handler) {
-	EventHandler<Map.HostSideAdapters.CoordinateSystemChangedEventArgs> eh = new ICoordinateSystemChangedEventHandlerContractToViewHostAdapter(handler).Handler;
+	EventHandler<Map.CoordinateSystemChangedEventArgs> eh = new ICoordinateSystemChangedEventHandlerContractToViewHostAdapter(handler).Handler;
 _view.CoordinateSystemChanged += eh;
 	this.CoordinateSystemChanged_handlers[handler] = eh;
 }
 
     public virtual void CoordinateSystemChangedEventRemove(Map.Contracts.ICoordinateSystemChangedEventHandler handler) {
-	EventHandler<Map.HostSideAdapters.CoordinateSystemChangedEventArgs> eh;
+	EventHandler<Map.CoordinateSystemChangedEventArgs> eh;
 	if (this.CoordinateSystemChanged_handlers.TryGetValue(handler, out eh)){
 	this.CoordinateSystemChanged_handlers.Remove(handler);
 	_view.CoordinateSystemChanged -= eh;}
@@ -214,65 +214,65 @@ _view.CoordinateSystemChanged += eh;
     /// handler object can be registered on all three independently.
     /// </summary>
     public virtual void GeometryAddedEventAdd(Map.Contracts.IGeometryEventHandler handler) {
-	EventHandler<Map.HostSideAdapters.GeometryEventArgs> eh = new IGeometryEventHandlerContractToViewHostAdapter(handler).Handler;
+	EventHandler<Map.GeometryEventArgs> eh = new IGeometryEventHandlerContractToViewHostAdapter(handler).Handler;
 _view.GeometryAdded += eh;
 	this.GeometryAdded_handlers[handler] = eh;
 }
 
     public virtual void GeometryAddedEventRemove(Map.Contracts.IGeometryEventHandler handler) {
-	EventHandler<Map.HostSideAdapters.GeometryEventArgs> eh;
+	EventHandler<Map.GeometryEventArgs> eh;
 	if (this.GeometryAdded_handlers.TryGetValue(handler, out eh)){
 	this.GeometryAdded_handlers.Remove(handler);
 	_view.GeometryAdded -= eh;}
 }
 
     public virtual void GeometryModifiedEventAdd(Map.Contracts.IGeometryEventHandler handler) {
-	EventHandler<Map.HostSideAdapters.GeometryEventArgs> eh = new IGeometryEventHandlerContractToViewHostAdapter(handler).Handler;
+	EventHandler<Map.GeometryEventArgs> eh = new IGeometryEventHandlerContractToViewHostAdapter(handler).Handler;
 _view.GeometryModified += eh;
 	this.GeometryModified_handlers[handler] = eh;
 }
 
     public virtual void GeometryModifiedEventRemove(Map.Contracts.IGeometryEventHandler handler) {
-	EventHandler<Map.HostSideAdapters.GeometryEventArgs> eh;
+	EventHandler<Map.GeometryEventArgs> eh;
 	if (this.GeometryModified_handlers.TryGetValue(handler, out eh)){
 	this.GeometryModified_handlers.Remove(handler);
 	_view.GeometryModified -= eh;}
 }
 
     public virtual void GeometryRemovedEventAdd(Map.Contracts.IGeometryEventHandler handler) {
-	EventHandler<Map.HostSideAdapters.GeometryEventArgs> eh = new IGeometryEventHandlerContractToViewHostAdapter(handler).Handler;
+	EventHandler<Map.GeometryEventArgs> eh = new IGeometryEventHandlerContractToViewHostAdapter(handler).Handler;
 _view.GeometryRemoved += eh;
 	this.GeometryRemoved_handlers[handler] = eh;
 }
 
     public virtual void GeometryRemovedEventRemove(Map.Contracts.IGeometryEventHandler handler) {
-	EventHandler<Map.HostSideAdapters.GeometryEventArgs> eh;
+	EventHandler<Map.GeometryEventArgs> eh;
 	if (this.GeometryRemoved_handlers.TryGetValue(handler, out eh)){
 	this.GeometryRemoved_handlers.Remove(handler);
 	_view.GeometryRemoved -= eh;}
 }
 
     public virtual void ErrorEventAdd(Map.Contracts.IModelErrorEventHandler handler) {
-	EventHandler<Map.HostSideAdapters.ModelErrorEventArgs> eh = new IModelErrorEventHandlerContractToViewHostAdapter(handler).Handler;
+	EventHandler<Map.ModelErrorEventArgs> eh = new IModelErrorEventHandlerContractToViewHostAdapter(handler).Handler;
 _view.Error += eh;
 	this.Error_handlers[handler] = eh;
 }
 
     public virtual void ErrorEventRemove(Map.Contracts.IModelErrorEventHandler handler) {
-	EventHandler<Map.HostSideAdapters.ModelErrorEventArgs> eh;
+	EventHandler<Map.ModelErrorEventArgs> eh;
 	if (this.Error_handlers.TryGetValue(handler, out eh)){
 	this.Error_handlers.Remove(handler);
 	_view.Error -= eh;}
 }
 
     public virtual void ScanStepEventAdd(Map.Contracts.IScanStepEventHandler handler) {
-	EventHandler<Map.HostSideAdapters.ScanStepEventArgs> eh = new IScanStepEventHandlerContractToViewHostAdapter(handler).Handler;
+	EventHandler<Map.ScanStepEventArgs> eh = new IScanStepEventHandlerContractToViewHostAdapter(handler).Handler;
 _view.ScanStep += eh;
 	this.ScanStep_handlers[handler] = eh;
 }
 
     public virtual void ScanStepEventRemove(Map.Contracts.IScanStepEventHandler handler) {
-	EventHandler<Map.HostSideAdapters.ScanStepEventArgs> eh;
+	EventHandler<Map.ScanStepEventArgs> eh;
 	if (this.ScanStep_handlers.TryGetValue(handler, out eh)){
 	this.ScanStep_handlers.Remove(handler);
 	_view.ScanStep -= eh;}
@@ -283,13 +283,13 @@ _view.ScanStep += eh;
     /// despite the shorter method names.
     /// </summary>
     public virtual void ScaleEventAdd(Map.Contracts.IModelEventHandler handler) {
-	EventHandler<Map.HostSideAdapters.ModelEventArgs> eh = new IModelEventHandlerContractToViewHostAdapter(handler).Handler;
+	EventHandler<Map.ModelEventArgs> eh = new IModelEventHandlerContractToViewHostAdapter(handler).Handler;
 _view.ScaleChanged += eh;
 	this.ScaleChanged_handlers[handler] = eh;
 }
 
     public virtual void ScaleEventRemove(Map.Contracts.IModelEventHandler handler) {
-	EventHandler<Map.HostSideAdapters.ModelEventArgs> eh;
+	EventHandler<Map.ModelEventArgs> eh;
 	if (this.ScaleChanged_handlers.TryGetValue(handler, out eh)){
 	this.ScaleChanged_handlers.Remove(handler);
 	_view.ScaleChanged -= eh;}
