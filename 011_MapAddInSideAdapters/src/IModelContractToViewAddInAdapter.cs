@@ -293,9 +293,9 @@ namespace Map.AddInSideAdapters {
 		/// </summary>
 		private event EventHandler<ModelEventArgs> _UseAnnotationScaleChanged;
 		private event EventHandler<CoordinateSystemChangedEventArgs> _CoordinateSystemChanged;
-		private event EventHandler<Map.AddInSideAdapters.GeometryEventArgs> _GeometryAdded;
-		private event EventHandler<Map.AddInSideAdapters.GeometryEventArgs> _GeometryModified;
-		private event EventHandler<Map.AddInSideAdapters.GeometryEventArgs> _GeometryRemoved;
+		private event EventHandler<Map.GeometryEventArgs> _GeometryAdded;
+		private event EventHandler<Map.GeometryEventArgs> _GeometryModified;
+		private event EventHandler<Map.GeometryEventArgs> _GeometryRemoved;
 		private event EventHandler<ModelErrorEventArgs> _Error;
 		private event EventHandler<ScanStepEventArgs> _ScanStep;
 		private event EventHandler<ModelEventArgs> _ScaleChanged;
@@ -405,19 +405,19 @@ namespace Map.AddInSideAdapters {
 			}
 		}
 
-		internal virtual void Fire_GeometryAdded(Map.AddInSideAdapters.GeometryEventArgs args) {
+		internal virtual void Fire_GeometryAdded(Map.GeometryEventArgs args) {
 			if (_GeometryAdded != null) {
 				_GeometryAdded(this, args);
 			}
 		}
 
-		internal virtual void Fire_GeometryModified(Map.AddInSideAdapters.GeometryEventArgs args) {
+		internal virtual void Fire_GeometryModified(Map.GeometryEventArgs args) {
 			if (_GeometryModified != null) {
 				_GeometryModified(this, args);
 			}
 		}
 
-		internal virtual void Fire_GeometryRemoved(Map.AddInSideAdapters.GeometryEventArgs args) {
+		internal virtual void Fire_GeometryRemoved(Map.GeometryEventArgs args) {
 			if (_GeometryRemoved != null) {
 				_GeometryRemoved(this, args);
 			}

@@ -93,7 +93,7 @@ namespace Map.AddInSideAdapters
             {
                 // The view list reads through to the contract's list on each access. No copy is
                 // kept.
-                return System.AddIn.Pipeline.CollectionAdapters.ToIList<Map.Contracts.ILineContract, Map.AddInSideAdapters.ILine>(_contract.Lines, Map.AddInSideAdapters.ILineAddInAdapter.ContractToViewAdapter, Map.AddInSideAdapters.ILineAddInAdapter.ViewToContractAdapter); 
+                return System.AddIn.Pipeline.CollectionAdapters.ToIList<Map.Contracts.ILineContract, Map.ILine>(_contract.Lines, Map.AddInSideAdapters.ILineAddInAdapter.ContractToViewAdapter, Map.AddInSideAdapters.ILineAddInAdapter.ViewToContractAdapter); 
             } 
         }
 
@@ -101,14 +101,14 @@ namespace Map.AddInSideAdapters
         { 
             get 
             {
-                return System.AddIn.Pipeline.CollectionAdapters.ToIList<Map.Contracts.IGeometryContract, Map.AddInSideAdapters.IGeometry>(_contract.Geometries, Map.AddInSideAdapters.IGeometryAddInAdapter.ContractToViewAdapter, Map.AddInSideAdapters.IGeometryAddInAdapter.ViewToContractAdapter); 
+                return System.AddIn.Pipeline.CollectionAdapters.ToIList<Map.Contracts.IGeometryContract, Map.IGeometry>(_contract.Geometries, Map.AddInSideAdapters.IGeometryAddInAdapter.ContractToViewAdapter, Map.AddInSideAdapters.IGeometryAddInAdapter.ViewToContractAdapter); 
             }
 
             set
             {
                 // The assigned list is wrapped, not copied, so the contract sees later changes
                 // made to the same view list.
-                _contract.Geometries = System.AddIn.Pipeline.CollectionAdapters.ToIListContract<Map.AddInSideAdapters.IGeometry, Map.Contracts.IGeometryContract>(value, Map.AddInSideAdapters.IGeometryAddInAdapter.ViewToContractAdapter, Map.AddInSideAdapters.IGeometryAddInAdapter.ContractToViewAdapter);
+                _contract.Geometries = System.AddIn.Pipeline.CollectionAdapters.ToIListContract<Map.IGeometry, Map.Contracts.IGeometryContract>(value, Map.AddInSideAdapters.IGeometryAddInAdapter.ViewToContractAdapter, Map.AddInSideAdapters.IGeometryAddInAdapter.ContractToViewAdapter);
             }
         }
 
