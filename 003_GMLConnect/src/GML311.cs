@@ -357,8 +357,6 @@ namespace GML.Connect
 					xmltextWriter.WriteEndElement();
 				}
 				xmltextWriter.WriteEndElement();
-
-				xmltextWriter.WriteStartElement("gml:LineString"); //forms expectation for end tag
 			}
 		}
 
