@@ -8,7 +8,7 @@ namespace GML.Connect
     /// A StringWriter reports UTF-16 by default. Overriding Encoding lets an XmlWriter on top of it
     /// declare the encoding passed in.
     /// </summary>
-    internal class StringWriterUTF8 : StringWriter
+    public class StringWriterUTF8 : StringWriter
     {
         private readonly Encoding encoding;
 

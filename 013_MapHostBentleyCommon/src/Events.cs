@@ -1,5 +1,4 @@
 using System;
-using Map.Data;
 using System.Windows.Forms;
 
 namespace Map.Host.Bentley.Common

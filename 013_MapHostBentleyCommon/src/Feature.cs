@@ -97,7 +97,7 @@ namespace Map.Host.Bentley.Common
                 priority = 0.0;
                 transparency = 0.0;
                 cellName = app.ActiveSettings.CellName;
-                fillMode = FillModeEnum.None;
+                fillMode = FillModeEnum.NotFilled;
                 cellScale = 1.0;
                 font = "Arial";
                 style = "Normal";
@@ -126,7 +126,7 @@ namespace Map.Host.Bentley.Common
             }
             catch (Exception ex)
             {
-                host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.Error);
+                host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
 
         }
@@ -220,13 +220,13 @@ namespace Map.Host.Bentley.Common
             switch (fillMode)
             {
 
-                case FillModeEnum.ByLevel:
+                case FillModeEnum.OutLined:
                     msdFillMode = MsdFillMode.msdFillModeFilledWithOutline;
                     break;
-                case FillModeEnum.None:
+                case FillModeEnum.NotFilled:
                     msdFillMode = MsdFillMode.msdFillModeNotFilled;
                     break;
-                case FillModeEnum.Solid:
+                case FillModeEnum.Filled:
                     msdFillMode = MsdFillMode.msdFillModeFilled;
                     break;
             }
@@ -252,7 +252,7 @@ namespace Map.Host.Bentley.Common
                 this.Pattern = host.App.CreateHatchPattern1(this.Spacing, this.Angle * Math.PI / 180);
                 Pattern.Color = elementStrokeColor;
             }
-            else if (patternMode == PatternModeEnum.CrossHatch)
+            else if (patternMode == PatternModeEnum.Crosshatch)
             {
                 this.Pattern = host.App.CreateCrossHatchPattern(this.Spacing, this.Spacing2, this.Angle * Math.PI / 180, this.Angle2 * Math.PI / 180);
                 Pattern.Color = elementStrokeColor;
@@ -375,7 +375,7 @@ namespace Map.Host.Bentley.Common
             }
             catch (Exception ex)
             {
-                host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.Error);
+                host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
             return false;
         }
@@ -416,7 +416,7 @@ namespace Map.Host.Bentley.Common
                     }
                     catch (Exception ex)
                     {
-                        host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.Error);
+                        host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
                     }
                 }
             }
@@ -450,7 +450,7 @@ namespace Map.Host.Bentley.Common
             }
             catch (Exception ex)
             {
-                host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.Error);
+                host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
             return null;
         }
@@ -472,7 +472,7 @@ namespace Map.Host.Bentley.Common
             }
             catch (Exception ex)
             {
-                host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.Error);
+                host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
             return null;
         }

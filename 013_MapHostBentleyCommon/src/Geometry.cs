@@ -7,9 +7,7 @@ using System.Text;
 using Bentley.Interop.MicroStationDGN;
 using System.Data;
 
-using GeoAPI.CoordinateSystems;
 
-using GeoAPI.Geometries;
 using System.Windows.Media.Media3D;
 #endregion
 
@@ -124,7 +122,7 @@ namespace Map.Host.Bentley.Common
                 if (data != value)
                 {                    
                     data = value;
-                    if (data.DataType == DataItemType.List)
+                    if (data.DataType == DataItemType.XData)
                     {
                         XDataObject xdata = hostElement.GetXData1(data.Name);
                         xdata.AppendXDatum(MsdXDatumType.msdXDatumTypeControlString, "{");
@@ -190,11 +188,13 @@ namespace Map.Host.Bentley.Common
         /// </summary>
         public IBox BoundingBox { get; set; }
 
+        public ILayer Layer { get; set; }
+
         public virtual GeometryType Type
         {
             get
             {
-                return GeometryType.kUnknown;
+                return GeometryType.Geometry;
             }
         }
 
@@ -279,7 +279,7 @@ namespace Map.Host.Bentley.Common
             {
                 string[] xDataApps = hostElement.GetXDataApplicationNames();
                 XDatum[] xDatums = hostElement.GetXData(xDataApps[0]);
-                data = new DataItem(xDatums[0].Value.ToString(), xDatums[2].Value.ToString(), DataItemType.List);
+                data = new DataItem(xDatums[0].Value.ToString(), xDatums[2].Value.ToString(), DataItemType.XData);
 
             }
         }
@@ -312,7 +312,7 @@ namespace Map.Host.Bentley.Common
         /// </summary>
         public IDataItem ReadXml(XmlNode node)
         {
-            IDataItem result = new DataItem(node.Name, "",DataItemType.Complex);
+            IDataItem result = new DataItem(node.Name, "",DataItemType.Data);
             // read the rest of the data
             foreach (XmlNode child in node.ChildNodes)
             {

@@ -113,27 +113,27 @@ namespace Map.Host.Bentley.Common
         public virtual string GetGML(GMLversion version, Element element, double tolerance)
         {
             string gml = "";
-            GML.MicroStation.Converter converter = null;
+            GML.Connect.Converter converter = null;
             // EPSG comes from the wrapped active model, while the dimension comes from the host's
             // active model reference.
             string epsg = this.ActiveModel.CurrentCoordinateSystem.EPSG;
             bool is3D = app.ActiveModelReference.Is3D;
             switch (version)
             {
-                case GMLversion._2_12:
-                    converter = new GML.MicroStation.GML212(app, tolerance,epsg,is3D);
+                case GMLversion.v212:
+                    converter = new GML.Connect.GML212(app, tolerance,epsg,is3D);
                     gml = converter.ElementToGML(element);
                     break;
-                case GMLversion._3_1_1:
-                    converter = new GML.MicroStation.GML311(app, tolerance,epsg, is3D);
+                case GMLversion.v311:
+                    converter = new GML.Connect.GML311(app, tolerance,epsg, is3D);
                     gml = converter.ElementToGML(element);
                     break;
-                case GMLversion._3_2_1:
-                    converter = new GML.MicroStation.GML321(app, tolerance,epsg, is3D);
+                case GMLversion.v321:
+                    converter = new GML.Connect.GML321(app, tolerance,epsg, is3D);
                     gml = converter.ElementToGML(element);
                     break;
                 default:
-                    converter = new GML.MicroStation.GML311(app, tolerance, epsg, is3D);
+                    converter = new GML.Connect.GML311(app, tolerance, epsg, is3D);
                     gml = converter.ElementToGML(element);
                     break;
             }
@@ -142,7 +142,7 @@ namespace Map.Host.Bentley.Common
             string validateMessage = converter.Validete(gml);
             if (validateMessage != "")
             {
-                this.WriteMessage(validateMessage, "", MessagePriority.Error);
+                this.WriteMessage(validateMessage, "", MessagePriority.High);
             }
             return gml;
         }
@@ -363,7 +363,7 @@ namespace Map.Host.Bentley.Common
             }
             catch (Exception e)
             {
-                WriteMessage(e.Message, e.StackTrace, MessagePriority.Error);
+                WriteMessage(e.Message, e.StackTrace, MessagePriority.High);
             }
         }
 
@@ -587,7 +587,7 @@ namespace Map.Host.Bentley.Common
             }
             catch (Exception e)
             {
-                this.WriteMessage(e.Message, e.StackTrace, MessagePriority.Error);
+                this.WriteMessage(e.Message, e.StackTrace, MessagePriority.High);
             }
             return "#FFFFFFFF";
         }
@@ -636,7 +636,7 @@ namespace Map.Host.Bentley.Common
             }
             catch (Exception e)
             {
-                this.WriteMessage(e.Message, e.StackTrace, MessagePriority.Error);
+                this.WriteMessage(e.Message, e.StackTrace, MessagePriority.High);
             }
             return color;
         }
@@ -661,7 +661,7 @@ namespace Map.Host.Bentley.Common
             }
             catch (Exception e)
             {
-                this.WriteMessage(e.Message, e.StackTrace, MessagePriority.Error);
+                this.WriteMessage(e.Message, e.StackTrace, MessagePriority.High);
             }
             return color.ToString();
         }
@@ -685,13 +685,13 @@ namespace Map.Host.Bentley.Common
                 case MessagePriority.None:
                     prio = MsdMessageCenterPriority.msdMessageCenterPriorityNone;
                     break;
-                case MessagePriority.Info:
+                case MessagePriority.Low:
                     prio = MsdMessageCenterPriority.msdMessageCenterPriorityInfo;
                     break;
-                case MessagePriority.Warning:
+                case MessagePriority.Medium:
                     prio = MsdMessageCenterPriority.msdMessageCenterPriorityWarning;
                     break;
-                case MessagePriority.Error:
+                case MessagePriority.High:
                     prio = MsdMessageCenterPriority.msdMessageCenterPriorityError;
                     break;
             }
@@ -744,7 +744,7 @@ namespace Map.Host.Bentley.Common
                         while (e.MoveNext())
                         {
                             CellInformation ci = e.Current;
-                            list.Add(new DataItem(ci.Name, ci.Name, DataItemType.String));
+                            list.Add(new DataItem(ci.Name, ci.Name, DataItemType.Resource));
                         }
                     }
                     break;
@@ -764,7 +764,7 @@ namespace Map.Host.Bentley.Common
                             {
                                 foreach (var item in Directory.GetFiles(path, filter))
                                 {
-                                    list.Add(new DataItem(item, item, DataItemType.String));
+                                    list.Add(new DataItem(item, item, DataItemType.Resource));
                                 }
                             }
                             else
@@ -780,7 +780,7 @@ namespace Map.Host.Bentley.Common
                                         {
                                             foreach (var item in Directory.GetFiles(filePath1, filter))
                                             {
-                                                list.Add(new DataItem(item, item, DataItemType.String));
+                                                list.Add(new DataItem(item, item, DataItemType.Resource));
                                             }
                                         }
                                     }
@@ -790,40 +790,40 @@ namespace Map.Host.Bentley.Common
                     }
                     break;
                 case "Justifications":
-                    list.Add(new DataItem("0", "LeftTop", DataItemType.String));
-                    list.Add(new DataItem("1", "LeftCenter", DataItemType.String));
-                    list.Add(new DataItem("2", "LeftBottom", DataItemType.String));
-                    list.Add(new DataItem("6", "CenterTop", DataItemType.String));
-                    list.Add(new DataItem("7", "CenterCenter", DataItemType.String));
-                    list.Add(new DataItem("8", "CenterBottom", DataItemType.String));
-                    list.Add(new DataItem("12", "RightTop", DataItemType.String));
-                    list.Add(new DataItem("13", "RightCenter", DataItemType.String));
-                    list.Add(new DataItem("14", "RightBottom", DataItemType.String));
+                    list.Add(new DataItem("0", "LeftTop", DataItemType.Resource));
+                    list.Add(new DataItem("1", "LeftCenter", DataItemType.Resource));
+                    list.Add(new DataItem("2", "LeftBottom", DataItemType.Resource));
+                    list.Add(new DataItem("6", "CenterTop", DataItemType.Resource));
+                    list.Add(new DataItem("7", "CenterCenter", DataItemType.Resource));
+                    list.Add(new DataItem("8", "CenterBottom", DataItemType.Resource));
+                    list.Add(new DataItem("12", "RightTop", DataItemType.Resource));
+                    list.Add(new DataItem("13", "RightCenter", DataItemType.Resource));
+                    list.Add(new DataItem("14", "RightBottom", DataItemType.Resource));
                     break;
                 case "FillModes":
-                    list.Add(new DataItem("0", "Not Filled", DataItemType.String));
-                    list.Add(new DataItem("1", "Filled", DataItemType.String));
-                    list.Add(new DataItem("2", "Outlined", DataItemType.String));
+                    list.Add(new DataItem("0", "Not Filled", DataItemType.Resource));
+                    list.Add(new DataItem("1", "Filled", DataItemType.Resource));
+                    list.Add(new DataItem("2", "Outlined", DataItemType.Resource));
                     break;
                 case "LineStyles":
                     foreach (LineStyle ls in app.ActiveDesignFile.LineStyles)
                     {
-                        list.Add(new DataItem(ls.Number.ToString(), ls.Name, DataItemType.String));
+                        list.Add(new DataItem(ls.Number.ToString(), ls.Name, DataItemType.Resource));
                     }
                     break;
                 case "Fonts":
                     foreach (Font f in app.ActiveDesignFile.Fonts)
                     {
                         if (f.Type == MsdFontType.msdFontTypeMicroStation)
-                            list.Add(new DataItem(f.ID.ToString(), "[MS] " + f.Name, DataItemType.String));
+                            list.Add(new DataItem(f.ID.ToString(), "[MS] " + f.Name, DataItemType.Resource));
                         else
-                            list.Add(new DataItem(f.ID.ToString(), f.Name, DataItemType.String));
+                            list.Add(new DataItem(f.ID.ToString(), f.Name, DataItemType.Resource));
                     }
                     break;
                 case "TextStyles":
                     foreach (TextStyle ts in app.ActiveDesignFile.TextStyles)
                     {
-                        list.Add(new DataItem(ts.ID.ToString(), ts.Name, DataItemType.String));
+                        list.Add(new DataItem(ts.ID.ToString(), ts.Name, DataItemType.Resource));
                     }
                     break;
                 case "LineWeights":
@@ -831,7 +831,7 @@ namespace Map.Host.Bentley.Common
                     for (int i = 0; i < 32; i++)
                     {
                         string lw = i.ToString();
-                        list.Add(new DataItem(lw, lw, DataItemType.String));
+                        list.Add(new DataItem(lw, lw, DataItemType.Resource));
                     }
                     break;
             }
@@ -864,7 +864,7 @@ namespace Map.Host.Bentley.Common
             g.HostElement = e.Data;
             g.NativeID = e.Data.ID.ToString();
             // XML or XData is loaded only when the locate filter asks for it.
-            if (e.Filter == DataItemType.XML)
+            if (e.Filter == DataItemType.Data)
                 g.GetXml();
             else if (e.Filter == DataItemType.XData)
                 g.GetXData();
@@ -880,7 +880,7 @@ namespace Map.Host.Bentley.Common
 		            return MsdFillMode.msdFillModeFilled;
                 case FillModeEnum.NotFilled:
 		            return MsdFillMode.msdFillModeNotFilled;
-                case FillModeEnum.Outlined:
+                case FillModeEnum.OutLined:
                     return MsdFillMode.msdFillModeOutlined;
                 // An unknown mode maps to not filled.
                 default:
@@ -901,7 +901,7 @@ namespace Map.Host.Bentley.Common
             }
             catch (Exception e)
             {
-                WriteMessage(e.Message, e.StackTrace, MessagePriority.Error);
+                WriteMessage(e.Message, e.StackTrace, MessagePriority.High);
             }
             return null;
         }
@@ -925,7 +925,7 @@ namespace Map.Host.Bentley.Common
             }
             catch (Exception e)
             {
-                WriteMessage(e.Message, e.StackTrace, MessagePriority.Error);
+                WriteMessage(e.Message, e.StackTrace, MessagePriority.High);
             }
             return null;
         }
@@ -954,7 +954,7 @@ namespace Map.Host.Bentley.Common
             }
             catch (Exception e)
             {
-                WriteMessage(e.Message, e.StackTrace, MessagePriority.Error);
+                WriteMessage(e.Message, e.StackTrace, MessagePriority.High);
             }
             return null;
         }

@@ -1,6 +1,5 @@
 using System;
 using Bentley.Interop.MicroStationDGN;
-using Map.Data;
 
 namespace Map.Host.Bentley.Common
 {
@@ -49,7 +48,7 @@ namespace Map.Host.Bentley.Common
         {
             // Elements without data under this id give an empty array, which falls through to the
             // retry branch.
-            byte[] userData=element.GetUserAttributeData(UserAttributeId);
+            DataBlock[] userData=element.GetUserAttributeData(UserAttributeId);
             if (userData.Length > 0)
             {
                 ElementLocatedEventArgs args = new ElementLocatedEventArgs(element, filter);

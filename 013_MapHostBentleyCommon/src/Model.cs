@@ -1,7 +1,6 @@
 namespace Map.Host.Bentley.Common
 {
    using addindkutilities;
-   using CommandProcessor;
    using System;
    using System.Collections.Generic;
    using System.IO;
@@ -9,9 +8,10 @@ namespace Map.Host.Bentley.Common
    using System.Runtime.InteropServices;
    using System.Text;
    using System.Xml;
+   using GML.Connect;
    using Map.Host.Bentley.Common.Utilities.MicroStationNative;
    using Bentley = global::Bentley;
-   using BufferEndCapStyle = GeoAPI.Operations.Buffer.EndCapStyle;
+   using BufferEndCapStyle = NetTopologySuite.Operation.Buffer.EndCapStyle;
    
    /// <summary>
    /// This class is used both to interact with and to get information about a Microstation Model.
@@ -188,7 +188,7 @@ namespace Map.Host.Bentley.Common
          // locate callback and reads them from there.
          this.bufferDistance = distance;
          // The conversion goes by enum member name, so the caller's EndCapStyle names must exist
-         // in the GeoAPI end-cap style enum; otherwise Enum.Parse throws.
+         // in the NetTopologySuite end-cap style enum; otherwise Enum.Parse throws.
          this.bufferStyle = (BufferEndCapStyle)Enum.Parse(typeof(BufferEndCapStyle), endCapStyle.ToString());
        
          LocateLine le = new LocateLine(this.App);
@@ -212,7 +212,7 @@ namespace Map.Host.Bentley.Common
          // full vertex list.
          foreach (var point in selectedLine.GetVertices())
          {
-            coordinates.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+            coordinates.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
          }
 
          var coordinateArray = coordinates.ToArray();
@@ -226,12 +226,9 @@ namespace Map.Host.Bentley.Common
 
          foreach (var c in polygon.Coordinates)
          {
-            // Buffer output can carry NaN for Z. The host point needs a real number, so a missing
+            // Buffer output carries no Z (NaN). The host point needs a real number, so a missing
             // Z becomes 0.
-            if (Double.IsNaN(c.Z))
-               c.Z = 0;
-
-            points.Add(this.App.Point3dFromXYZ(c.X, c.Y, c.Z));
+            points.Add(this.App.Point3dFromXYZ(c.X, c.Y, Double.IsNaN(c.Z) ? 0 : c.Z));
 
          }
          var shapevertices = points.ToArray();
@@ -279,7 +276,7 @@ namespace Map.Host.Bentley.Common
          List<NetTopologySuite.Geometries.Coordinate> coordinates = new List<NetTopologySuite.Geometries.Coordinate>();
          foreach (var point in lineelement.GetVertices())
          {
-            coordinates.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+            coordinates.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
          }
 
          var coordinateArray = coordinates.ToArray();
@@ -297,11 +294,11 @@ namespace Map.Host.Bentley.Common
          // must already be closed for LinearRing to accept it.
          Bentley.Interop.MicroStationDGN.ShapeElement shapeElement = element.AsShapeElement();
 
-         List<GeoAPI.Geometries.ICoordinate> coordinates = new List<GeoAPI.Geometries.ICoordinate>();
+         List<NetTopologySuite.Geometries.Coordinate> coordinates = new List<NetTopologySuite.Geometries.Coordinate>();
 
          foreach (var point in shapeElement.GetVertices())
          {
-            coordinates.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+            coordinates.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
          }
 
          return new NetTopologySuite.Geometries.Polygon(new NetTopologySuite.Geometries.LinearRing(coordinates.ToArray()));
@@ -316,7 +313,7 @@ namespace Map.Host.Bentley.Common
       {
          Bentley.Interop.MicroStationDGN.ComplexShapeElement complexShapeElement = element.AsComplexShapeElement();
 
-         List<GeoAPI.Geometries.ICoordinate> coordinates = new List<GeoAPI.Geometries.ICoordinate>();
+         List<NetTopologySuite.Geometries.Coordinate> coordinates = new List<NetTopologySuite.Geometries.Coordinate>();
 
          var subElements = complexShapeElement.GetSubElements();
 
@@ -329,7 +326,7 @@ namespace Map.Host.Bentley.Common
             {
                foreach (var point in e.AsLineElement().GetVertices())
                {
-                  coordinates.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+                  coordinates.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
                }
             }
             else if (e.IsBsplineCurveElement())
@@ -338,14 +335,14 @@ namespace Map.Host.Bentley.Common
                // polygon rather than the curve itself.
                foreach (var point in e.AsBsplineCurveElement().ExtractBsplineCurve().GetPoles())
                {
-                  coordinates.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+                  coordinates.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
                }
             }
             else if (e.IsCurveElement())
             {
                foreach (var point in e.AsCurveElement().GetVertices())
                {
-                  coordinates.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+                  coordinates.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
                }
             }
             else if (e.IsArcElement())
@@ -353,7 +350,7 @@ namespace Map.Host.Bentley.Common
                // Arcs are stroked into vertices with a tolerance of 0.1 master units.
                foreach (var point in e.AsArcElement().ConstructVertexList(0.1))
                {
-                  coordinates.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+                  coordinates.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
                }
             }
             else
@@ -394,7 +391,7 @@ namespace Map.Host.Bentley.Common
          // and any other shape becomes the shell.
          Bentley.Interop.MicroStationDGN.CellElement cellElement = element.AsCellElement();
 
-         List<GeoAPI.Geometries.ILinearRing> holes = new List<GeoAPI.Geometries.ILinearRing>();
+         List<NetTopologySuite.Geometries.LinearRing> holes = new List<NetTopologySuite.Geometries.LinearRing>();
          NetTopologySuite.Geometries.LinearRing shell = null;
 
          var subElements = cellElement.GetSubElements();
@@ -405,10 +402,10 @@ namespace Map.Host.Bentley.Common
             {
                Bentley.Interop.MicroStationDGN.ShapeElement shapeElement = subElement.AsShapeElement();
 
-               List<GeoAPI.Geometries.ICoordinate> co = new List<GeoAPI.Geometries.ICoordinate>();
+               List<NetTopologySuite.Geometries.Coordinate> co = new List<NetTopologySuite.Geometries.Coordinate>();
                foreach (var point in shapeElement.GetVertices())
                {
-                  co.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+                  co.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
                }
                if (shapeElement.IsHole)
                {
@@ -424,7 +421,7 @@ namespace Map.Host.Bentley.Common
             else if (subElement.IsComplexShapeElement())
             {
                Bentley.Interop.MicroStationDGN.ComplexShapeElement complexShapeElement = subElement.AsComplexShapeElement();
-               List<GeoAPI.Geometries.ICoordinate> co = new List<GeoAPI.Geometries.ICoordinate>();
+               List<NetTopologySuite.Geometries.Coordinate> co = new List<NetTopologySuite.Geometries.Coordinate>();
                var e = complexShapeElement.GetSubElements();
                // Only line segments of a complex shape are collected here. Arcs and curves inside
                // it add no points.
@@ -434,7 +431,7 @@ namespace Map.Host.Bentley.Common
                   {
                      foreach (var point in e1.AsLineElement().GetVertices())
                      {
-                        co.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+                        co.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
                      }
                   }
                }
@@ -532,7 +529,7 @@ namespace Map.Host.Bentley.Common
          {
             var element = elements[x];
 
-            this.parentHost.WriteMessage("Test for intersection " + (x + 1) + " / " + elements.Count(), "", MessagePriority.Debug);
+            this.parentHost.WriteMessage("Test for intersection " + (x + 1) + " / " + elements.Count(), "", MessagePriority.None);
 
             NetTopologySuite.Geometries.Polygon testGeometry = null;
 
@@ -590,7 +587,7 @@ namespace Map.Host.Bentley.Common
                         this.HostModel.SelectElement(element, false);
                      }
                      break;
-                  case GeometryOperation.Intersection:
+                  case GeometryOperation.Intersects:
                      if (geometry.Intersects(testGeometry))
                      {
                         this.HostModel.SelectElement(element, false);
@@ -722,7 +719,7 @@ namespace Map.Host.Bentley.Common
       {
          // Every element node becomes a DataItem of type Xml named after the node. Child elements
          // become nested items.
-         IDataItem dataItem = new DataItem(node.Name, "", DataItemType.Xml);
+         IDataItem dataItem = new DataItem(node.Name, "", DataItemType.Data);
 
          foreach (XmlNode child in node.ChildNodes)
          {
@@ -748,7 +745,7 @@ namespace Map.Host.Bentley.Common
       /// <param name="polygon"></param>
       /// <param name="geometryOperation"></param>
       /// <returns></returns>
-      private bool TestForGeometryOperation(GeoAPI.Geometries.IGeometry final, NetTopologySuite.Geometries.Polygon polygon, GeometryOperation geometryOperation)
+      private bool TestForGeometryOperation(NetTopologySuite.Geometries.Geometry final, NetTopologySuite.Geometries.Polygon polygon, GeometryOperation geometryOperation)
       {
          // final is the left operand of every predicate. An operation not listed in the switch
          // returns false.
@@ -784,7 +781,7 @@ namespace Map.Host.Bentley.Common
                   return true;
                }
                break;
-            case GeometryOperation.Intersection:
+            case GeometryOperation.Intersects:
                if (final.Intersects(polygon))
                {
                   return true;
@@ -861,7 +858,7 @@ namespace Map.Host.Bentley.Common
       /// </summary>
       /// <param name="polygon"></param>
       /// <returns></returns>
-      private Bentley.Interop.MicroStationDGN.Element NewPolygon(GeoAPI.Geometries.IPolygon polygon, Bentley.Interop.MicroStationDGN.Level level)
+      private Bentley.Interop.MicroStationDGN.Element NewPolygon(NetTopologySuite.Geometries.Polygon polygon, Bentley.Interop.MicroStationDGN.Level level)
       {
          // The exterior ring is built first. A polygon with holes then becomes an anonymous cell
          // holding the exterior shape followed by the hole shapes.
@@ -913,7 +910,7 @@ namespace Map.Host.Bentley.Common
       /// </summary>
       /// <param name="geometry"></param>
       /// <returns></returns>
-      private Bentley.Interop.MicroStationDGN.Element CreatePolygon(GeoAPI.Geometries.ILineString geometry)
+      private Bentley.Interop.MicroStationDGN.Element CreatePolygon(NetTopologySuite.Geometries.LineString geometry)
       {
          Bentley.Interop.MicroStationDGN.Element element = null;
 
@@ -935,13 +932,9 @@ namespace Map.Host.Bentley.Common
                List<Bentley.Interop.MicroStationDGN.Point3d> po = new List<Bentley.Interop.MicroStationDGN.Point3d>();
                while (ctr < 5000 && i < geometry.Coordinates.Count())
                {
-                  GeoAPI.Geometries.ICoordinate c = geometry.Coordinates[i];
-                  // A NaN Z is set to 0 on the geometry's own coordinate, so the input geometry is
-                  // changed as well.
-                  if (Double.IsNaN(c.Z))
-                     c.Z = 0;
-
-                  po.Add(App.Point3dFromXYZ(c.X, c.Y, c.Z));
+                  NetTopologySuite.Geometries.Coordinate c = geometry.Coordinates[i];
+                  // A NaN Z becomes 0.
+                  po.Add(App.Point3dFromXYZ(c.X, c.Y, Double.IsNaN(c.Z) ? 0 : c.Z));
                   i++;
                   ctr++;
                }
@@ -963,10 +956,7 @@ namespace Map.Host.Bentley.Common
 
             foreach (var c in geometry.Coordinates)
             {
-               if (Double.IsNaN(c.Z))
-                  c.Z = 0;
-
-               points.Add(App.Point3dFromXYZ(c.X, c.Y, c.Z));
+               points.Add(App.Point3dFromXYZ(c.X, c.Y, Double.IsNaN(c.Z) ? 0 : c.Z));
 
             }
             var shapevertices = points.ToArray();
@@ -1298,13 +1288,13 @@ namespace Map.Host.Bentley.Common
             // into a database link, and any other type into the XML user attribute block.
             switch (geometry.Data.DataType)
             {
-               case DataItemType.Multi:
+               case DataItemType.TagSet:
                   // The element is rewritten before tags are added, so it is persisted when the
                   // tags are attached to it.
                   element.Rewrite();
                   AddTags(element, geometry.Data, feature);
                   break;
-               case DataItemType.Information:
+               case DataItemType.DatabaseLink:
                   int entity = 0;
                   int mslink = 0;
                   // For Information data, Name holds the entity number and Content holds the
@@ -1462,7 +1452,7 @@ namespace Map.Host.Bentley.Common
             {
                switch (annotation.AnnotationType)
                {
-                  case AnnotationContractType.Regular:
+                  case AnnotationContractType.Text:
                      {
                         var e = this.AddAnnotation(annotation, f);
                         if (e != null)
@@ -2041,8 +2031,8 @@ namespace Map.Host.Bentley.Common
                   {
                      add = new Bentley.Interop.MicroStationDGN.Point3d
                      {
-                        X = geometry.BoundingBox.High.X - geometry.BoundingBox.Low.X,
-                        Y = geometry.BoundingBox.High.Y - geometry.BoundingBox.Low.Y,
+                        X = (geometry.BoundingBox.High.X + geometry.BoundingBox.Low.X) / 2,
+                        Y = (geometry.BoundingBox.High.Y + geometry.BoundingBox.Low.Y) / 2,
                         Z = 0
                      };
                   }
@@ -2451,16 +2441,16 @@ namespace Map.Host.Bentley.Common
                   {
                      i--;
                      int ctr = 0;
-                     List<Bentley.Interop.MicroStationDGN.Point3d> points = new List<Bentley.Interop.MicroStationDGN.Point3d>();
+                     List<Bentley.Interop.MicroStationDGN.Point3d> chunk = new List<Bentley.Interop.MicroStationDGN.Point3d>();
                      while (ctr < 5000 && i < shape.Points.Count)
                      {
-                        points.Add(this.NativePoint(shape.Points[i]));
+                        chunk.Add(this.NativePoint(shape.Points[i]));
                         i++;
                         ctr++;
                      }
 
-                     Bentley.Interop.MicroStationDGN.Point3d[] vertices = points.ToArray();
-                     Bentley.Interop.MicroStationDGN.LineElement bspline = App.CreateLineElement1(null, ref vertices);
+                     Bentley.Interop.MicroStationDGN.Point3d[] chunkVertices = chunk.ToArray();
+                     Bentley.Interop.MicroStationDGN.LineElement bspline = App.CreateLineElement1(null, ref chunkVertices);
 
                      l.Add(bspline.AsChainableElement());
                   }
@@ -2813,7 +2803,7 @@ namespace Map.Host.Bentley.Common
                                  }
                                  geometry.Geometries.Add(a);
                               }
-                              DataItem data = new DataItem("Tags", "", DataItemType.Multi);
+                              DataItem data = new DataItem("Tags", "", DataItemType.TagSet);
                               foreach (Bentley.Interop.MicroStationDGN.TagElement tag in selectedElement.GetTags())
                               {
                                  DataItem di = new DataItem(tag);
@@ -2831,16 +2821,16 @@ namespace Map.Host.Bentley.Common
                               {
                                  if (selectedElement.HasAnyDatabaseLinks(0, 0))
                                  {
-                                    DataItem data = new DataItem("Links", "", DataItemType.Xml);
+                                    DataItem data = new DataItem("Links", "", DataItemType.Data);
                                     foreach (Bentley.Interop.MicroStationDGN.DatabaseLink link in selectedElement.GetDatabaseLinks(0, 0))
                                     {
                                        if (link.IsInformation)
                                        {
-                                          data.Data.Add(new DataItem(link.EntityNumber.ToString(), link.Mslink.ToString(), DataItemType.Information));
+                                          data.Data.Add(new DataItem(link.EntityNumber.ToString(), link.Mslink.ToString(), DataItemType.DatabaseLink));
                                        }
                                        else
                                        {
-                                          data.Data.Add(new DataItem(link.EntityNumber.ToString(), link.Mslink.ToString(), DataItemType.Geometry));
+                                          data.Data.Add(new DataItem(link.EntityNumber.ToString(), link.Mslink.ToString(), DataItemType.FeatureLink));
                                        }
                                     }
                                     geometry.Data = data;
@@ -3013,7 +3003,7 @@ namespace Map.Host.Bentley.Common
                               }
                               geometry.Geometries.Add(a);
                            }
-                           DataItem data = new DataItem("Tags", "", DataItemType.Multi);
+                           DataItem data = new DataItem("Tags", "", DataItemType.TagSet);
                            foreach (Bentley.Interop.MicroStationDGN.TagElement tag in selectedElement.GetTags())
                            {
                               DataItem di = new DataItem(tag);
@@ -3502,7 +3492,7 @@ namespace Map.Host.Bentley.Common
                      {
                         if (baseElement.HasAnyTags)
                         {
-                           IDataItem data = new DataItem("Tags", "", DataItemType.Multi);
+                           IDataItem data = new DataItem("Tags", "", DataItemType.TagSet);
                            foreach (Bentley.Interop.MicroStationDGN.TagElement tag in baseElement.GetTags())
                            {
                               
@@ -3519,7 +3509,7 @@ namespace Map.Host.Bentley.Common
                   Bentley.Interop.MicroStationDGN.TextElement te = selectedElement.AsTextElement();
                   Annotation an = new Annotation();
                   an.Content = te.Text;
-                  an.AnnotationType = AnnotationContractType.Regular;
+                  an.AnnotationType = AnnotationContractType.Text;
                   Bentley.Interop.MicroStationDGN.Point3d origin = te.Origin;
                   an.Origin = new Point(origin.X, origin.Y);
                   geometries.Add(an);
@@ -3579,7 +3569,7 @@ namespace Map.Host.Bentley.Common
                case GeometryType.Annotation:
                   scan.IncludeType(Bentley.Interop.MicroStationDGN.MsdElementType.msdElementTypeText);
                   break;
-               case GeometryType.BSpline:
+               case GeometryType.Tag:
                   // BSpline maps to tag elements, so a BSpline scan returns tagged cells through
                   // the tag branch of Scan.
                   scan.IncludeType(Bentley.Interop.MicroStationDGN.MsdElementType.msdElementTypeTag);
@@ -3635,7 +3625,7 @@ namespace Map.Host.Bentley.Common
                      {
                         if (baseElement.HasAnyTags)
                         {
-                           IDataItem data = new DataItem("Tags", "", DataItemType.Multi);
+                           IDataItem data = new DataItem("Tags", "", DataItemType.TagSet);
                            foreach (Bentley.Interop.MicroStationDGN.TagElement tag in baseElement.GetTags())
                            {
                               data.Data.Add(new DataItem(tag));
@@ -3661,7 +3651,7 @@ namespace Map.Host.Bentley.Common
                            // Here the mslink goes in Name and the entity number in Content, which
                            // is the reverse of the order that SetData expects for Information
                            // data.
-                           point.Data = new DataItem(link.Mslink.ToString(), link.EntityNumber.ToString(), DataItemType.Information);
+                           point.Data = new DataItem(link.Mslink.ToString(), link.EntityNumber.ToString(), DataItemType.DatabaseLink);
                            break;
                         }
                      }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Map.Data;
 using System.Drawing;
 
 namespace Map.Host.Bentley.Common
@@ -57,7 +56,7 @@ namespace Map.Host.Bentley.Common
             this.ThemeFeature = null;
         }
 
-        public Data.IFeature ThemeFeature
+        public IFeature ThemeFeature
         {
             get
             {

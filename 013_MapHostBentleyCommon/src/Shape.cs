@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Map.Data;
 
 namespace Map.Host.Bentley.Common
 {

@@ -60,6 +60,12 @@ namespace Bentley.Interop.MicroStationDGN
 			return new CellInformationEnumerator(names.Select(n => new CellInformation(n)).ToList());
 		}
 
+		/// <summary>The command name and prompt that MicroStation shows the user.</summary>
+		public string Command { get; private set; }
+		public string Prompt { get; private set; }
+		public void ShowCommand(string command) { Command = command; }
+		public void ShowPrompt(string prompt) { Prompt = prompt; }
+
 		public void SaveSettings() { SettingsSaved++; }
 		public int SettingsSaved { get; private set; }
 
@@ -80,7 +86,7 @@ namespace Bentley.Interop.MicroStationDGN
 
 		internal void ViewMoved(View view)
 		{
-			foreach (var h in ViewMotionHandlers.ToList()) h.ViewMotion(view);
+			foreach (var h in ViewMotionHandlers.ToList()) h.AfterMotion(view);
 		}
 
 		#region Points and matrices

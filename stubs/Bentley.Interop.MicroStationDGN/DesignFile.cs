@@ -204,7 +204,7 @@ namespace Bentley.Interop.MicroStationDGN
 		}
 
 		public TagDefinition Find(string name, object unused = null) { return definitions.FirstOrDefault(d => d.Name == name); }
-		public TagDefinition this[string name] => Find(name) ?? throw new ArgumentException("No tag definition " + name);
+		public TagDefinition this[string name] => Find(name);
 		public IEnumerator GetEnumerator() { return definitions.GetEnumerator(); }
 	}
 
@@ -227,7 +227,7 @@ namespace Bentley.Interop.MicroStationDGN
 			return set;
 		}
 
-		public TagSet this[string name] => sets.FirstOrDefault(s => s.Name == name) ?? throw new ArgumentException("No tag set " + name);
+		public TagSet this[string name] => sets.FirstOrDefault(s => s.Name == name);
 		public IEnumerator GetEnumerator() { return sets.GetEnumerator(); }
 	}
 

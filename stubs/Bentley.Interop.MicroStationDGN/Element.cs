@@ -467,7 +467,7 @@ namespace Bentley.Interop.MicroStationDGN
 
 		readonly DataBlock data;
 		public int ApplicationID { get; }
-		public DataBlock GetApplicationData() { data.Offset = 0; return data; }
+		public DataBlock GetApplicationData() { return data; }
 	}
 
 	/// <summary>A block of bytes read and written from Offset on.</summary>
@@ -478,7 +478,7 @@ namespace Bentley.Interop.MicroStationDGN
 		public int Offset { get; set; }
 
 		/// <summary>Copies the array into the block (toDataBlock) or the block into the array, from
-		/// Offset on; Offset moves past the bytes copied.</summary>
+		/// Offset on.</summary>
 		public void CopyByteArray(ref byte[] data, bool toDataBlock)
 		{
 			if (toDataBlock)
@@ -490,7 +490,6 @@ namespace Bentley.Interop.MicroStationDGN
 			{
 				Array.Copy(bytes, Offset, data, 0, Math.Min(data.Length, bytes.Length - Offset));
 			}
-			Offset += data.Length;
 		}
 	}
 

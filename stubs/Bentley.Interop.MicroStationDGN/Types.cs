@@ -161,6 +161,6 @@ namespace Bentley.Interop.MicroStationDGN
 	/// <summary>Told when a view has been panned or zoomed.</summary>
 	public interface IViewMotionEvents
 	{
-		void ViewMotion(View view);
+		void AfterMotion(View view);
 	}
 }
