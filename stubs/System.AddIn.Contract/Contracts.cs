@@ -50,4 +50,12 @@ namespace System.AddIn.Pipeline
 	public sealed class AddInContractAttribute : Attribute
 	{
 	}
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class QualificationDataAttribute : Attribute
+	{
+		public QualificationDataAttribute(string name, string value) { Name = name; Value = value; }
+		public string Name { get; }
+		public string Value { get; }
+	}
 }

@@ -21,14 +21,6 @@ namespace System.AddIn
 
 namespace System.AddIn.Pipeline
 {
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class QualificationDataAttribute : Attribute
-	{
-		public QualificationDataAttribute(string name, string value) { Name = name; Value = value; }
-		public string Name { get; }
-		public string Value { get; }
-	}
-
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface)]
 	public sealed class AddInBaseAttribute : Attribute { }
 

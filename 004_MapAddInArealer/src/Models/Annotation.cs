@@ -16,7 +16,7 @@ namespace Map.AddIn.Arealer.Models
         /// <summary>
         /// Defaults to internal text; the constructor never changes it.
         /// </summary>
-        AnnotationContractType annotationType = AnnotationContractType.InternalText;
+        AnnotationContractType annotationType = AnnotationContractType.Text;
 
         /// <summary>
         /// Rotation starts at 0; the origin is shared with the source label, so the text sits at

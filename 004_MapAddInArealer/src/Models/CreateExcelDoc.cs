@@ -31,7 +31,7 @@ namespace Map.AddIn.Arealer.Models
             }
             catch (System.Exception ex)
             {
-                AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.Error);
+                AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
 
         }

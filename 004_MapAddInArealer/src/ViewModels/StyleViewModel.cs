@@ -57,31 +57,31 @@ namespace Map.AddIn.Arealer.ViewModels
         {
             geometries = new List<IGeometry>();
             arealer = new List<Areal>();
-            FillModeEnum fillModeEnum = FillModeEnum.Normal;
+            FillModeEnum fillModeEnum = FillModeEnum.Filled;
             // FillMode 1 and 2 map to Invisible and Pattern; any other value, including 0, falls
             // back to Normal.
             switch (this.FillMode)
             {
                 default:
-                    fillModeEnum = FillModeEnum.Normal;
+                    fillModeEnum = FillModeEnum.Filled;
                     break;
                 case 1:
-                    fillModeEnum = FillModeEnum.Invisible;
+                    fillModeEnum = FillModeEnum.NotFilled;
                     break;
                 case 2:
-                    fillModeEnum = FillModeEnum.Pattern;
+                    fillModeEnum = FillModeEnum.OutLined;
                     break;
             }
             // Tilføj midlertidig afmærkning til flade
-            feature = AddIn.Host.CreateFeature(this.Name, "", this.FillColor, this.Color, this.Transparency, this.Priority, this.LineStyle, System.Convert.ToInt32(LineWeight), fillModeEnum, "", 1, "", this.Font, this.TextStyle, this.TextHeight, this.TextWidth, "0", this.Justification.ToString(), OffsetX, OffsetY, 0, false, false, false, PatternModeEnum.Fill, 0, 0, 0);
+            feature = AddIn.Host.CreateFeature(this.Name, "", this.FillColor, this.Color, this.Transparency, this.Priority, this.LineStyle, System.Convert.ToInt32(LineWeight), fillModeEnum, "", 1, "", this.Font, this.TextStyle, this.TextHeight, this.TextWidth, "0", this.Justification.ToString(), OffsetX, OffsetY, 0, false, false, false, PatternModeEnum.None, 0, 0, 0);
 
             // Same feature as the area fill but with Priority raised by 10, so the area text is
             // drawn above the filled area.
-            featureText = AddIn.Host.CreateFeature(this.Name, "", this.FillColor, this.Color, this.Transparency, this.Priority + 10, this.LineStyle, System.Convert.ToInt32(LineWeight), fillModeEnum, "", 1, "", this.Font, this.TextStyle, this.TextHeight, this.TextWidth, "0", this.Justification.ToString(), OffsetX, OffsetY, 0, false, false, false, PatternModeEnum.Fill, 0, 0, 0);
+            featureText = AddIn.Host.CreateFeature(this.Name, "", this.FillColor, this.Color, this.Transparency, this.Priority + 10, this.LineStyle, System.Convert.ToInt32(LineWeight), fillModeEnum, "", 1, "", this.Font, this.TextStyle, this.TextHeight, this.TextWidth, "0", this.Justification.ToString(), OffsetX, OffsetY, 0, false, false, false, PatternModeEnum.None, 0, 0, 0);
 
             // Built only as a search filter: its name is Criteria, so the scan returns annotations
             // whose feature matches that value.
-            IFeature featureTemp = AddIn.Host.CreateFeature(this.Criteria, "", this.FillColor, this.Color, this.Transparency, this.Priority, this.LineStyle, System.Convert.ToInt32(LineWeight), fillModeEnum, "", 1, "", this.Font, this.TextStyle, this.TextHeight, this.TextWidth, "0", this.Justification.ToString(), OffsetX, OffsetY, 0, false, false, false, PatternModeEnum.Fill, 0, 0, 0);
+            IFeature featureTemp = AddIn.Host.CreateFeature(this.Criteria, "", this.FillColor, this.Color, this.Transparency, this.Priority, this.LineStyle, System.Convert.ToInt32(LineWeight), fillModeEnum, "", 1, "", this.Font, this.TextStyle, this.TextHeight, this.TextWidth, "0", this.Justification.ToString(), OffsetX, OffsetY, 0, false, false, false, PatternModeEnum.None, 0, 0, 0);
 
             List<GeometryType> types = new List<GeometryType>();
             types.Add(GeometryType.Annotation);
