@@ -247,7 +247,7 @@ namespace Map.AddIn.KoteTransformation.ViewModels
                     // off.
                     if (CS == "NONE")
                     {
-                        AddIn.Host.WriteMessage("Ingen koordinatsystem valgt", "Vælg koordinatsystem", MessagePriority.Warning);
+                        AddIn.Host.WriteMessage("Ingen koordinatsystem valgt", "Vælg koordinatsystem", MessagePriority.Medium);
                         TransformEnabled = false;
                     }
                 }
@@ -534,7 +534,7 @@ namespace Map.AddIn.KoteTransformation.ViewModels
             else
             {
                 IList<GeometryType> types = new List<GeometryType>();
-                types.Add(GeometryType.All);
+                types.Add(GeometryType.Geometry);
                 kotepunkter.AddRange(AddIn.Host.ActiveModel.Scan(types));
             };
             Koter.Clear();
@@ -542,7 +542,7 @@ namespace Map.AddIn.KoteTransformation.ViewModels
             {
                 // Only structured data carries named items, so other geometries are left out of
                 // the list.
-                if (geo.Data.DataType == DataItemType.Structured)
+                if (geo.Data.DataType == DataItemType.TagSet)
                 {
                     // build row
                     KoteRow row = new KoteRow();
