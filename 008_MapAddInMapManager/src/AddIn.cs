@@ -4,11 +4,6 @@ using Map.AddIn.MapManager.Models;
 using Map.AddIn.MapManager.ViewModels;
 using System.Windows;
 using Map.AddIn.MapManager.Properties;
-using Map.AddInView;
-using Map.AddInView.Interop;
-using Map.AddInView.Interop.Command;
-using Map.AddInView.Interop.Draw;
-using Map.AddInView.Utils;
 
 namespace Map.AddIn.MapManager
 {

@@ -159,8 +159,8 @@ namespace Map.AddIn.MapManager.Models
         {
             TiffFieldInfo[] tags =
             {
-                new TiffFieldInfo(TiffTag.GEOTIFF_MODELPIXELSCALE,	3, 3, TiffType.DOUBLE, FieldBit.Custom,false, true, "ModelPixelScaleTag"),
-                new TiffFieldInfo(TiffTag.GEOTIFF_MODELTIEPOINT,	6, 6, TiffType.DOUBLE, FieldBit.Custom, false, true, "ModelTiePointTag"),
+                new TiffFieldInfo(TiffTag.GEOTIFF_MODELPIXELSCALETAG,	3, 3, TiffType.DOUBLE, FieldBit.Custom,false, true, "ModelPixelScaleTag"),
+                new TiffFieldInfo(TiffTag.GEOTIFF_MODELTIEPOINTTAG,	6, 6, TiffType.DOUBLE, FieldBit.Custom, false, true, "ModelTiePointTag"),
                 new TiffFieldInfo(GEOTIFF_GeoKeyDirectoryTag,		36, 36,TiffType.SHORT, FieldBit.Custom, false, true, "GeoKeyDirectoryTag"),
                 new TiffFieldInfo(GEOTIFF_GeoDoubleParamsTag,		3, 3, TiffType.DOUBLE, FieldBit.Custom, false, true, "GeoDoubleParamsTag"),
                 new TiffFieldInfo(GEOTIFF_GeoAsciiParamsTag,		-1,-1,TiffType.ASCII, FieldBit.Custom, true, false,	"GeoAsciiParamsTag"),
@@ -433,8 +433,8 @@ namespace Map.AddIn.MapManager.Models
                 wmsImage.SetField(TiffTag.PLANARCONFIG, PlanarConfig.CONTIG);
                 wmsImage.SetField(TiffTag.TILEWIDTH, 256);
                 wmsImage.SetField(TiffTag.TILELENGTH, 256);
-                wmsImage.SetField(TiffTag.GEOTIFF_MODELPIXELSCALE, 3, pixSc);
-                wmsImage.SetField(TiffTag.GEOTIFF_MODELTIEPOINT, 6, geoMat);
+                wmsImage.SetField(TiffTag.GEOTIFF_MODELPIXELSCALETAG, 3, pixSc);
+                wmsImage.SetField(TiffTag.GEOTIFF_MODELTIEPOINTTAG, 6, geoMat);
                 wmsImage.SetField(GEOTIFF_GeoKeyDirectoryTag, 36, geoKeys);
                 wmsImage.SetField(GEOTIFF_GeoDoubleParamsTag, 3, geoDouble);
 
@@ -559,7 +559,7 @@ namespace Map.AddIn.MapManager.Models
                 }
                 catch(Exception ex)
                 {
-                    AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.Error);
+                    AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
                 }
                 // Advances even after an exception, so one bad sheet does not stall the chain.
                 _Current++;
@@ -594,7 +594,7 @@ namespace Map.AddIn.MapManager.Models
             }
             catch(Exception ex)
             {
-                AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.Error);
+                AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 

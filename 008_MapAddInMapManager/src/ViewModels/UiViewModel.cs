@@ -31,7 +31,7 @@ namespace Map.AddIn.MapManager.ViewModels
             // for later reloads.
             if (ConfigFile == "")
             {
-                AddIn.Host.WriteMessage("ADDINDK_ORTOFOTO_CONFIG er ikke defineret", "", MessagePriority.Error);
+                AddIn.Host.WriteMessage("ADDINDK_ORTOFOTO_CONFIG er ikke defineret", "", MessagePriority.High);
                 return;
             }
             ReadConfig(ConfigFile);

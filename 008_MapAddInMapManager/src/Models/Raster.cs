@@ -1,0 +1,32 @@
+namespace Map.AddIn.MapManager.Models
+{
+    /// <summary>
+    /// A raster file the add-in asks the host to place; the description names its layer.
+    /// </summary>
+    public class Raster : IRaster
+    {
+        public Raster(string file, string description)
+        {
+            File = file;
+            Description = description;
+        }
+
+        public string File { get; set; }
+        public string Description { get; set; }
+        public bool IsReadOnly { get; set; }
+        public double Height { get; set; }
+        public double Width { get; set; }
+        public IPoint Origin { get; set; }
+        public double Rotation { get; set; }
+        public double Affinity { get; set; }
+
+        /// <summary>
+        /// Copies the raster file to the new name, which the raster then points at.
+        /// </summary>
+        public void SaveAs(string name)
+        {
+            System.IO.File.Copy(File, name, true);
+            File = name;
+        }
+    }
+}
