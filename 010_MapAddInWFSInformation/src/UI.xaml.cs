@@ -71,14 +71,14 @@ namespace Map.AddIn.WFSInformation
           {
               // Any failure in building, loading or transforming is reported as a warning and the
               // browser keeps its previous page.
-              AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.Warning);
+              AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.Medium);
           }
       }
     }
 
     private void button1_Click(object sender, RoutedEventArgs e)
     {
-        AddIn.Host.StartLocate(DataItemType.XmlDocument);
+        AddIn.Host.StartLocate(DataItemType.Data);
     }
 
     /// <summary>
