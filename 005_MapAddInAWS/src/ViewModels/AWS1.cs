@@ -2,7 +2,7 @@ namespace Map.AddIn.AWS.ViewModels
 {
     using AddIn;
     using Map.AddIn.AWS.Commands;
-    using Map.AddIn.AWS.FindAddressService;
+    using Map.AddIn.AWS.aws2.FindAddressService;
     using Map.AddIn.AWS.Models;
     using Map.AddIn.AWS.Properties;
     using System;
@@ -147,7 +147,7 @@ namespace Map.AddIn.AWS.ViewModels
             GetAddress();
         }
 
-        Map.AddIn.AWS.FindAddressService.findaddressservice findaddressservice1 = new Map.AddIn.AWS.FindAddressService.findaddressservice();
+        Map.AddIn.AWS.aws2.FindAddressService.FindAddressService findaddressservice1 = new Map.AddIn.AWS.aws2.FindAddressService.FindAddressService();
 
         public AWS1()
         {
@@ -265,7 +265,7 @@ namespace Map.AddIn.AWS.ViewModels
             Status = "Finder adresse...";
         }
 
-        private void findaddressservice1_FindAddressAccessCompleted(object sender, FindAddressService.FindAddressAccessCompletedEventArgs e)
+        private void findaddressservice1_FindAddressAccessCompleted(object sender, aws2.FindAddressService.FindAddressAccessCompletedEventArgs e)
         {
             try
             {
@@ -311,7 +311,7 @@ namespace Map.AddIn.AWS.ViewModels
             }
             catch (Exception ex)
             {
-                AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.Critical);
+                AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 

@@ -65,13 +65,13 @@ namespace Map.AddIn.AWS.ViewModels
                     }
                     else
                     {
-                        AddIn.Host.WriteMessage(e.Error.Message, "", MessagePriority.Critical);
+                        AddIn.Host.WriteMessage(e.Error.Message, "", MessagePriority.High);
                     }
                 }
             }
             catch (Exception ex)
             {
-                AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.Critical);
+                AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 

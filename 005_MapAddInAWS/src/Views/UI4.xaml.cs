@@ -13,6 +13,7 @@ namespace Map.AddIn.AWS.Views
     using Map.AddIn.AWS.Properties;
     using Map.AddIn.AWS.ViewModels;
     using System.Windows.Controls.Primitives;
+    using Point = Map.AddIn.AWS.Models.Point;
 
 
     /// <summary>
@@ -101,13 +102,13 @@ namespace Map.AddIn.AWS.Views
                     }
                     else
                     {
-                        AddIn.Host.WriteMessage(e.Error.Message, "", MessagePriority.Critical);
+                        AddIn.Host.WriteMessage(e.Error.Message, "", MessagePriority.High);
                     }
                 }
             }
             catch (Exception ex)
             {
-                AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.Critical);
+                AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 
@@ -150,7 +151,7 @@ namespace Map.AddIn.AWS.Views
             }
             catch (Exception ex)
             {
-                AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.Critical);
+                AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 
@@ -179,7 +180,7 @@ namespace Map.AddIn.AWS.Views
             }
             catch (Exception ex)
             {
-                AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.Critical);
+                AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 
