@@ -35,7 +35,7 @@ namespace Map.AddIn.LodsEjerListe.ViewModels {
             // to that same path.
             if (this.sqlTemplateFile != "" && File.Exists(this.sqlTemplateFile)) {
                 this.sqlTemplate.ReadXml(this.sqlTemplateFile);
-                OnPropertyChanged("SqlTemplate");
+                OnPropertyChanged("Templates");
             }
             this.parent = parent;
             if (parent.UseLIFA) {
@@ -91,7 +91,7 @@ namespace Map.AddIn.LodsEjerListe.ViewModels {
             if (!String.IsNullOrEmpty(NyTemplateNavn) && Query != null) {
                 this.sqlTemplate.Template.AddTemplateRow(NyTemplateNavn, Query);
                 this.sqlTemplate.WriteXml(sqlTemplateFile);
-                OnPropertyChanged("SqlTemplate");
+                OnPropertyChanged("Templates");
             }
         }
 
@@ -302,7 +302,7 @@ namespace Map.AddIn.LodsEjerListe.ViewModels {
             } catch (Exception ex) {
                 // Failures while building the grid or filter are only reported; the grid
                 // notifications below still fire.
-                AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.Error);
+                AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
             OnPropertyChanged("QueryView");
             OnPropertyChanged("QueryItems");

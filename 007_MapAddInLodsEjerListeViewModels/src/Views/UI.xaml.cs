@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace Map.AddIn.LodsEjerListe.Views
+{
+    public partial class UI : UserControl
+    {
+        public UI()
+        {
+            InitializeComponent();
+        }
+    }
+}
