@@ -1,7 +1,7 @@
 // Stand-in for MicroStation (a CAD system, not rebuilt here): the base class of a managed add-in
 // that MicroStation loads, the COM application it hands out, and the WinForms adapter for panels.
 // The example program (stubs/MicroStation) plays MicroStation's part: it creates the add-in,
-// runs it and raises its events.
+// runs it and raises its events (Reload, Unload).
 using System;
 using System.Windows.Forms;
 
@@ -41,7 +41,6 @@ namespace Bentley.MicroStation
 		public event ReloadEventHandler ReloadEvent;
 		public event UnloadedEventHandler UnloadedEvent;
 
-		internal int Start(string[] commandLine) { return Run(commandLine); }
 		internal void Reload(string[] commandLine) { ReloadEvent?.Invoke(this, new ReloadEventArgs(commandLine)); }
 		internal void Unload() { UnloadedEvent?.Invoke(this, new UnloadedEventArgs()); }
 	}

@@ -9,6 +9,7 @@ namespace Map.Host.MicroStation.Views {
         /// </summary>
         public UI() {
             this.InitializeComponent();
+            RefreshButton.Click += (sender, e) => KeyinCommands.Refresh("");
         }
 
     }
