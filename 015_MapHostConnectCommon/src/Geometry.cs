@@ -4,7 +4,6 @@ using System.Xml;
 using System.Security.Policy;
 using System.Collections.Generic;
 using Bentley.Interop.MicroStationDGN;
-using GML.Connect.Interfaces;
 
 namespace Map.Host.Connect.Common
 {
@@ -81,7 +80,7 @@ namespace Map.Host.Connect.Common
                     // Only link items are persisted. The element's XData gets the name, then a
                     // "{", content, "}" sequence, and Rewrite commits it to the design file. Other
                     // item types only raise DataChanged.
-                    if (data.DataType == DataItemType.Link)
+                    if (data.DataType == DataItemType.XData)
                     {
                         XDataObject xObj = hostElement.GetXData1(data.Name);
                         xObj.AppendXDatum(MsdXDatumType.msdXDatumTypeControlString, "{");
@@ -147,7 +146,7 @@ namespace Map.Host.Connect.Common
 
         public virtual GeometryType Type
         {
-            get { return GeometryType.Host; }
+            get { return GeometryType.Geometry; }
         }
 
         public void ClearTheme()
@@ -216,7 +215,7 @@ namespace Map.Host.Connect.Common
                 // and its content from datum 2, matching the layout the Data setter writes, where
                 // datum 1 is the opening brace.
                 XDatum[] xDatums = hostElement.GetXData(names[0]);
-                this.data = new DataItem(xDatums[0].Value.ToString(), xDatums[2].Value.ToString(), DataItemType.Link);
+                this.data = new DataItem(xDatums[0].Value.ToString(), xDatums[2].Value.ToString(), DataItemType.XData);
             }
         }
 
@@ -249,7 +248,7 @@ namespace Map.Host.Connect.Common
         /// </summary>
         public IDataItem ReadXml(XmlNode node)
         {
-            IDataItem item = new DataItem(node.Name, "", DataItemType.Element);
+            IDataItem item = new DataItem(node.Name, "", DataItemType.Data);
             foreach (XmlNode n in node.ChildNodes)
             {
                 if (n.NodeType == XmlNodeType.Element)
@@ -265,17 +264,7 @@ namespace Map.Host.Connect.Common
             return item;
         }
 
-        public ILayer Layer
-        {
-            get
-            {
-                throw new NotImplementedException();
-            }
-            set
-            {
-                throw new NotImplementedException();
-            }
-        }
+        public ILayer Layer { get; set; }
 
         public bool IsTransient
         {

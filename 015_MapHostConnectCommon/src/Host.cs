@@ -15,10 +15,11 @@ using System.Drawing;
 using System.Windows;
 using System.Diagnostics;
 using Bentley.DgnPlatformNET;
+using View = Bentley.Interop.MicroStationDGN.View;
 
 namespace Map.Host.Connect.Common
 {
-    public class Host : IHost
+    public partial class Host : IHost
     {
 
         const int UserAttributeId = 22352;
@@ -146,7 +147,7 @@ namespace Map.Host.Connect.Common
             // An empty string from Validete means the GML passed validation.
             if (errorMessage != "")
             {
-                WriteMessage(errorMessage, "", MessagePriority.error);
+                WriteMessage(errorMessage, "", MessagePriority.High);
             }
             return gml;
         }
@@ -431,7 +432,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception err)
             {
-                WriteMessage(err.Message, err.StackTrace, MessagePriority.error);
+                WriteMessage(err.Message, err.StackTrace, MessagePriority.High);
             }
         }
 
@@ -699,7 +700,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception e)
             {
-                WriteMessage(e.Message, e.StackTrace, MessagePriority.error);
+                WriteMessage(e.Message, e.StackTrace, MessagePriority.High);
             }
             return "#FFFFFFFF";
         }
@@ -747,7 +748,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception e)
             {
-                WriteMessage(e.Message, e.StackTrace, MessagePriority.error);
+                WriteMessage(e.Message, e.StackTrace, MessagePriority.High);
             }
             return color;
         }
@@ -772,7 +773,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception e)
             {
-                WriteMessage(e.Message, e.StackTrace, MessagePriority.error);
+                WriteMessage(e.Message, e.StackTrace, MessagePriority.High);
             }
             return color.ToString();
         }
@@ -792,16 +793,16 @@ namespace Map.Host.Connect.Common
             Bentley.Interop.MicroStationDGN.MsdMessageCenterPriority p = MsdMessageCenterPriority.Debug;
             switch (priority)
             {
-                case MessagePriority.debug:
+                case MessagePriority.None:
                     p = MsdMessageCenterPriority.Debug;
                     break;
-                case MessagePriority.info:
+                case MessagePriority.Low:
                     p = MsdMessageCenterPriority.Info;
                     break;
-                case MessagePriority.warning:
+                case MessagePriority.Medium:
                     p = MsdMessageCenterPriority.Warning;
                     break;
-                case MessagePriority.error:
+                case MessagePriority.High:
                     p = MsdMessageCenterPriority.Error;
                     break;
                 default:
@@ -861,7 +862,7 @@ namespace Map.Host.Connect.Common
                         while (cells.MoveNext())
                         {
                             CellInformation c = cells.Current;
-                            retur.Add(new DataItem(c.Name, c.Name, DataItemType.String));
+                            retur.Add(new DataItem(c.Name, c.Name, DataItemType.Resource));
                         }
                     }
                     break;
@@ -880,7 +881,7 @@ namespace Map.Host.Connect.Common
                             {
                                 foreach (string libfile in Directory.GetFiles(directory, filter))
                                 {
-                                    retur.Add(new DataItem(libfile, libfile, DataItemType.String));
+                                    retur.Add(new DataItem(libfile, libfile, DataItemType.Resource));
                                 }
                             }
                             else
@@ -898,7 +899,7 @@ namespace Map.Host.Connect.Common
                                         {
                                             foreach (string libfile in Directory.GetFiles(dir, filter))
                                             {
-                                                retur.Add(new DataItem(libfile, libfile, DataItemType.String));
+                                                retur.Add(new DataItem(libfile, libfile, DataItemType.Resource));
                                             }
                                         }
                                     }
@@ -910,25 +911,25 @@ namespace Map.Host.Connect.Common
                 case "Justifications":
                     // Each value is the numeric justification code and each name is its label. The
                     // codes are not consecutive, so they are listed one by one.
-                    retur.Add(new DataItem("0", "LeftTop", DataItemType.String));
-                    retur.Add(new DataItem("1", "LeftCenter", DataItemType.String));
-                    retur.Add(new DataItem("2", "LeftBottom", DataItemType.String));
-                    retur.Add(new DataItem("6", "CenterTop", DataItemType.String));
-                    retur.Add(new DataItem("7", "CenterCenter", DataItemType.String));
-                    retur.Add(new DataItem("8", "CenterBottom", DataItemType.String));
-                    retur.Add(new DataItem("12", "RightTop", DataItemType.String));
-                    retur.Add(new DataItem("13", "RightCenter", DataItemType.String));
-                    retur.Add(new DataItem("14", "RightBottom", DataItemType.String));
+                    retur.Add(new DataItem("0", "LeftTop", DataItemType.Resource));
+                    retur.Add(new DataItem("1", "LeftCenter", DataItemType.Resource));
+                    retur.Add(new DataItem("2", "LeftBottom", DataItemType.Resource));
+                    retur.Add(new DataItem("6", "CenterTop", DataItemType.Resource));
+                    retur.Add(new DataItem("7", "CenterCenter", DataItemType.Resource));
+                    retur.Add(new DataItem("8", "CenterBottom", DataItemType.Resource));
+                    retur.Add(new DataItem("12", "RightTop", DataItemType.Resource));
+                    retur.Add(new DataItem("13", "RightCenter", DataItemType.Resource));
+                    retur.Add(new DataItem("14", "RightBottom", DataItemType.Resource));
                     break;
                 case "FillModes":
-                    retur.Add(new DataItem("0", "Not Filled", DataItemType.String));
-                    retur.Add(new DataItem("1", "Filled", DataItemType.String));
-                    retur.Add(new DataItem("2", "Outlined", DataItemType.String));
+                    retur.Add(new DataItem("0", "Not Filled", DataItemType.Resource));
+                    retur.Add(new DataItem("1", "Filled", DataItemType.Resource));
+                    retur.Add(new DataItem("2", "Outlined", DataItemType.Resource));
                     break;
                 case "LineStyles":
                     foreach (LineStyle l in app.ActiveDesignFile.LineStyles)
                     {
-                        retur.Add(new DataItem(l.Number.ToString(), l.Name, DataItemType.String));
+                        retur.Add(new DataItem(l.Number.ToString(), l.Name, DataItemType.Resource));
                     }
                     break;
                 case "Fonts":
@@ -938,11 +939,11 @@ namespace Map.Host.Connect.Common
                         {
                             // The "[MS] " prefix marks fonts of the program's own type apart from
                             // other fonts that have the same name.
-                            retur.Add(new DataItem(f.ID.ToString(), "[MS] " + f.Name, DataItemType.String));
+                            retur.Add(new DataItem(f.ID.ToString(), "[MS] " + f.Name, DataItemType.Resource));
                         }
                         else
                         {
-                            retur.Add(new DataItem(f.ID.ToString(), f.Name, DataItemType.String));
+                            retur.Add(new DataItem(f.ID.ToString(), f.Name, DataItemType.Resource));
                         }
                     }
                     break;
@@ -953,13 +954,13 @@ namespace Map.Host.Connect.Common
                     DgnLibIterator libs = new DgnLibIterator(DgnLibSelector.fs_dgnlib);
                     foreach (DgnTextStyle t in tsc)
                     {
-                        retur.Add(new DataItem(t.Id.ToString(), t.Name, DataItemType.String));
+                        retur.Add(new DataItem(t.Id.ToString(), t.Name, DataItemType.Resource));
                     }
                     foreach (DgnFile f in libs)
                     {
                         foreach (DgnTextStyle t in f.GetTextStyles())
                         {
-                            retur.Add(new DataItem(t.Id.ToString(), t.Name, DataItemType.String));
+                            retur.Add(new DataItem(t.Id.ToString(), t.Name, DataItemType.Resource));
                         }
                     }
                     break;
@@ -968,7 +969,7 @@ namespace Map.Host.Connect.Common
                     for (int i = 0; i < 32; i++)
                     {
                         string s = i.ToString();
-                        retur.Add(new DataItem(s, s, DataItemType.String));
+                        retur.Add(new DataItem(s, s, DataItemType.Resource));
                     }
                     break;
                 default:
@@ -1001,11 +1002,11 @@ namespace Map.Host.Connect.Common
 			Geometry geom = new Point(0, 0);
 			geom.HostElement = e.Data;
 			geom.NativeID = e.Data.ID.ToString();
-			if (e.Filter == DataItemType.Point)
+			if (e.Filter == DataItemType.Data)
 			{
 				geom.GetXml();
 			}
-			else if (e.Filter == DataItemType.DataString)
+			else if (e.Filter == DataItemType.XData)
 			{
 				geom.GetXData();
 			}
@@ -1020,10 +1021,10 @@ namespace Map.Host.Connect.Common
             switch (fillMode)
             {
                 case FillModeEnum.NotFilled:
-                    return MsdFillMode.Filled;
-                case FillModeEnum.Filled:
                     return MsdFillMode.NotFilled;
-                case FillModeEnum.Outlined:
+                case FillModeEnum.Filled:
+                    return MsdFillMode.Filled;
+                case FillModeEnum.OutLined:
                     return MsdFillMode.Outlined;
                 default:
                     return MsdFillMode.NotFilled;
@@ -1047,7 +1048,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception e)
             {
-                WriteMessage(e.Message, e.StackTrace, MessagePriority.error);
+                WriteMessage(e.Message, e.StackTrace, MessagePriority.High);
             }
             return null;
         }
@@ -1074,7 +1075,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception e)
             {
-                WriteMessage(e.Message, e.StackTrace, MessagePriority.error);
+                WriteMessage(e.Message, e.StackTrace, MessagePriority.High);
             }
             return null;
         }
@@ -1106,7 +1107,7 @@ namespace Map.Host.Connect.Common
                 }
                 catch (Exception e)
                 {
-                    WriteMessage(e.Message, e.StackTrace, MessagePriority.error);
+                    WriteMessage(e.Message, e.StackTrace, MessagePriority.High);
                 }
                 return null;
             }

@@ -5,6 +5,7 @@ namespace Map.Host.Connect.Common
     using System.Linq;
     using System.Text;
     using System.Xml;
+    using GML.Connect;
 
     public partial class Model : IModel
     {
@@ -30,7 +31,7 @@ namespace Map.Host.Connect.Common
 
         private double bufferDistance = 2;
 
-        private GeoAPI.Operations.Buffer.EndCapStyle bufferStyle = GeoAPI.Operations.Buffer.EndCapStyle.Round;
+        private NetTopologySuite.Operation.Buffer.EndCapStyle bufferStyle = NetTopologySuite.Operation.Buffer.EndCapStyle.Round;
 
         private string selectLevel = "";
 
@@ -76,7 +77,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 
@@ -146,13 +147,13 @@ namespace Map.Host.Connect.Common
 
         /// <summary>
         /// The buffer settings are stored in fields because the located line arrives later, in
-        /// le_LineLocated. The host enum is converted to the GeoAPI enum by member name, so both
+        /// le_LineLocated. The host enum is converted to the NetTopologySuite enum by member name, so both
         /// enums must keep matching names.
         /// </summary>
         public void CreateBufferFromElement(double distance, EndCapStyle endCapStyle)
         {
             this.bufferDistance = distance;
-            this.bufferStyle = (GeoAPI.Operations.Buffer.EndCapStyle)Enum.Parse(typeof(GeoAPI.Operations.Buffer.EndCapStyle), endCapStyle.ToString());
+            this.bufferStyle = (NetTopologySuite.Operation.Buffer.EndCapStyle)Enum.Parse(typeof(NetTopologySuite.Operation.Buffer.EndCapStyle), endCapStyle.ToString());
             LocateLine le = new LocateLine(App);
             le.LineLocated += new LocateLine.LineLocatedEventHandler(le_LineLocated);
             App.CommandState.StartLocate(le);
@@ -171,7 +172,7 @@ namespace Map.Host.Connect.Common
 
             foreach (Bentley.Interop.MicroStationDGN.Point3d point in line.GetVertices())
             {
-                coordinates.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+                coordinates.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
             }
 
             var buffer = new NetTopologySuite.Geometries.LineString(coordinates.ToArray()).Buffer(bufferDistance, bufferStyle);
@@ -179,13 +180,9 @@ namespace Map.Host.Connect.Common
             List<Bentley.Interop.MicroStationDGN.Point3d> pointsFromBuffer = new List<Bentley.Interop.MicroStationDGN.Point3d>();
             foreach (var item in buffer.Coordinates)
             {
-                // Buffer output from NetTopologySuite can carry NaN for Z. It is set to 0 before
-                // conversion to MicroStation points.
-                if (double.IsNaN(item.Z))
-                {
-                    item.Z = 0;
-                }
-                pointsFromBuffer.Add(this.App.Point3dFromXYZ(item.X, item.Y, item.Z));
+                // Buffer output from NetTopologySuite carries no Z (NaN). It becomes 0 in the
+                // MicroStation points.
+                pointsFromBuffer.Add(this.App.Point3dFromXYZ(item.X, item.Y, double.IsNaN(item.Z) ? 0 : item.Z));
             }
 
             Bentley.Interop.MicroStationDGN.Point3d[] points = pointsFromBuffer.ToArray();
@@ -229,7 +226,7 @@ namespace Map.Host.Connect.Common
 
             foreach (Bentley.Interop.MicroStationDGN.Point3d point in line.GetVertices())
             {
-                coordinates.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+                coordinates.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
             }
 
             return new NetTopologySuite.Geometries.LineString(coordinates.ToArray());
@@ -239,11 +236,11 @@ namespace Map.Host.Connect.Common
         {
             var shape = element.AsShapeElement();
 
-            List<GeoAPI.Geometries.ICoordinate> coordinates = new List<GeoAPI.Geometries.ICoordinate>();
+            List<NetTopologySuite.Geometries.Coordinate> coordinates = new List<NetTopologySuite.Geometries.Coordinate>();
 
             foreach (Bentley.Interop.MicroStationDGN.Point3d point in shape.GetVertices())
             {
-                coordinates.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+                coordinates.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
             }
 
             return new NetTopologySuite.Geometries.Polygon(new NetTopologySuite.Geometries.LinearRing(coordinates.ToArray()));
@@ -259,7 +256,7 @@ namespace Map.Host.Connect.Common
             var complexShapeElement = element.AsComplexShapeElement();
             var subElements = complexShapeElement.GetSubElements();
 
-            List<GeoAPI.Geometries.ICoordinate> coordinates = new List<GeoAPI.Geometries.ICoordinate>();
+            List<NetTopologySuite.Geometries.Coordinate> coordinates = new List<NetTopologySuite.Geometries.Coordinate>();
 
             foreach (Bentley.Interop.MicroStationDGN.Element subElement in subElements.BuildArrayFromContents())
             {
@@ -267,28 +264,28 @@ namespace Map.Host.Connect.Common
                 {
                     foreach (Bentley.Interop.MicroStationDGN.Point3d point in subElement.AsLineElement().GetVertices())
                     {
-                        coordinates.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+                        coordinates.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
                     }
                 }
                 else if (subElement.IsBsplineCurveElement())
                 {
                     foreach (Bentley.Interop.MicroStationDGN.Point3d point in subElement.AsBsplineCurveElement().ExtractBsplineCurve().GetPoles())
                     {
-                        coordinates.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+                        coordinates.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
                     }
                 }
                 else if (subElement.IsCurveElement())
                 {
                     foreach (Bentley.Interop.MicroStationDGN.Point3d point in subElement.AsCurveElement().GetVertices())
                     {
-                        coordinates.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+                        coordinates.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
                     }
                 }
                 else if (subElement.IsArcElement())
                 {
                     foreach (Bentley.Interop.MicroStationDGN.Point3d point in subElement.AsArcElement().ConstructVertexList(0.1))
                     {
-                        coordinates.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+                        coordinates.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
                     }
                 }
                 else
@@ -323,7 +320,7 @@ namespace Map.Host.Connect.Common
             var cellElement = element.AsCellElement();
             var subElements = cellElement.GetSubElements();
 
-            var holes = new List<GeoAPI.Geometries.ILinearRing>();
+            var holes = new List<NetTopologySuite.Geometries.LinearRing>();
             NetTopologySuite.Geometries.LinearRing shell = null;
 
             foreach (Bentley.Interop.MicroStationDGN.Element subElement in subElements.BuildArrayFromContents())
@@ -332,11 +329,11 @@ namespace Map.Host.Connect.Common
                 {
                     var shapeElement = subElement.AsShapeElement();
 
-                    List<GeoAPI.Geometries.ICoordinate> coordinates = new List<GeoAPI.Geometries.ICoordinate>();
+                    List<NetTopologySuite.Geometries.Coordinate> coordinates = new List<NetTopologySuite.Geometries.Coordinate>();
 
                     foreach (Bentley.Interop.MicroStationDGN.Point3d point in shapeElement.GetVertices())
                     {
-                        coordinates.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+                        coordinates.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
                     }
 
                     if (shapeElement.IsHole)
@@ -353,7 +350,7 @@ namespace Map.Host.Connect.Common
                     var shapeElement = subElement.AsComplexShapeElement();
                     var complexSubElements = shapeElement.GetSubElements();
 
-                    List<GeoAPI.Geometries.ICoordinate> coordinates = new List<GeoAPI.Geometries.ICoordinate>();
+                    List<NetTopologySuite.Geometries.Coordinate> coordinates = new List<NetTopologySuite.Geometries.Coordinate>();
 
                     foreach (Bentley.Interop.MicroStationDGN.Element complexSubElement in complexSubElements.BuildArrayFromContents())
                     {
@@ -361,7 +358,7 @@ namespace Map.Host.Connect.Common
                         {
                             foreach (Bentley.Interop.MicroStationDGN.Point3d point in complexSubElement.AsLineElement().GetVertices())
                             {
-                                coordinates.Add(new NetTopologySuite.Geometries.Coordinate(point.X, point.Y, point.Z));
+                                coordinates.Add(new NetTopologySuite.Geometries.CoordinateZ(point.X, point.Y, point.Z));
                             }
                         }
                     }
@@ -439,7 +436,7 @@ namespace Map.Host.Connect.Common
             {
                 Bentley.Interop.MicroStationDGN.Element item = elementsToTest[i];
 
-                this.parentHost.WriteMessage("Test for intersection " + (i + 1).ToString() + " / " + elementsToTest.Count.ToString(), "", MessagePriority.VERBOSE);
+                this.parentHost.WriteMessage("Test for intersection " + (i + 1).ToString() + " / " + elementsToTest.Count.ToString(), "", MessagePriority.None);
 
                 NetTopologySuite.Geometries.Polygon polygon = null;
 
@@ -541,7 +538,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 
@@ -579,7 +576,7 @@ namespace Map.Host.Connect.Common
         /// </summary>
         private IDataItem ReadXml(XmlNode node)
         {
-            IDataItem item = new DataItem(node.Name, "", DataItemType.STRING);
+            IDataItem item = new DataItem(node.Name, "", DataItemType.Data);
 
             foreach (XmlNode child in node.ChildNodes)
             {
@@ -602,7 +599,7 @@ namespace Map.Host.Connect.Common
         /// The given geometry is always the subject: final.Contains(polygon), not the reverse.
         /// Unknown operations return false.
         /// </summary>
-        private bool TestForGeometryOperation(GeoAPI.Geometries.IGeometry final, NetTopologySuite.Geometries.Polygon polygon, GeometryOperation geometryOperation)
+        private bool TestForGeometryOperation(NetTopologySuite.Geometries.Geometry final, NetTopologySuite.Geometries.Polygon polygon, GeometryOperation geometryOperation)
         {
             switch (geometryOperation)
             {
@@ -697,7 +694,7 @@ namespace Map.Host.Connect.Common
         /// each interior ring marked as a hole. A polygon without holes stays a single shape. Both
         /// get the level, by-level colour and 50% transparency.
         /// </summary>
-        private Bentley.Interop.MicroStationDGN.Element NewPolygon(GeoAPI.Geometries.IPolygon polygon, Bentley.Interop.MicroStationDGN.Level level)
+        private Bentley.Interop.MicroStationDGN.Element NewPolygon(NetTopologySuite.Geometries.Polygon polygon, Bentley.Interop.MicroStationDGN.Level level)
         {
             Bentley.Interop.MicroStationDGN.Element ele = CreatePolygon(polygon.ExteriorRing);
 
@@ -705,7 +702,7 @@ namespace Map.Host.Connect.Common
             {
                 List<Bentley.Interop.MicroStationDGN.Element> eles = new List<Bentley.Interop.MicroStationDGN.Element>();
                 eles.Add(ele);
-                foreach (GeoAPI.Geometries.ILineString ring in polygon.InteriorRings)
+                foreach (NetTopologySuite.Geometries.LineString ring in polygon.InteriorRings)
                 {
                     Bentley.Interop.MicroStationDGN.Element hole = CreatePolygon(ring);
 
@@ -741,7 +738,7 @@ namespace Map.Host.Connect.Common
         /// <summary>
         /// NaN Z values are set to 0 in place on the source coordinates before conversion.
         /// </summary>
-        private Bentley.Interop.MicroStationDGN.Element CreatePolygon(GeoAPI.Geometries.ILineString geometry)
+        private Bentley.Interop.MicroStationDGN.Element CreatePolygon(NetTopologySuite.Geometries.LineString geometry)
         {
             Bentley.Interop.MicroStationDGN.Element ele = null;
 
@@ -766,12 +763,8 @@ namespace Map.Host.Connect.Common
                     List<Bentley.Interop.MicroStationDGN.Point3d> partPoints = new List<Bentley.Interop.MicroStationDGN.Point3d>();
                     while (count < 5000 && i < geometry.Coordinates.Count())
                     {
-                        GeoAPI.Geometries.ICoordinate point = geometry.Coordinates[i];
-                        if (double.IsNaN(point.Z))
-                        {
-                            point.Z = 0;
-                        }
-                        partPoints.Add(App.Point3dFromXYZ(point.X, point.Y, point.Z));
+                        NetTopologySuite.Geometries.Coordinate point = geometry.Coordinates[i];
+                        partPoints.Add(App.Point3dFromXYZ(point.X, point.Y, double.IsNaN(point.Z) ? 0 : point.Z));
                         i++;
                         count++;
                     }
@@ -793,13 +786,9 @@ namespace Map.Host.Connect.Common
             }
             else
             {
-                foreach (GeoAPI.Geometries.ICoordinate point in geometry.Coordinates)
+                foreach (NetTopologySuite.Geometries.Coordinate point in geometry.Coordinates)
                 {
-                    if (double.IsNaN(point.Z))
-                    {
-                        point.Z = 0;
-                    }
-                    points.Add(App.Point3dFromXYZ(point.X, point.Y, point.Z));
+                    points.Add(App.Point3dFromXYZ(point.X, point.Y, double.IsNaN(point.Z) ? 0 : point.Z));
                 }
 
                 Bentley.Interop.MicroStationDGN.Point3d[] inputPoints = points.ToArray();
@@ -831,7 +820,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 
@@ -869,7 +858,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 
@@ -941,7 +930,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
             return this.parentHost.CoordinateSystems[0];
         }
@@ -1003,8 +992,8 @@ namespace Map.Host.Connect.Common
         {
             if (Error != null)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
-                Error(this, new HModelErrorEventArgs(geometry, message, MessagePriority.FAILURE));
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
+                Error(this, new HModelErrorEventArgs(geometry, message, MessagePriority.High));
             }
         }
 
@@ -1054,35 +1043,35 @@ namespace Map.Host.Connect.Common
 
             switch (geometry.Type)
             {
-                case GeometryType.POINT:
+                case GeometryType.Point:
                     element = AddPoint(geometry, feature);
                     break;
 
-                case GeometryType.LINE:
+                case GeometryType.Line:
                     element = AddLine(geometry, feature);
                     break;
 
-                case GeometryType.MULTILINE:
+                case GeometryType.MultiLine:
                     this.AddMultiLine(geometry, feature);
                     break;
 
-                case GeometryType.POLYGON:
+                case GeometryType.Polygon:
                     element = AddPolygon(geometry, feature);
                     break;
 
-                case GeometryType.MULTIPOLYGON:
+                case GeometryType.MultiPolygon:
                     this.AddMultiPolygon(geometry, feature);
                     break;
 
-                case GeometryType.CURVE:
+                case GeometryType.Curve:
                     element = AddCurve(geometry, feature);
                     break;
 
-                case GeometryType.SHAPE:
+                case GeometryType.Shape:
                     element = CreateShape(geometry as IShape, feature);
                     break;
 
-                case GeometryType.ANNOTATION:
+                case GeometryType.Annotation:
                     var anno = geometry as IAnnotation;
                     // Rotation arrives in degrees and is stored in radians. For example, 90
                     // becomes π/2.
@@ -1115,12 +1104,12 @@ namespace Map.Host.Connect.Common
             {
                 switch (geometry.Data.DataType)
                 {
-                    case DataItemType.MULTI:
+                    case DataItemType.TagSet:
                         element.Rewrite();
                         AddTags(element, geometry.Data, feature);
                         break;
 
-                    case DataItemType.DB_INFO:
+                    case DataItemType.DatabaseLink:
                         int col = 0;
                         int row = 0;
                         if (int.TryParse(geometry.Data.Name, out col) && int.TryParse(geometry.Data.Content, out row))
@@ -1133,7 +1122,7 @@ namespace Map.Host.Connect.Common
                             }
                             catch (Exception ex)
                             {
-                                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
                             }
                         }
                         break;
@@ -1203,7 +1192,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 
@@ -1233,7 +1222,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 
@@ -1262,7 +1251,7 @@ namespace Map.Host.Connect.Common
                 {
                     switch (annotation.AnnotationType)
                     {
-                        case AnnotationContractType.PLACED:
+                        case AnnotationContractType.Text:
 
                             var ele = AddAnnotation(annotation, feature);
                             if (ele != null)
@@ -1271,7 +1260,7 @@ namespace Map.Host.Connect.Common
                             }
                             break;
 
-                        case AnnotationContractType.LINKED:
+                        case AnnotationContractType.Tag:
                             if (element != null)
                             {
                                 var geofeature = geometry.GeometryFeature as Feature;
@@ -1345,8 +1334,8 @@ namespace Map.Host.Connect.Common
                         // for the code below.
                         if (Error != null)
                         {
-                            this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
-                            this.Error(this, new HModelErrorEventArgs(geometry, "Error creating cell: '" + f.CellName + "'", MessagePriority.FAILURE));
+                            this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
+                            this.Error(this, new HModelErrorEventArgs(geometry, "Error creating cell: '" + f.CellName + "'", MessagePriority.High));
                             return null;
                         }
                     }
@@ -1398,10 +1387,10 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
                 if (Error != null)
                 {
-                    this.Error(this, new HModelErrorEventArgs(geometry, ex.Message, MessagePriority.FAILURE));
+                    this.Error(this, new HModelErrorEventArgs(geometry, ex.Message, MessagePriority.High));
                 }
             }
             return null;
@@ -1521,10 +1510,10 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
                 if (Error != null)
                 {
-                    this.Error(this, new HModelErrorEventArgs(geometry, ex.Message, MessagePriority.FAILURE));
+                    this.Error(this, new HModelErrorEventArgs(geometry, ex.Message, MessagePriority.High));
                 }
             }
             return null;
@@ -1691,8 +1680,8 @@ namespace Map.Host.Connect.Common
                             // for the code below.
                             if (Error != null)
                             {
-                                this.Error(this, new HModelErrorEventArgs(geometry, "Error creating line", MessagePriority.FAILURE));
-                                parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                                this.Error(this, new HModelErrorEventArgs(geometry, "Error creating line", MessagePriority.High));
+                                parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
                                 return null;
                             }
                         }
@@ -1743,10 +1732,10 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
                 if (Error != null)
                 {
-                    this.Error(this, new HModelErrorEventArgs(geometry, ex.Message, MessagePriority.FAILURE));
+                    this.Error(this, new HModelErrorEventArgs(geometry, ex.Message, MessagePriority.High));
                 }
             }
             return null;
@@ -1962,7 +1951,7 @@ namespace Map.Host.Connect.Common
 
                         name.Apply(ss);
 
-                        if (f.FillMode == FillModeEnum.Opaque || f.FillMode == FillModeEnum.Tiled)
+                        if (f.FillMode == FillModeEnum.Filled || f.FillMode == FillModeEnum.OutLined)
                         {
                             ss.AddSolidFill((uint)f.ElementFillColor, false);
                         }
@@ -1999,7 +1988,7 @@ namespace Map.Host.Connect.Common
                         }
                         catch
                         {
-                            pnt = new Bentley.Interop.MicroStationDGN.Point3d() { X = geometry.BoundingBox.High.X - geometry.BoundingBox.Low.X, Y = geometry.BoundingBox.High.Y - geometry.BoundingBox.Low.Y, Z = 0 };
+                            pnt = new Bentley.Interop.MicroStationDGN.Point3d() { X = (geometry.BoundingBox.High.X + geometry.BoundingBox.Low.X) / 2, Y = (geometry.BoundingBox.High.Y + geometry.BoundingBox.Low.Y) / 2, Z = 0 };
                         }
                     }
 
@@ -2014,10 +2003,10 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
                 if (Error != null)
                 {
-                    this.Error(this, new HModelErrorEventArgs(geometry, ex.Message, MessagePriority.FAILURE));
+                    this.Error(this, new HModelErrorEventArgs(geometry, ex.Message, MessagePriority.High));
                 }
             }
             return null;
@@ -2065,7 +2054,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 
@@ -2134,7 +2123,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 
@@ -2226,7 +2215,7 @@ namespace Map.Host.Connect.Common
                         }
                     }
 
-                    pgProps.Justification = feature.TextJustification;
+                    pgProps.Justification = (Bentley.DgnPlatformNET.TextElementJustification)feature.TextJustification;
 
                     // The annotation scale is applied to the text only while the annotation-scale
                     // lock is on.
@@ -2268,7 +2257,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
             return null;
         }
@@ -2356,7 +2345,7 @@ namespace Map.Host.Connect.Common
 
                         name.Apply(complexShapeElement);
 
-                        if (f.FillMode == FillModeEnum.Opaque || f.FillMode == FillModeEnum.Tiled)
+                        if (f.FillMode == FillModeEnum.Filled || f.FillMode == FillModeEnum.OutLined)
                         {
                             complexShapeElement.AddSolidFill((uint)f.ElementFillColor, false);
                         }
@@ -2370,7 +2359,7 @@ namespace Map.Host.Connect.Common
                             patternParams.Style = (uint)f.LineStyle.Number;
                             complexShapeElement.AddPattern(patternParams, null, 0);
                         }
-                        else if (f.PatternMode == PatternModeEnum.Single)
+                        else if (f.PatternMode == PatternModeEnum.Hatch)
                         {
                             Bentley.DgnPlatformNET.PatternParams patternParams = new Bentley.DgnPlatformNET.PatternParams();
                             patternParams.PrimaryAngle = f.Angle * Math.PI / 180;
@@ -2380,7 +2369,7 @@ namespace Map.Host.Connect.Common
                             patternParams.Style = (uint)f.LineStyle.Number;
                             complexShapeElement.AddPattern(patternParams, null, 0);
                         }
-                        else if (f.PatternMode == PatternModeEnum.Double)
+                        else if (f.PatternMode == PatternModeEnum.Crosshatch)
                         {
                             Bentley.DgnPlatformNET.PatternParams patternParams = new Bentley.DgnPlatformNET.PatternParams();
                             patternParams.PrimaryAngle = f.Angle * Math.PI / 180;
@@ -2411,7 +2400,7 @@ namespace Map.Host.Connect.Common
 
                         name.Apply(shapeElement);
 
-                        if (f.FillMode == FillModeEnum.Opaque || f.FillMode == FillModeEnum.Tiled)
+                        if (f.FillMode == FillModeEnum.Filled || f.FillMode == FillModeEnum.OutLined)
                         {
                             shapeElement.AddSolidFill((uint)f.ElementFillColor, false);
                         }
@@ -2427,7 +2416,7 @@ namespace Map.Host.Connect.Common
                             patternParams.Scale = f.CellScale * modelInfo.UorPerMeter;
                             shapeElement.AddPattern(patternParams, null, 0);
                         }
-                        else if (f.PatternMode == PatternModeEnum.Single)
+                        else if (f.PatternMode == PatternModeEnum.Hatch)
                         {
                             Bentley.DgnPlatformNET.PatternParams patternParams = new Bentley.DgnPlatformNET.PatternParams();
                             patternParams.PrimaryAngle = f.Angle * Math.PI / 180;
@@ -2437,7 +2426,7 @@ namespace Map.Host.Connect.Common
                             patternParams.Style = (uint)f.LineStyle.Number;
                             shapeElement.AddPattern(patternParams, null, 0);
                         }
-                        else if (f.PatternMode == PatternModeEnum.Double)
+                        else if (f.PatternMode == PatternModeEnum.Crosshatch)
                         {
                             Bentley.DgnPlatformNET.PatternParams patternParams = new Bentley.DgnPlatformNET.PatternParams();
                             patternParams.PrimaryAngle = f.Angle * Math.PI / 180;
@@ -2459,7 +2448,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
             return null;
         }
@@ -2637,7 +2626,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
             return null;
         }
@@ -2778,7 +2767,7 @@ namespace Map.Host.Connect.Common
                                 {
                                     foreach (Bentley.Interop.MicroStationDGN.TagElement tag in element.GetTags())
                                     {
-                                        Annotation annotation = new Annotation() { AnnotationType = AnnotationContractType.LINKED, Name = tag.TagDefinitionName };
+                                        Annotation annotation = new Annotation() { AnnotationType = AnnotationContractType.Tag, Name = tag.TagDefinitionName };
 
                                         // Double tag values are formatted with '.' as the decimal
                                         // separator so the text does not depend on the current
@@ -2802,7 +2791,7 @@ namespace Map.Host.Connect.Common
                                         geo.Geometries.Add(annotation);
                                     }
 
-                                    IDataItem item = new DataItem("Tags", "", DataItemType.MULTI);
+                                    IDataItem item = new DataItem("Tags", "", DataItemType.TagSet);
                                     foreach (Bentley.Interop.MicroStationDGN.TagElement te in element.GetTags())
                                     {
                                         item.Data.Add(new DataItem(te));
@@ -2820,16 +2809,16 @@ namespace Map.Host.Connect.Common
                                         if (element.HasAnyDatabaseLinks(default(Bentley.Interop.MicroStationDGN.MsdDatabaseLinkage)))
                                         {
                                             var databaseLinkages = element.GetDatabaseLinks(default(Bentley.Interop.MicroStationDGN.MsdDatabaseLinkage));
-                                            IDataItem item = new DataItem("Links", "", DataItemType.STRING);
+                                            IDataItem item = new DataItem("Links", "", DataItemType.Data);
                                             foreach (Bentley.Interop.MicroStationDGN.DatabaseLink te in databaseLinkages)
                                             {
                                                 if (te.IsInformation)
                                                 {
-                                                    item.Data.Add(new DataItem(te.EntityNumber.ToString(), te.Mslink.ToString(), DataItemType.DB_INFO));
+                                                    item.Data.Add(new DataItem(te.EntityNumber.ToString(), te.Mslink.ToString(), DataItemType.DatabaseLink));
                                                 }
                                                 else
                                                 {
-                                                    item.Data.Add(new DataItem(te.EntityNumber.ToString(), te.Mslink.ToString(), DataItemType.DB_PARENTID));
+                                                    item.Data.Add(new DataItem(te.EntityNumber.ToString(), te.Mslink.ToString(), DataItemType.FeatureLink));
                                                 }
                                             }
                                             geo.Data = item;
@@ -2851,7 +2840,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
 
             return list;
@@ -2980,7 +2969,7 @@ namespace Map.Host.Connect.Common
                             {
                                 foreach (Bentley.Interop.MicroStationDGN.TagElement tag in element.GetTags())
                                 {
-                                    Annotation annotation = new Annotation() { AnnotationType = AnnotationContractType.LINKED, Name = tag.TagDefinitionName };
+                                    Annotation annotation = new Annotation() { AnnotationType = AnnotationContractType.Tag, Name = tag.TagDefinitionName };
 
                                     if (tag.Value == null)
                                     {
@@ -3001,7 +2990,7 @@ namespace Map.Host.Connect.Common
                                     geo.Geometries.Add(annotation);
                                 }
 
-                                IDataItem item = new DataItem("Tags", "", DataItemType.MULTI);
+                                IDataItem item = new DataItem("Tags", "", DataItemType.TagSet);
                                 foreach (Bentley.Interop.MicroStationDGN.TagElement te in element.GetTags())
                                 {
                                     item.Data.Add(new DataItem(te));
@@ -3052,7 +3041,7 @@ namespace Map.Host.Connect.Common
 
                 foreach (IGeometry g in geometries)
                 {
-                    if (g.Type == GeometryType.SHAPE)
+                    if (g.Type == GeometryType.Shape)
                     {
                         IShape shape = g as IShape;
                         List<Bentley.Interop.MicroStationDGN.Point3d> points = new List<Bentley.Interop.MicroStationDGN.Point3d>();
@@ -3139,7 +3128,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 
@@ -3174,7 +3163,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
             return false;
         }
@@ -3242,7 +3231,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 
@@ -3290,7 +3279,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 
@@ -3326,7 +3315,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
 
@@ -3334,7 +3323,7 @@ namespace Map.Host.Connect.Common
 
         public void SelectGeometry(IGeometry geometry)
         {
-            if (geometry.Type == GeometryType.POINT)
+            if (geometry.Type == GeometryType.Point)
             {
                 Point point = geometry as Point;
                 HostModel.SelectElement(point.HostElement, true);
@@ -3409,7 +3398,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                this.parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
             return null;
         }
@@ -3479,7 +3468,7 @@ namespace Map.Host.Connect.Common
                             {
                                 if (bEle.HasAnyTags)
                                 {
-                                    IDataItem item = new DataItem("Tags", "", DataItemType.MULTI);
+                                    IDataItem item = new DataItem("Tags", "", DataItemType.TagSet);
                                     foreach (Bentley.Interop.MicroStationDGN.TagElement te in bEle.GetTags())
                                     {
                                         item.Data.Add(new DataItem(te));
@@ -3496,7 +3485,7 @@ namespace Map.Host.Connect.Common
                         Bentley.Interop.MicroStationDGN.TextElement textElement = element.AsTextElement();
                         Annotation annotation = new Annotation();
                         annotation.Content = textElement.Text;
-                        annotation.AnnotationType = AnnotationContractType.PLACED;
+                        annotation.AnnotationType = AnnotationContractType.Text;
                         Bentley.Interop.MicroStationDGN.Point3d origin = textElement.Origin;
                         annotation.Origin = new Point(origin.X, origin.Y);
                         list.Add(annotation);
@@ -3513,7 +3502,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
 
             return list;
@@ -3532,44 +3521,44 @@ namespace Map.Host.Connect.Common
             {
                 switch (item)
                 {
-                    case GeometryType.LINE:
+                    case GeometryType.Line:
                         crit.IncludeType(Bentley.Interop.MicroStationDGN.MsdElementType.msdElementTypeLine);
                         crit.IncludeType(Bentley.Interop.MicroStationDGN.MsdElementType.msdElementTypeLineString);
                         break;
 
-                    case GeometryType.MULTILINE:
+                    case GeometryType.MultiLine:
                         crit.IncludeType(Bentley.Interop.MicroStationDGN.MsdElementType.msdElementTypeLine);
                         crit.IncludeType(Bentley.Interop.MicroStationDGN.MsdElementType.msdElementTypeLineString);
                         break;
 
-                    case GeometryType.POINT:
+                    case GeometryType.Point:
                         crit.IncludeType(Bentley.Interop.MicroStationDGN.MsdElementType.msdElementTypeCellHeader);
                         crit.IncludeType(Bentley.Interop.MicroStationDGN.MsdElementType.msdElementTypeSharedCell);
                         break;
 
-                    case GeometryType.SHAPE:
+                    case GeometryType.Shape:
                         crit.IncludeType(Bentley.Interop.MicroStationDGN.MsdElementType.msdElementTypeShape);
                         break;
 
-                    case GeometryType.POLYGON:
+                    case GeometryType.Polygon:
                         crit.IncludeType(Bentley.Interop.MicroStationDGN.MsdElementType.msdElementTypeSharedCell);
                         crit.IncludeType(Bentley.Interop.MicroStationDGN.MsdElementType.msdElementTypeShape);
                         break;
 
-                    case GeometryType.MULTIPOLYGON:
+                    case GeometryType.MultiPolygon:
                         crit.IncludeType(Bentley.Interop.MicroStationDGN.MsdElementType.msdElementTypeSharedCell);
                         crit.IncludeType(Bentley.Interop.MicroStationDGN.MsdElementType.msdElementTypeShape);
                         break;
 
-                    case GeometryType.ANNOTATION:
+                    case GeometryType.Annotation:
                         crit.IncludeType(Bentley.Interop.MicroStationDGN.MsdElementType.msdElementTypeText);
                         break;
 
-                    case GeometryType.RASTER:
+                    case GeometryType.Tag:
                         crit.IncludeType(Bentley.Interop.MicroStationDGN.MsdElementType.msdElementTypeTag);
                         break;
 
-                    case GeometryType.UNKNOWN:
+                    case GeometryType.Data:
                         crit.IncludeOnlyUserAttribute(UserAttributeId);
                         break;
                 }
@@ -3619,7 +3608,7 @@ namespace Map.Host.Connect.Common
                             {
                                 if (bEle.HasAnyTags)
                                 {
-                                    IDataItem item = new DataItem("Tags", "", DataItemType.MULTI);
+                                    IDataItem item = new DataItem("Tags", "", DataItemType.TagSet);
                                     foreach (Bentley.Interop.MicroStationDGN.TagElement te in bEle.GetTags())
                                     {
                                         item.Data.Add(new DataItem(te));
@@ -3643,7 +3632,7 @@ namespace Map.Host.Connect.Common
                                 {
                                     // Unlike the reader in GetSelectedElements, the MSLINK goes
                                     // into Name and the entity number into Content here.
-                                    point.Data = new DataItem(db.Mslink.ToString(), db.EntityNumber.ToString(), DataItemType.DB_INFO);
+                                    point.Data = new DataItem(db.Mslink.ToString(), db.EntityNumber.ToString(), DataItemType.DatabaseLink);
                                     break;
                                 }
                             }
@@ -3653,7 +3642,7 @@ namespace Map.Host.Connect.Common
                         {
                             foreach (Bentley.Interop.MicroStationDGN.TagElement tag in cell.GetTags())
                             {
-                                var annotation = new Annotation() { AnnotationType = AnnotationContractType.LINKED, Name = tag.TagDefinitionName };
+                                var annotation = new Annotation() { AnnotationType = AnnotationContractType.Tag, Name = tag.TagDefinitionName };
                                 if (tag.Value == null)
                                 {
                                     annotation.Content = "";
@@ -3687,7 +3676,7 @@ namespace Map.Host.Connect.Common
             }
             catch (Exception ex)
             {
-                parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.FAILURE);
+                parentHost.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
 
             return list;

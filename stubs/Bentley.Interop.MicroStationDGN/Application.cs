@@ -20,8 +20,12 @@ namespace Bentley.Interop.MicroStationDGN
 
 		public Application() : this(Path.Combine(Path.GetTempPath(), "untitled.dgn")) { }
 
+		/// <summary>The application created last: the one MicroStation session of this process.</summary>
+		internal static Application Latest { get; private set; }
+
 		public Application(string designFile)
 		{
+			Latest = this;
 			MessageCenter = new MessageCenter();
 			ActiveWorkspace = new Workspace();
 			CommandState = new CommandState(this);

@@ -15,8 +15,8 @@ namespace Bentley.Interop.MicroStationDGN
 		internal readonly List<Element> Elements = new List<Element>();
 		readonly List<Element> selection = new List<Element>();
 		SheetDefinition sheet = new SheetDefinition { AnnotationScaleFactor = 1 };
-		static int nextHandle;
-		readonly int handle = ++nextHandle;
+		static readonly Dictionary<int, ModelReference> handles = new Dictionary<int, ModelReference>();
+		readonly int handle;
 
 		internal ModelReference(DesignFile file, string name, bool is3D)
 		{
@@ -25,6 +25,13 @@ namespace Bentley.Interop.MicroStationDGN
 			Is3D = is3D;
 			Attachments = new Attachments(this);
 			GraphicalElementCache = new ElementCache(this);
+			lock (handles) { handle = handles.Count + 1; handles[handle] = this; }
+		}
+
+		/// <summary>The model a handle from MdlModelRefP stands for.</summary>
+		internal static ModelReference FromHandle(int handle)
+		{
+			lock (handles) return handles.TryGetValue(handle, out var model) ? model : null;
 		}
 
 		public string Name { get; }
@@ -203,6 +210,9 @@ namespace Bentley.Interop.MicroStationDGN
 		public int IndexFromFilePosition(int filePosition) { return filePosition; }
 		public Element GetElement(int index) { return model.Elements[index]; }
 	}
+
+	/// <summary>The creatable class of the scan criteria (the COM coclass name).</summary>
+	public class ElementScanCriteriaClass : ElementScanCriteria { }
 
 	public class ElementScanCriteria
 	{
