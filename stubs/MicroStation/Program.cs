@@ -25,7 +25,8 @@ namespace MicroStation
 					catch (Exception e) { Console.Error.WriteLine(keyin + ": " + (e.InnerException ?? e).Message); }
 				}
 			}
-			session.Unload();
+			try { session.Unload(); }
+			catch (Exception e) { Console.Error.WriteLine("Unload: " + (e.InnerException ?? e).Message); }
 			return 0;
 		}
 	}

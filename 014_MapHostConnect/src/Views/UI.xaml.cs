@@ -15,6 +15,7 @@ namespace Map.Host.Connect.Views
         public UI()
         {
             InitializeComponent();
+            RefreshButton.Click += (sender, e) => Keyins.Refresh("");
         }
     }
 }
