@@ -288,8 +288,6 @@ namespace Bentley.Interop.MicroStationDGN
 			outline = closed.Outline().ToArray();
 		}
 
-		public void Undefine() { outline = null; }
-
 		public Element CreateElement()
 		{
 			if (outline == null) throw new InvalidOperationException("No fence is defined");

@@ -75,20 +75,14 @@ namespace Bentley.MstnPlatformNET.WPF
 	/// <summary>A WPF window MicroStation docks; attached to the add-in that shows it.</summary>
 	public class DockableWindow : System.Windows.Window
 	{
-		public AddIn AttachedTo { get; private set; }
-		public string Id { get; private set; }
-
 		public void Attach(AddIn addIn, string id, System.Drawing.Size size)
 		{
-			AttachedTo = addIn;
-			Id = id;
 			Width = size.Width;
 			Height = size.Height;
 		}
 
 		public void Detach()
 		{
-			AttachedTo = null;
 		}
 	}
 }

@@ -20,14 +20,9 @@ namespace Map.Host.Bentley.Common.ViewModels
     /// </summary>
     public class AddInsViewModel : IDisposable
     {
-        private readonly Application app;
-
         public AddInsViewModel(Application app, Host host, Guid id, string version)
         {
-            this.app = app;
             this.host = host;
-            Id = id;
-            Version = version;
             string root = Path.Combine(Path.GetDirectoryName(typeof(AddInsViewModel).Assembly.Location), "Pipeline");
             foreach (string warning in AddInStore.Update(root))
             {
@@ -41,10 +36,6 @@ namespace Map.Host.Bentley.Common.ViewModels
         }
 
         public Host host;
-
-        public Guid Id { get; }
-
-        public string Version { get; }
 
         public ObservableCollection<AddInItem> Addins { get; }
 

@@ -19,15 +19,10 @@ namespace Map.Host.Connect.Common.ViewModels
     {
         private readonly Bentley.MstnPlatformNET.AddIn addIn;
 
-        private readonly Application app;
-
         public AddInsViewModel(Bentley.MstnPlatformNET.AddIn addIn, Application app, Host host, Guid id, string version)
         {
             this.addIn = addIn;
-            this.app = app;
             this.host = host;
-            Id = id;
-            Version = version;
             string root = Path.Combine(Path.GetDirectoryName(typeof(AddInsViewModel).Assembly.Location), "Pipeline");
             foreach (string warning in AddInStore.Update(root))
             {
@@ -41,10 +36,6 @@ namespace Map.Host.Connect.Common.ViewModels
         }
 
         public Host host;
-
-        public Guid Id { get; }
-
-        public string Version { get; }
 
         public ObservableCollection<AddInItem> Addins { get; }
 
