@@ -1,27 +1,11 @@
-using System.Collections.ObjectModel;
-using System.Data;
-
 namespace Map.AddIn.LodsEjerListe.ViewModels
 {
     /// <summary>
-    /// A property: its register records (one per row of the property query), each with its
-    /// owners, and its parcels.
+    /// A property, the parent of its register records and parcels: its UIViewModel holds the
+    /// register settings they query with.
     /// </summary>
-    public class EjendomViewModel : ViewModelBase
+    public class EjendomViewModel
     {
-        public EjendomViewModel(UIViewModel parent, DataTable ejendomme, bool ejerlejlighed)
-        {
-            Parent = parent;
-            EsrEjendomme = new ObservableCollection<EsrEjendomViewModel>();
-            Matrikler = new ObservableCollection<MatrikelViewModel>();
-            foreach (DataRow row in ejendomme.Rows)
-            {
-                EsrEjendomme.Add(new EsrEjendomViewModel(this, row, ejerlejlighed));
-            }
-        }
-
-        public UIViewModel Parent { get; }
-        public ObservableCollection<EsrEjendomViewModel> EsrEjendomme { get; }
-        public ObservableCollection<MatrikelViewModel> Matrikler { get; }
+        public UIViewModel Parent { get; set; }
     }
 }

@@ -257,7 +257,7 @@ namespace Map.AddIn.LodsEjerListe.ViewModels {
                 // one row, and a WFS layer is set.
                 if (this.QueryItems.Columns.Contains("SFE_EJENDOMSNR") && this.QueryItems.Rows.Count > 0 && AddIn.WfsFeature != null) {
                     if (AddIn.WfsFeature.Name == "kms:SamletFastEjendom") {
-                        Filter = "<Filter xmlns=\"http://www.opengis.net/ogc\">";
+                        Filter = "<Filter xmlns=\"http://www.opengis.net/ogc\" xmlns:ogc=\"http://www.opengis.net/ogc\">";
                         if (this.QueryItems.Rows.Count > 1) {
                             // Opens n-1 Or elements up front so each later comparison closes one,
                             // giving a left-nested chain; e.g. 3 rows gives Or(Or(a,b),c).
@@ -275,9 +275,9 @@ namespace Map.AddIn.LodsEjerListe.ViewModels {
                         }
                         Filter = Filter + "</Filter>";
                     } else {
-                        // Any other layer gets a Filter Encoding 2.0 filter on mat:id.lokalId,
-                        // still using the ogc:Or prefix.
-                        Filter = "<Filter xmlns=\"http://www.opengis.net/fes/2.0\">";
+                        // Any other layer gets a Filter Encoding 2.0 filter on mat:id.lokalId; its
+                        // ogc prefix is bound to the same namespace as the filter.
+                        Filter = "<Filter xmlns=\"http://www.opengis.net/fes/2.0\" xmlns:ogc=\"http://www.opengis.net/fes/2.0\">";
                         if (this.QueryItems.Rows.Count > 1) {
                             for (int i = 1; i < this.QueryItems.Rows.Count; i++) {
                                 Filter = Filter + "<ogc:Or>";

@@ -11,9 +11,6 @@ namespace Map.Host.Bentley.Common
     {
 
         public event Action<ElementChangedEventArgs> ElementChangedEvent;
-        public event Action<BeginUndoRedoEventArgs> BeginUndoRedoEvent;
-        public event Action<bool> FinishUndoRedoEvent;
-        public event Action MarkEvent;
 
         public class ElementChangedEventArgs
         {
@@ -39,38 +36,6 @@ namespace Map.Host.Bentley.Common
             }
         }
 
-        public class BeginUndoRedoEventArgs
-        {
-            public MsdChangeTrackAction Action
-            {
-                get;
-                set;
-            }
-            public Element AfterUndoRedo
-            {
-                get;
-                set;
-            }
-            public Element BeforeUndoRedo
-            {
-                get;
-                set;
-            }
-            public bool IsUndo
-            {
-                get;
-                set;
-            }
-        }
-
-        public void BeginUndoRedo(Element AfterUndoRedo, Element BeforeUndoRedo, MsdChangeTrackAction Action, bool IsUndo)
-        {
-            if (BeginUndoRedoEvent != null)
-            {
-                BeginUndoRedoEvent(new BeginUndoRedoEventArgs { Action = Action, AfterUndoRedo = AfterUndoRedo, BeforeUndoRedo = BeforeUndoRedo, IsUndo = IsUndo });
-            }
-        }
-
         /// <summary>
         /// CantBeUndone is copied into the args by value. A handler that sets it there does not
         /// change the ref argument.
@@ -81,23 +46,6 @@ namespace Map.Host.Bentley.Common
             {
                 // Handlers run synchronously on the thread that delivered the callback.
                 ElementChangedEvent(new ElementChangedEventArgs { Action = Action, AfterChange = AfterChange, BeforeChange = BeforeChange, CantBeUndone = CantBeUndone });
-            }
-        }
-
-        public void FinishUndoRedo(bool IsUndo)
-        {
-            if (FinishUndoRedoEvent != null)
-            {
-                // Raised when an undo or redo finishes; IsUndo tells which one it was.
-                FinishUndoRedoEvent(IsUndo);
-            }
-        }
-
-        public void Mark()
-        {
-            if (MarkEvent != null)
-            {
-                MarkEvent();
             }
         }
     }

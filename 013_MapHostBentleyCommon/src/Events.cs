@@ -149,6 +149,17 @@ namespace Map.Host.Bentley.Common
             this.z = z;
         }
 
+        /// <summary>
+        /// A point of the drawing: IsSelected, GetGML and GetData find its element through the host.
+        /// </summary>
+        public Point(Host host, Double x, Double y, double z = 0)
+            : base(host)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+        }
+
 
         #region IPoint Members
 

@@ -332,6 +332,8 @@ namespace Map.Host.Bentley.Common
                     this.CoordinateSystems.Add(new CoordinateSystem(row.HostName, row.EPSG, row.Description));
                 }
             }
+            // The standard transformations follow the list: one for each system, to itself.
+            transformations = coordinateSystems.ConvertAll<ITransformation>(c => new Transformation(c));
         }
 
         public void ConfigureCoordinateSystems()

@@ -2767,7 +2767,7 @@ namespace Map.Host.Bentley.Common
                            }
                            else
                            {
-                              geometry = new Point(shape.Origin.X, shape.Origin.Y);
+                              geometry = new Point(this.parentHost, shape.Origin.X, shape.Origin.Y);
                            }
 
                         }
@@ -2969,7 +2969,7 @@ namespace Map.Host.Bentley.Common
                         }
                         else
                         {
-                            geometry = new Point(shape.Origin.X, shape.Origin.Y);
+                            geometry = new Point(this.parentHost, shape.Origin.X, shape.Origin.Y);
                         }
 
                     }
@@ -3483,7 +3483,7 @@ namespace Map.Host.Bentley.Common
                      if (baseElement.IsCellElement())
                      {
                         Bentley.Interop.MicroStationDGN.CellElement shape = baseElement.AsCellElement();
-                        geometry = new Point(shape.Origin.X, shape.Origin.Y) { HostElement = baseElement };
+                        geometry = new Point(this.parentHost, shape.Origin.X, shape.Origin.Y) { HostElement = baseElement };
                      }
 
                      done.Add(baseElement.ID);
@@ -3616,7 +3616,7 @@ namespace Map.Host.Bentley.Common
                      if (baseElement.IsCellElement())
                      {
                         Bentley.Interop.MicroStationDGN.CellElement shape = baseElement.AsCellElement();
-                        geometry = new Point(shape.Origin.X, shape.Origin.Y) { HostElement = baseElement };
+                        geometry = new Point(this.parentHost, shape.Origin.X, shape.Origin.Y) { HostElement = baseElement };
                      }
 
                      done.Add(baseElement.ID);
@@ -3641,7 +3641,7 @@ namespace Map.Host.Bentley.Common
                   // Cells found directly become points with Z. The first information database link
                   // supplies their data.
                   Bentley.Interop.MicroStationDGN.CellElement shape = selectedElement.AsCellElement();
-                  Point point = new Point(shape.Origin.X, shape.Origin.Y, shape.Origin.Z);
+                  Point point = new Point(this.parentHost, shape.Origin.X, shape.Origin.Y, shape.Origin.Z);
                   if (selectedElement.HasAnyDatabaseLinks(0, 0))
                   {
                      foreach (Bentley.Interop.MicroStationDGN.DatabaseLink link in selectedElement.GetDatabaseLinks(0, 0))

@@ -9,13 +9,10 @@ namespace Map.Host.Bentley.Common
 	/// </summary>
 	public class ViewMotion : IViewMotionEvents
 	{
-		private Application app;
-
 		public event Action<View> ExtentChanged;
 
 		public ViewMotion(Application app)
 		{
-			this.app = app;
 		}
 
 		public void AfterMotion(View view)

@@ -149,6 +149,17 @@ namespace Map.Host.Connect.Common
             this.z = z;
         }
 
+        /// <summary>
+        /// A point of the drawing: IsSelected, GetGML and GetData find its element through the host.
+        /// </summary>
+        public Point(Host host, Double x, Double y, double z = 0)
+            : base(host)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+        }
+
 
         #region IPoint Members
 
@@ -177,29 +188,6 @@ namespace Map.Host.Connect.Common
             }
         }
 
-        #endregion
-
-        #region IPoint Members
-
-
-        /// <summary>
-        /// Both transforms throw NotImplementedException, so callers of IPoint must not invoke them
-        /// on this type.
-        /// </summary>
-        public IPoint TransformToMap()
-        {
-            throw new NotImplementedException();
-        }
-
-        #endregion
-
-        #region IPoint Members
-
-
-        public IPoint TransformToFeature()
-        {
-            throw new NotImplementedException();
-        }
         #endregion
 
         #region IGeometry Members

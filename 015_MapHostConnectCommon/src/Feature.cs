@@ -18,10 +18,7 @@ namespace Map.Host.Connect.Common
         #region Private Variables
 
         private double transparency;
-        private ITransformation transformation;
-        private ICoordinateSystem currentCoordinateSystem;
         private string name;
-        private Model parentLayer;
         private string fillColor;
         private string strokeColor;
         private string strokeStyle;
@@ -120,7 +117,6 @@ namespace Map.Host.Connect.Common
                 elementFillColor = app.ActiveSettings.FillColor;
                 msdFillMode = app.ActiveSettings.FillMode;
                 level = app.ActiveSettings.Level;
-                currentCoordinateSystem = host.ActiveModel.CurrentCoordinateSystem;
 
 
             }
@@ -352,40 +348,6 @@ namespace Map.Host.Connect.Common
                 return elementStrokeColor;
             }
         }
-        public Model ParentLayer
-        {
-            get
-            {
-                return parentLayer;
-            }
-            set
-            {
-                parentLayer = value;
-            }
-        }
-        /// <summary>
-        /// Returns false both when no tag set has the given name and when enumerating the tag sets
-        /// throws.
-        /// </summary>
-        private bool TagSetExists(string Name)
-        {
-            try
-            {
-
-                foreach (TagSet set in app.ActiveDesignFile.TagSets)
-                {
-                    if (set.Name == Name)
-                    {
-                        return true;
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
-            }
-            return false;
-        }
         /// <summary>
         /// Builds a tag set from the first data item only: its name names the set, and each of its
         /// children becomes a string tag. Returns null when there is no data or when both the add
@@ -426,38 +388,6 @@ namespace Map.Host.Connect.Common
                         host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
                     }
                 }
-            }
-            return null;
-        }
-        /// <summary>
-        /// Returns the "Internet" tag set, creating it first with hidden, editable URL and Title
-        /// string tags if it is missing.
-        /// </summary>
-        public TagSet CreateInternetTagSet()
-        {
-            try
-            {
-
-                string Name = "Internet";
-                TagSet tagSet = app.ActiveDesignFile.TagSets[Name];
-                if (tagSet == null)
-                {
-                    tagSet = app.ActiveDesignFile.TagSets.Add(Name);
-                    TagDefinition urlDefinition = tagSet.TagDefinitions.Add("URL", MsdTagType.msdTagTypeCharString);
-                    urlDefinition.IsConstant = false;
-                    urlDefinition.IsHidden = true;
-                    urlDefinition.Prompt = "URL";
-                    TagDefinition titleDefinition = tagSet.TagDefinitions.Add("Title", MsdTagType.msdTagTypeCharString);
-                    titleDefinition.IsConstant = false;
-                    titleDefinition.IsHidden = true;
-                    titleDefinition.Prompt = "Title";
-                }
-
-                return tagSet;
-            }
-            catch (Exception ex)
-            {
-                host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
             return null;
         }
@@ -606,16 +536,6 @@ namespace Map.Host.Connect.Common
 
         private IList<IDataItem> data;
 
-        public ITransformation Transformation
-        {
-            get { return this.transformation; }
-            set { this.transformation = value; }
-        }
-        public ICoordinateSystem CurrentCoordinateSystem
-        {
-            get { return this.currentCoordinateSystem; }
-            set { this.currentCoordinateSystem = value; }
-        }
         public Boolean GetContentFromData
         {
             get { return getContentFromData; }

@@ -391,6 +391,8 @@ namespace Map.Host.Connect.Common
                     CoordinateSystems.Add(new CoordinateSystem(row.HostName, row.EPSG, row.Description));
                 }
             }
+            // The standard transformations follow the list: one for each system, to itself.
+            transformations = coordinateSystems.ConvertAll<ITransformation>(c => new Transformation(c));
         }
 
         private string coordinateSystemConfig = "";

@@ -2755,7 +2755,7 @@ namespace Map.Host.Connect.Common
                                 }
                                 else
                                 {
-                                    geo = new Point(cellelement.Origin.X, cellelement.Origin.Y);
+                                    geo = new Point(parentHost, cellelement.Origin.X, cellelement.Origin.Y);
                                 }
                             }
 
@@ -2957,7 +2957,7 @@ namespace Map.Host.Connect.Common
                             }
                             else
                             {
-                                geo = new Point(cellelement.Origin.X, cellelement.Origin.Y);
+                                geo = new Point(parentHost, cellelement.Origin.X, cellelement.Origin.Y);
                             }
                         }
 
@@ -3459,7 +3459,7 @@ namespace Map.Host.Connect.Common
                             if (bEle.IsCellElement())
                             {
                                 Bentley.Interop.MicroStationDGN.CellElement cell = bEle.AsCellElement();
-                                geo = new Point(cell.Origin.X, cell.Origin.Y) { HostElement = bEle };
+                                geo = new Point(parentHost, cell.Origin.X, cell.Origin.Y) { HostElement = bEle };
                             }
 
                             ids.Add(bEle.ID);
@@ -3600,7 +3600,7 @@ namespace Map.Host.Connect.Common
                             if (bEle.IsCellElement())
                             {
                                 Bentley.Interop.MicroStationDGN.CellElement cell = bEle.AsCellElement();
-                                geo = new Point(cell.Origin.X, cell.Origin.Y) { HostElement = bEle };
+                                geo = new Point(parentHost, cell.Origin.X, cell.Origin.Y) { HostElement = bEle };
                             }
 
                             ids.Add(bEle.ID);
@@ -3622,7 +3622,7 @@ namespace Map.Host.Connect.Common
                     else if (element.IsCellElement())
                     {
                         Bentley.Interop.MicroStationDGN.CellElement cell = element.AsCellElement();
-                        Point point = new Point(cell.Origin.X, cell.Origin.Y, cell.Origin.Z);
+                        Point point = new Point(parentHost, cell.Origin.X, cell.Origin.Y, cell.Origin.Z);
 
                         if (cell.HasAnyDatabaseLinks(default(Bentley.Interop.MicroStationDGN.MsdDatabaseLinkage)))
                         {

@@ -43,7 +43,7 @@ namespace Bentley.DgnPlatformNET
 		public UnitDefinition GetMasterUnit() { return new UnitDefinition(UnitSystem.Metric); }
 	}
 
-	public enum UnitSystem { Undefined, English, Metric, USSurvey }
+	public enum UnitSystem { Metric }
 
 	public class UnitDefinition
 	{
@@ -227,12 +227,7 @@ namespace Bentley.DgnPlatformNET
 		public double Scale { get; set; }
 	}
 
-	public enum TextElementJustification
-	{
-		LeftTop = 0, LeftMiddle = 1, LeftBaseline = 2,
-		CenterTop = 6, CenterMiddle = 7, CenterBaseline = 8,
-		RightTop = 12, RightMiddle = 13, RightBaseline = 14,
-	}
+	public enum TextElementJustification { }
 
 	public class TextBlockProperties
 	{

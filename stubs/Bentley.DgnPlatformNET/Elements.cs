@@ -64,7 +64,7 @@ namespace Bentley.DgnPlatformNET.Elements
 		internal static Com.Point3d[] Master(DgnModel model, IEnumerable<DPoint3d> points) { return points.Select(model.ToMaster).ToArray(); }
 	}
 
-	public enum StatusInt { Success = 0, Error = 1 }
+	public enum StatusInt { Success = 0 }
 
 	public class ShapeElement : Element
 	{

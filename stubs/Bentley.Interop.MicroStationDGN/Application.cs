@@ -1,7 +1,6 @@
 // Stand-in for MicroStation (a CAD system, not rebuilt here): the application object of its COM
 // object model. It holds one active design file whose models keep the elements added to them;
-// commands, key-ins and messages are recorded so that a test or the example program can see and
-// drive them.
+// messages are recorded, and the active command is driven with data points and resets.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,14 +63,11 @@ namespace Bentley.Interop.MicroStationDGN
 			return new CellInformationEnumerator(names.Select(n => new CellInformation(n)).ToList());
 		}
 
-		/// <summary>The command name and prompt that MicroStation shows the user.</summary>
-		public string Command { get; private set; }
-		public string Prompt { get; private set; }
-		public void ShowCommand(string command) { Command = command; }
-		public void ShowPrompt(string prompt) { Prompt = prompt; }
+		/// <summary>The command name and prompt that MicroStation shows the user; not shown here.</summary>
+		public void ShowCommand(string command) { }
+		public void ShowPrompt(string prompt) { }
 
-		public void SaveSettings() { SettingsSaved++; }
-		public int SettingsSaved { get; private set; }
+		public void SaveSettings() { }
 
 		public void AddChangeTrackEventsHandler(IChangeTrackEvents handler) { ChangeTrackHandlers.Add(handler); }
 		public void AddModelChangeEventsHandler(IModelChangeEvents handler) { ModelChangeHandlers.Add(handler); }
@@ -302,8 +298,8 @@ namespace Bentley.Interop.MicroStationDGN
 		}
 	}
 
-	/// <summary>The active command. Data points, resets and located elements are handed to it
-	/// through DataPoint, Reset and Locate, as a user's input would be.</summary>
+	/// <summary>The active command. Data points and resets are handed to it through DataPoint and
+	/// Reset, as a user's input would be.</summary>
 	public class CommandState
 	{
 		readonly Application app;
@@ -323,32 +319,17 @@ namespace Bentley.Interop.MicroStationDGN
 			(old as IPrimitiveCommandEvents)?.Cleanup();
 		}
 
-		public void StartDynamics() { DynamicsOn = true; }
-		public void StopDynamics() { DynamicsOn = false; }
-		public bool DynamicsOn { get; private set; }
+		public void StartDynamics() { }
+		public void StopDynamics() { }
 		public void EnableAccuSnap() { }
 
 		public LocateCriteria CreateLocateCriteria(bool replace) { return new LocateCriteria(); }
-		public void SetLocateCriteria(LocateCriteria criteria) { Criteria = criteria; }
-		public LocateCriteria Criteria { get; private set; }
+		public void SetLocateCriteria(LocateCriteria criteria) { }
 
 		public void DataPoint(Point3d point, View view = null)
 		{
 			view = view ?? app.ActiveDesignFile.Views.First();
 			(Current as IPrimitiveCommandEvents)?.DataPoint(ref point, view);
-		}
-
-		/// <summary>Offers an element to the active locate command, which may accept it.</summary>
-		public bool Locate(Element element, Point3d point, View view = null)
-		{
-			var locate = Current as ILocateCommandEvents;
-			if (locate == null) return false;
-			view = view ?? app.ActiveDesignFile.Views.First();
-			bool accepted = true;
-			locate.LocateFilter(element, ref point, ref accepted);
-			if (accepted) locate.Accept(element, ref point, view);
-			else locate.LocateFailed();
-			return accepted;
 		}
 
 		public void Reset()
@@ -360,15 +341,21 @@ namespace Bentley.Interop.MicroStationDGN
 
 	public class LocateCriteria { }
 
-	/// <summary>Key-ins and commands are recorded; data points go to the active command.</summary>
+	/// <summary>Key-ins and commands: "geocoordinate assign NAME" gives the active model that
+	/// geographic coordinate system, other commands do nothing here; data points go to the active
+	/// command.</summary>
 	public class CadInputQueue
 	{
+		const string AssignGcs = "geocoordinate assign ";
 		readonly Application app;
 		internal CadInputQueue(Application app) { this.app = app; }
-		public readonly List<string> Sent = new List<string>();
 
-		public void SendCommand(string command, bool journal = false) { Sent.Add(command); }
-		public void SendKeyin(string keyin) { Sent.Add(keyin); }
+		public void SendCommand(string command, bool journal = false)
+		{
+			if (command.StartsWith(AssignGcs, StringComparison.OrdinalIgnoreCase))
+				app.ActiveModelReference.GCS = new GeographicCoordinateSystem(command.Substring(AssignGcs.Length).Trim());
+		}
+		public void SendKeyin(string keyin) { }
 		public void SendDataPoint(ref Point3d point, object view = null, int screen = 0)
 		{
 			app.CommandState.DataPoint(point, (view as View) ?? app.ActiveDesignFile.Views.ElementAtOrDefault(Convert.ToInt32(view ?? 1) - 1));

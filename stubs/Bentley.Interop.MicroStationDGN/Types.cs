@@ -54,11 +54,11 @@ namespace Bentley.Interop.MicroStationDGN
 		RasterFrame = 94,
 	}
 
-	public enum MsdElementSubtype { None = 0, msdElementSubtypeApplicationElement = 1 }
+	public enum MsdElementSubtype { msdElementSubtypeApplicationElement = 1 }
 
 	public enum MsdMessageCenterPriority
 	{
-		None = 0, msdMessageCenterPriorityNone = 0,
+		msdMessageCenterPriorityNone = 0,
 		Error = 1, msdMessageCenterPriorityError = 1,
 		Warning = 2, msdMessageCenterPriorityWarning = 2,
 		Info = 3, msdMessageCenterPriorityInfo = 3,
@@ -67,11 +67,11 @@ namespace Bentley.Interop.MicroStationDGN
 
 	public enum MsdFillMode
 	{
-		UseActive = -1, msdFillModeUseActive = -1,
+		msdFillModeUseActive = -1,
 		NotFilled = 0, msdFillModeNotFilled = 0,
 		Filled = 1, msdFillModeFilled = 1,
 		Outlined = 2, msdFillModeOutlined = 2,
-		FilledWithOutline = 3, msdFillModeFilledWithOutline = 3,
+		msdFillModeFilledWithOutline = 3,
 	}
 
 	public enum MsdChangeTrackAction
@@ -83,9 +83,9 @@ namespace Bentley.Interop.MicroStationDGN
 
 	public enum MsdModelChangeType
 	{
-		Active = 1, msdModelChangeTypeActive = 1, Activate = 1,
+		msdModelChangeTypeActive = 1, Activate = 1,
 		Properties = 2, msdModelChangeTypeProperties = 2,
-		Settings = 3, msdModelChangeTypeSettings = 3,
+		msdModelChangeTypeSettings = 3,
 		UserAnnotationScaleProperties = 4,
 		Create = 5,
 		Delete = 6,
@@ -123,11 +123,7 @@ namespace Bentley.Interop.MicroStationDGN
 	/// <summary>Locate tools started with CommandState.StartLocate.</summary>
 	public interface ILocateCommandEvents
 	{
-		void Accept(Element element, ref Point3d point, View view);
 		void Cleanup();
-		void Dynamics(ref Point3d point, View view, MsdDrawingMode drawMode);
-		void LocateFailed();
-		void LocateFilter(Element element, ref Point3d point, ref bool accepted);
 		void LocateReset();
 		void Start();
 	}
@@ -146,10 +142,7 @@ namespace Bentley.Interop.MicroStationDGN
 	/// <summary>Told of every element added, changed or deleted in a model.</summary>
 	public interface IChangeTrackEvents
 	{
-		void BeginUndoRedo(Element afterUndoRedo, Element beforeUndoRedo, MsdChangeTrackAction action, bool isUndo);
 		void ElementChanged(Element afterChange, Element beforeChange, MsdChangeTrackAction action, ref bool cantBeUndone);
-		void FinishUndoRedo(bool isUndo);
-		void Mark();
 	}
 
 	/// <summary>Told when a model is activated or its properties or settings change.</summary>

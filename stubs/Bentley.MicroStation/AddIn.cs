@@ -16,9 +16,7 @@ namespace Bentley.MicroStation
 
 	public abstract class AddIn
 	{
-		protected AddIn(IntPtr mdlDesc) { MdlDesc = mdlDesc; }
-
-		public IntPtr MdlDesc { get; }
+		protected AddIn(IntPtr mdlDesc) { }
 
 		protected abstract int Run(string[] commandLine);
 
@@ -60,13 +58,11 @@ namespace Bentley.MicroStation.WinForms
 	/// <summary>A form that MicroStation owns as one of its own windows.</summary>
 	public class Adapter : Form
 	{
-		public AddIn AttachedTo { get; private set; }
 		public bool AutoOpen { get; set; }
 		public bool NETDockable { get; set; }
 
 		public void AttachAsTopLevelForm(AddIn addIn, bool fixedToolSettings)
 		{
-			AttachedTo = addIn;
 		}
 	}
 }

@@ -17,9 +17,7 @@ namespace Bentley.MstnPlatformNET
 
 	public abstract class AddIn
 	{
-		protected AddIn(IntPtr mdlDesc) { MdlDesc = mdlDesc; }
-
-		public IntPtr MdlDesc { get; }
+		protected AddIn(IntPtr mdlDesc) { }
 
 		protected abstract int Run(string[] commandLine);
 

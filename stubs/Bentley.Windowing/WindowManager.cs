@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace Bentley.Windowing
 {
-	public enum DockLocation { None, Left, Right, Top, Bottom }
+	public enum DockLocation { None }
 
 	public class ContentCloseEventArgs : EventArgs
 	{

@@ -7,9 +7,6 @@ namespace System.AddIn.Contract
 	public interface IContract
 	{
 		IContract QueryContract(string contractIdentifier);
-		int GetRemoteHashCode();
-		bool RemoteEquals(IContract contract);
-		string RemoteToString();
 		int AcquireLifetimeToken();
 		void RevokeLifetimeToken(int token);
 	}
@@ -40,7 +37,6 @@ namespace System.AddIn.Contract
 
 	public interface INativeHandleContract : IContract
 	{
-		IntPtr GetHandle();
 	}
 }
 

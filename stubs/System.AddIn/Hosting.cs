@@ -13,8 +13,6 @@ using System.Reflection;
 
 namespace System.AddIn.Hosting
 {
-	public enum AddInSegmentType { HostViewOfAddIn, HostSideAdapter, Contract, AddInSideAdapter, AddInView, AddIn }
-
 	public static class AddInStore
 	{
 		static readonly string[] Segments = { "Contracts", "AddInViews", "AddInSideAdapters", "HostSideAdapters", "AddIns" };
@@ -45,7 +43,7 @@ namespace System.AddIn.Hosting
 					{
 						var addIn = CustomAttributeData.GetCustomAttributes(type).FirstOrDefault(a => a.Constructor.DeclaringType.FullName == typeof(AddInAttribute).FullName);
 						if (addIn == null || !type.GetInterfaces().Any(i => i.FullName == hostViewOfAddIn.FullName)) continue;
-						tokens.Add(new AddInToken(pipelineRootFolderPath, file, type.FullName, addIn, CustomAttributeData.GetCustomAttributes(type)));
+						tokens.Add(new AddInToken(pipelineRootFolderPath, file, type.FullName, (string)addIn.ConstructorArguments[0].Value));
 					}
 				}
 			}
@@ -75,36 +73,25 @@ namespace System.AddIn.Hosting
 	public sealed class AddInToken
 	{
 		readonly string root;
+		readonly string assemblyPath;
 		readonly string typeName;
 
-		internal AddInToken(string root, string assemblyPath, string typeName, CustomAttributeData addIn, IList<CustomAttributeData> attributes)
+		internal AddInToken(string root, string assemblyPath, string typeName, string name)
 		{
 			this.root = root;
+			this.assemblyPath = assemblyPath;
 			this.typeName = typeName;
-			AssemblyPath = assemblyPath;
-			Name = (string)addIn.ConstructorArguments[0].Value;
-			string Named(string n) => (string)addIn.NamedArguments.FirstOrDefault(a => a.MemberInfo.Name == n).TypedValue.Value;
-			Version = Named("Version");
-			Publisher = Named("Publisher");
-			Description = Named("Description");
-			var data = attributes.Where(a => a.Constructor.DeclaringType.FullName == typeof(QualificationDataAttribute).FullName)
-				.ToDictionary(a => (string)a.ConstructorArguments[0].Value, a => (string)a.ConstructorArguments[1].Value);
-			QualificationData = new Dictionary<AddInSegmentType, IDictionary<string, string>> { { AddInSegmentType.AddIn, data } };
+			Name = name;
 		}
 
 		public string Name { get; }
-		public string Version { get; }
-		public string Publisher { get; }
-		public string Description { get; }
-		public string AssemblyPath { get; }
-		public IDictionary<AddInSegmentType, IDictionary<string, string>> QualificationData { get; }
 
 		/// <summary>Creates the add-in in the given (the current) AppDomain and returns the host's
 		/// view of it: add-in → add-in-side adapter → contract → host-side adapter.</summary>
 		public T Activate<T>(AppDomain target)
 		{
 			if (target != AppDomain.CurrentDomain) throw new NotSupportedException("Add-ins are activated in the current AppDomain only");
-			var addIn = Activator.CreateInstance(Assembly.LoadFrom(AssemblyPath).GetType(typeName, true));
+			var addIn = Activator.CreateInstance(Assembly.LoadFrom(assemblyPath).GetType(typeName, true));
 			var contract = Adapt<AddInAdapterAttribute>("AddInSideAdapters", addIn, t => true);
 			return (T)Adapt<HostAdapterAttribute>("HostSideAdapters", contract, t => typeof(T).IsAssignableFrom(t));
 		}

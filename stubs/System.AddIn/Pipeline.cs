@@ -14,8 +14,6 @@ namespace System.AddIn
 		public AddInAttribute(string name) { Name = name; }
 		public string Name { get; }
 		public string Version { get; set; }
-		public string Publisher { get; set; }
-		public string Description { get; set; }
 	}
 }
 
@@ -41,9 +39,6 @@ namespace System.AddIn.Pipeline
 		{
 			return GetType().GetInterfaces().Any(i => typeof(IContract).IsAssignableFrom(i) && i.AssemblyQualifiedName == contractIdentifier) ? this : null;
 		}
-		public virtual int GetRemoteHashCode() { return GetHashCode(); }
-		public virtual bool RemoteEquals(IContract contract) { return Equals(contract); }
-		public virtual string RemoteToString() { return ToString(); }
 		public int AcquireLifetimeToken()
 		{
 			lock (_tokens) { _tokens.Add(++_next); return _next; }
@@ -53,10 +48,8 @@ namespace System.AddIn.Pipeline
 			lock (_tokens)
 			{
 				if (!_tokens.Remove(token)) throw new InvalidOperationException("Unknown lifetime token");
-				if (_tokens.Count == 0) OnFinalRevoke();
 			}
 		}
-		protected virtual void OnFinalRevoke() { }
 	}
 
 	/// <summary>Holds a lifetime token on a contract until disposed.</summary>
@@ -84,7 +77,6 @@ namespace System.AddIn.Pipeline
 			Converter<TContract, TView> contractViewAdapter, Converter<TView, TContract> viewContractAdapter)
 		{
 			if (collection == null) return null;
-			if (collection is ListContract<TView, TContract> own) return own.List;
 			return new ContractList<TContract, TView>(collection, contractViewAdapter, viewContractAdapter);
 		}
 
@@ -92,7 +84,6 @@ namespace System.AddIn.Pipeline
 			Converter<TView, TContract> viewContractAdapter, Converter<TContract, TView> contractViewAdapter)
 		{
 			if (collection == null) return null;
-			if (collection is ContractList<TContract, TView> own) return own.Contract;
 			return new ListContract<TView, TContract>(collection, viewContractAdapter, contractViewAdapter);
 		}
 	}

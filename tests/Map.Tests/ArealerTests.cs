@@ -1,11 +1,9 @@
-using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Bentley.Interop.MicroStationDGN;
 using Map.AddIn.Arealer.Models;
 using Map.AddIn.Arealer.ViewModels;
-using Map.AddInSideAdapters;
-using Map.HostSideAdapters;
 using Moq;
 using Xunit;
 using V8iHost = Map.Host.Bentley.Common.Host;
@@ -35,17 +33,27 @@ namespace Map.Tests
 		}
 
 		[Fact]
-		public void AreaLabelIsPlacedByTheHostAsText()
+		public void AreaLabelIsPlacedByTheHostAndFoundByItsFeature()
 		{
 			var app = new Application();
 			var host = new V8iHost(app);
-			IHost addInHost = new IHostContractToViewAddInAdapter(new IHostViewToContractHostAdapter(host));
+			IHost addInHost = PipelineTests.AddInSide(host);
 			var label = new Annotation("Areal", "12.50m²", Mock.Of<IPoint>(p => p.X == 5 && p.Y == 6)) { GeometryFeature = addInHost.CreateFeature() };
+			var other = app.ActiveDesignFile.AddNewLevel("Other");
+			var origin = app.Point3dFromXY(1, 1);
+			var rotation = app.Matrix3dIdentity();
+			var elsewhere = app.CreateTextElement1(null, "9.00m²", ref origin, ref rotation);
+			elsewhere.Level = other;
+			app.ActiveModelReference.AddElement(elsewhere);
 
 			addInHost.ActiveModel.AddGeometry(label);
+			// The label scan of StyleViewModel.Flood: annotations on the levels of the given features.
+			var found = addInHost.ActiveModel.Scan(new List<GeometryType> { GeometryType.Annotation }, new List<IFeature> { addInHost.CreateFeature() });
 
-			var text = Assert.IsType<TextElement>(app.ActiveModelReference.Scan(null).BuildArrayFromContents().Single());
+			var text = Assert.IsType<TextElement>(app.ActiveModelReference.Scan(null).BuildArrayFromContents().Last());
 			Assert.Equal(("12.50m²", 5.0, 6.0), (text.Text, text.Origin.X, text.Origin.Y));
+			var annotation = Assert.IsAssignableFrom<IAnnotation>(Assert.Single(found));
+			Assert.Equal(("12.50m²", 5.0, 6.0), (annotation.Content, annotation.Origin.X, annotation.Origin.Y));
 		}
 	}
 }

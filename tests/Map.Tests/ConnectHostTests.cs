@@ -50,7 +50,7 @@ namespace Map.Tests
 			var ds = new DataSetCoordinateSystems();
 			var row = (DataSetCoordinateSystems.CoordinateSystemRow)ds.CoordinateSystem.NewRow();
 			row.HostName = "UTM32-ETRS89";
-			row.EPSG = "25832";
+			row.EPSG = "EPSG:25832";
 			row.Description = "ETRS89 / UTM zone 32N";
 			ds.CoordinateSystem.Rows.Add(row);
 			ds.WriteXml(file);
@@ -60,17 +60,21 @@ namespace Map.Tests
 			Environment.SetEnvironmentVariable("MS_CUSTOMSCALEDEF", scales);
 
 			var host = new ConnectHost(app);
+			IHost addInHost = PipelineTests.AddInSide(host);
 
-			Assert.Equal(new[] { "None", "UTM32-ETRS89" }, host.CoordinateSystems.Select(c => c.Name));
-			Assert.Equal("25832", host.CoordinateSystems[1].EPSG);
-			Assert.Same(host.CoordinateSystems[0], host.ActiveModel.CurrentCoordinateSystem);
-			Assert.Equal(new[] { "1:500", "1:1000" }, host.Scales.Select(s => s.Name));
+			Assert.Equal(new[] { "None", "UTM32-ETRS89" }, addInHost.CoordinateSystems.Select(c => c.Name));
+			Assert.Equal(new[] { "1:500", "1:1000" }, addInHost.Scales.Select(s => s.Name));
+			addInHost.ActiveModel.CurrentCoordinateSystem = addInHost.CoordinateSystems[1];
+			Assert.Same(host.CoordinateSystems[1], ((Map.Host.Connect.Common.Model)host.ActiveModel).ReadCoordinateSystem());
+
+			PipelineTests.IdentityTransformationIsFoundAsTheAddInsFindTheirs(addInHost);
 		}
 
 		[Fact]
-		public void ScanReturnsTaggedCellsWithTheirTags()
+		public void ScanReturnsTaggedCellsWithTheirTagsAndTheAddInSelectsOne()
 		{
 			var host = new ConnectHost(app);
+			IHost addInHost = PipelineTests.AddInSide(host);
 			Shape(app.ActiveSettings.Level, 0, 0, 10, 0, 10, 10, 0, 0);
 			var tree = Cell("TREE", 3, 4);
 			var set = app.ActiveDesignFile.TagSets.Add("Tree");
@@ -78,15 +82,19 @@ namespace Map.Tests
 			var well = Cell("WELL", 7, 8);
 			well.AddDatabaseLink(app.CreateDatabaseLink(17, 4711, MsdDatabaseLinkage.msdDatabaseLinkageQuery, true, 1));
 
-			var tagged = host.ActiveModel.Scan(new List<GeometryType> { GeometryType.Tag });
-			var points = host.ActiveModel.Scan(new List<GeometryType> { GeometryType.Point });
+			var tagged = addInHost.ActiveModel.Scan(new List<GeometryType> { GeometryType.Tag });
+			var points = addInHost.ActiveModel.Scan(new List<GeometryType> { GeometryType.Point });
+			var point = Assert.IsAssignableFrom<IPoint>(Assert.Single(tagged));
+			point.IsSelected = true;
+			addInHost.ActiveModel.SelectGeometry(point);
 
-			var point = Assert.IsType<Point>(Assert.Single(tagged));
 			Assert.Equal((3.0, 4.0), (point.X, point.Y));
 			Assert.Equal(DataItemType.TagSet, point.Data.DataType);
 			Assert.Equal(new[] { "Species=Oak" }, point.Data.Data.Select(d => d.Name + "=" + d.Content));
 			Assert.Equal(2, points.Count);
 			Assert.Equal(DataItemType.DatabaseLink, points[1].Data.DataType);
+			Assert.True(tree.IsHighlighted);
+			Assert.Same(tree, Assert.Single(app.ActiveModelReference.GetSelectedElements().BuildArrayFromContents()));
 		}
 
 		[Fact]

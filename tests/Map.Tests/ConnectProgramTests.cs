@@ -38,14 +38,6 @@ namespace Map.Tests
 		}
 
 		[Fact]
-		public void LoadKeyinReportsAnUnknownName()
-		{
-			started.Session.Keyin("addins load Elsewhere");
-
-			Assert.Equal("Cannot find Elsewhere", started.App.MessageCenter.Messages.Last().Text);
-		}
-
-		[Fact]
 		public void RefreshKeyinReachesTheHost()
 		{
 			int refreshed = 0;

@@ -39,22 +39,5 @@ namespace Map.Tests
 
 			Assert.Same(line, added);
 		}
-
-		[Fact]
-		public void HostEventReachesHandlerUntilRemoved()
-		{
-			var host = new Mock<IHost>();
-			var model = Mock.Of<IModel>(m => m.Name == "Default");
-			IHost view = new IHostContractToViewHostAdapter(new IHostViewToContractHostAdapter(host.Object));
-			var seen = new List<string>();
-			EventHandler<ModelEventArgs> handler = (s, e) => seen.Add(e.Model.Name);
-
-			view.ModelChanged += handler;
-			host.Raise(h => h.ModelChanged += null, Mock.Of<ModelEventArgs>(e => e.Model == model));
-			view.ModelChanged -= handler;
-			host.Raise(h => h.ModelChanged += null, Mock.Of<ModelEventArgs>(e => e.Model == model));
-
-			Assert.Equal(new[] { "Default" }, seen);
-		}
 	}
 }

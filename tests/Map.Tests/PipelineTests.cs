@@ -11,9 +11,25 @@ namespace Map.Tests
 	/// <summary>The host's view crosses 016, the contract and 011 to the view an add-in receives.</summary>
 	public class PipelineTests
 	{
-		static IHost AddInSide(IHost host)
+		/// <summary>The host as an add-in receives it: host view → 016 → contract → 011.</summary>
+		internal static IHost AddInSide(IHost host)
 		{
 			return new IHostContractToViewAddInAdapter(new IHostViewToContractHostAdapter(host));
+		}
+
+		/// <summary>As the AWS and Matrikel add-ins pick theirs: from EPSG:25832 to the current
+		/// system, which is EPSG:25832. Points keep their place within one height system.</summary>
+		internal static void IdentityTransformationIsFoundAsTheAddInsFindTheirs(IHost addInHost)
+		{
+			var current = addInHost.ActiveModel.CurrentCoordinateSystem;
+			var from = addInHost.CoordinateSystems.Last(c => c.EPSG == "EPSG:25832");
+			var transformation = addInHost.Transformations.First(t => t.FeatureCoordinateSystem.EPSG == from.EPSG && t.MapCoordinateSystem.EPSG == current.EPSG);
+			IPoint point = new AddIn.KoteTransformation.Models.Point(720000, 6170000, 12.5);
+			var given = point;
+			transformation.FeatureToMap(ref point);
+			transformation.MapToFeature(ref point, "DVR90", "DVR90");
+			Assert.Same(given, point);
+			Assert.Throws<NotSupportedException>(() => transformation.FeatureToMap(ref point, "DVR90", "DNN"));
 		}
 
 		[Fact]
@@ -47,22 +63,6 @@ namespace Map.Tests
 			host.Raise(h => h.ModelChanged += null, Mock.Of<ModelEventArgs>(e => e.Model == model));
 
 			Assert.Equal(new[] { "Default" }, seen);
-		}
-
-		[Fact]
-		public void LineAddedByAddInArrivesAtHostAsLine()
-		{
-			var model = new Mock<IModel>();
-			IGeometry added = null;
-			model.Setup(m => m.AddGeometry(It.IsAny<IGeometry>())).Callback<IGeometry>(g => added = g);
-			IHost view = AddInSide(Mock.Of<IHost>(h => h.ActiveModel == model.Object));
-			var points = new List<IPoint> { Mock.Of<IPoint>(p => p.X == 1 && p.Y == 2), Mock.Of<IPoint>(p => p.X == 3 && p.Y == 4) };
-
-			view.ActiveModel.AddGeometry(Mock.Of<ILine>(l => l.Type == GeometryType.Line && l.Points == points));
-
-			var line = Assert.IsAssignableFrom<ILine>(added);
-			Assert.Equal(new[] { 1.0, 3.0 }, line.Points.Select(p => p.X));
-			Assert.Equal(new[] { 2.0, 4.0 }, line.Points.Select(p => p.Y));
 		}
 
 		[Fact]

@@ -38,23 +38,37 @@ namespace Map.Tests
 		}
 
 		[Fact]
-		public void CoordinateSystemsAreReadFromTheConfiguredFile()
+		public void CoordinateSystemsAndTheirTransformationsAreReadFromTheConfiguredFile()
 		{
 			var file = Path.Combine(folder, "cs.xml");
 			var ds = new DataSetCoordinateSystems();
 			var row = (DataSetCoordinateSystems.CoordinateSystemRow)ds.CoordinateSystem.NewRow();
 			row.HostName = "UTM32-ETRS89";
-			row.EPSG = "25832";
+			row.EPSG = "EPSG:25832";
 			row.Description = "ETRS89 / UTM zone 32N";
 			ds.CoordinateSystem.Rows.Add(row);
 			ds.WriteXml(file);
 			Environment.SetEnvironmentVariable("SOLDENOR_COORDINATESYSTEMS", file);
-
 			var host = new V8iHost(app);
+			IHost addInHost = PipelineTests.AddInSide(host);
 
-			Assert.Equal(new[] { "None", "UTM32-ETRS89" }, host.CoordinateSystems.Select(c => c.Name));
-			Assert.Equal("25832", host.CoordinateSystems[1].EPSG);
-			Assert.Same(host.CoordinateSystems[0], host.ActiveModel.CurrentCoordinateSystem);
+			Assert.Equal(new[] { "None", "UTM32-ETRS89" }, addInHost.CoordinateSystems.Select(c => c.Name));
+			addInHost.ActiveModel.CurrentCoordinateSystem = addInHost.CoordinateSystems[1];
+			Assert.Same(host.CoordinateSystems[1], ((Model)host.ActiveModel).ReadCoordinateSystem());
+
+			PipelineTests.IdentityTransformationIsFoundAsTheAddInsFindTheirs(addInHost);
+		}
+
+		[Fact]
+		public void ActiveModelIsSwitchedFromTheAddInSide()
+		{
+			app.ActiveDesignFile.Models.Add(null, "Sheet", "", MsdModelType.msdModelTypeDefault, false);
+			IHost addInHost = PipelineTests.AddInSide(new V8iHost(app));
+
+			addInHost.ActiveModel = addInHost.Models.Single(m => m.Name == "Sheet");
+
+			Assert.Equal("Sheet", app.ActiveModelReference.Name);
+			Assert.Equal("Sheet", addInHost.ActiveModel.Name);
 		}
 
 		[Fact]

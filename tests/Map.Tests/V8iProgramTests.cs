@@ -40,11 +40,13 @@ namespace Map.Tests
 		}
 
 		[Fact]
-		public void LoadKeyinReportsAnUnknownName()
+		public void MdlLoadReloadsWithTheNewCommandLine()
 		{
-			started.Session.Keyin("addins load Elsewhere");
+			int before = started.App.MessageCenter.Messages.Count;
 
-			Assert.Equal("Cannot find Elsewhere", started.App.MessageCenter.Messages.Last().Text);
+			started.Session.Keyin("MDL LOAD Map.Host.MicroStation.dll SILENT No Such");
+
+			Assert.Equal("Cannot find No Such", Assert.Single(started.App.MessageCenter.Messages.Skip(before)).Text);
 		}
 
 		[Fact]

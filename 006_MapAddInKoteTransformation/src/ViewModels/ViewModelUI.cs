@@ -525,8 +525,9 @@ namespace Map.AddIn.KoteTransformation.ViewModels
             ReportEnabled = false;
             // sammenligng alle punkter
             List<IGeometry> kotepunkter = new List<IGeometry>();
-            // Either the current selection or a full scan of every geometry type is processed.
-            // Koter is cleared afterwards, so the list holds only this run's rows.
+            // Either the current selection or a scan of the tag-set points (the height points the
+            // rows are read from) is processed. Koter is cleared afterwards, so the list holds
+            // only this run's rows.
             if (CheckSelection)
             {
                 kotepunkter.AddRange(AddIn.Host.ActiveModel.GetSelectedElements());
@@ -534,7 +535,7 @@ namespace Map.AddIn.KoteTransformation.ViewModels
             else
             {
                 IList<GeometryType> types = new List<GeometryType>();
-                types.Add(GeometryType.Geometry);
+                types.Add(GeometryType.Tag);
                 kotepunkter.AddRange(AddIn.Host.ActiveModel.Scan(types));
             };
             Koter.Clear();

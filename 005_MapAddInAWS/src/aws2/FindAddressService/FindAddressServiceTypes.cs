@@ -180,51 +180,6 @@ namespace Map.AddIn.AWS.aws2.FindAddressService {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:oio:ebst:aws:2.0.0")]
-    public partial class FindNamedStreetRequestType {
-        
-        private string namedStreetTextInputField;
-        private MunicipalitySearchType[] municipalitySearchCollectionField;
-        private PostalDistrictSearchType[] postalDistrictSearchCollectionField;
-        
-        /// <remarks/>
-        public string NamedStreetTextInput {
-            get {
-                return this.namedStreetTextInputField;
-            }
-            set {
-                this.namedStreetTextInputField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlArrayItemAttribute("MunicipalitySearch", Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
-        public MunicipalitySearchType[] MunicipalitySearchCollection {
-            get {
-                return this.municipalitySearchCollectionField;
-            }
-            set {
-                this.municipalitySearchCollectionField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlArrayItemAttribute("PostalDistrictSearch", Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
-        public PostalDistrictSearchType[] PostalDistrictSearchCollection {
-            get {
-                return this.postalDistrictSearchCollectionField;
-            }
-            set {
-                this.postalDistrictSearchCollectionField = value;
-            }
-        }
-    }
-
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.431")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:oio:ebst:aws:2.0.0")]
     public partial class RegionSearchType {
     }
 
