@@ -219,7 +219,7 @@ namespace Bentley.Interop.MicroStationDGN
 
 		public DatabaseLink CreateDatabaseLink(int entityNumber, int mslink, MsdDatabaseLinkage linkage, bool isInformation, int displayableAttributeType)
 		{
-			return new DatabaseLink { EntityNumber = entityNumber, Mslink = mslink, Linkage = linkage, IsInformation = isInformation };
+			return new DatabaseLink { EntityNumber = entityNumber, Mslink = mslink, IsInformation = isInformation };
 		}
 
 		public PropertyHandler CreatePropertyHandler(Element element) { return new PropertyHandler(element); }
@@ -448,6 +448,5 @@ namespace Bentley.Interop.MicroStationDGN
 		public int EntityNumber { get; internal set; }
 		public int Mslink { get; internal set; }
 		public bool IsInformation { get; internal set; }
-		public MsdDatabaseLinkage Linkage { get; internal set; }
 	}
 }

@@ -108,8 +108,7 @@ namespace Bentley.Interop.MicroStationDGN
 		readonly List<Level> levels = new List<Level>();
 		internal Level Add(string name) { var l = new Level(name, levels.Count + 1); levels.Add(l); return l; }
 		public Level Find(string name, object parent = null) { return levels.FirstOrDefault(l => l.Name == name); }
-		public void Rewrite() { Rewrites++; }
-		public int Rewrites { get; private set; }
+		public void Rewrite() { }
 		public IEnumerator GetEnumerator() { return levels.GetEnumerator(); }
 	}
 

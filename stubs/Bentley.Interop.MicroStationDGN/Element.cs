@@ -39,10 +39,7 @@ namespace Bentley.Interop.MicroStationDGN
 		public int DisplayPriority { get; set; }
 		public bool IsHighlighted { get; set; }
 		internal bool IsAnnotation { get; set; }
-		/// <summary>How often the element was written back to its model.</summary>
-		public int Rewrites { get; private set; }
-
-		public void Rewrite() { Rewrites++; }
+		public void Rewrite() { }
 
 		public virtual Range3d Range
 		{
@@ -435,7 +432,6 @@ namespace Bentley.Interop.MicroStationDGN
 		{
 			BaseElement = baseElement;
 			TagDefinitionName = definition.Name;
-			TagSetName = definition.TagSet.Name;
 			IsHidden = definition.IsHidden;
 			var r = baseElement.Range;
 			Origin = r.Low;
@@ -443,7 +439,6 @@ namespace Bentley.Interop.MicroStationDGN
 
 		public Element BaseElement { get; }
 		public string TagDefinitionName { get; }
-		public string TagSetName { get; }
 		public object Value { get; set; }
 		public bool IsHidden { get; set; }
 		public double Height { get; set; }

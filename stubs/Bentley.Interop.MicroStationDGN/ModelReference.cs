@@ -268,8 +268,7 @@ namespace Bentley.Interop.MicroStationDGN
 		public RasterExtendedInformation ExtendedInformation { get; } = new RasterExtendedInformation();
 		public RasterRenderingInformation RenderingInformation { get; } = new RasterRenderingInformation();
 		public RasterGeoReferenceInformation GeoReferenceInformation { get; } = new RasterGeoReferenceInformation();
-		public Element ClipBoundary { get; private set; }
-		public void SetClipBoundary(Element element, MsdReferenceSystem system) { ClipBoundary = element; }
+		public void SetClipBoundary(Element element, MsdReferenceSystem system) { }
 	}
 
 	/// <summary>Attached raster files; each has a frame element in the active model.</summary>
