@@ -50,8 +50,7 @@ namespace System.AddIn.Pipeline
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class QualificationDataAttribute : Attribute
 	{
-		public QualificationDataAttribute(string name, string value) { Name = name; Value = value; }
-		public string Name { get; }
-		public string Value { get; }
+		/// <summary>Nothing here reads qualification data: add-ins run in the host's AppDomain.</summary>
+		public QualificationDataAttribute(string name, string value) { }
 	}
 }
