@@ -332,6 +332,18 @@ namespace Bentley.Interop.MicroStationDGN
 			(Current as IPrimitiveCommandEvents)?.DataPoint(ref point, view);
 		}
 
+		/// <summary>The user picks an element at a point: the active locate command filters it, then
+		/// accepts it in the first view, or is told the locate failed.</summary>
+		public void Pick(Element element, Point3d point)
+		{
+			var command = Current as ILocateCommandEvents;
+			if (command == null) return;
+			bool accepted = true;
+			command.LocateFilter(element, ref point, ref accepted);
+			if (accepted) command.Accept(element, ref point, app.ActiveDesignFile.Views.First());
+			else command.LocateFailed();
+		}
+
 		public void Reset()
 		{
 			(Current as IPrimitiveCommandEvents)?.Reset();

@@ -123,7 +123,10 @@ namespace Bentley.Interop.MicroStationDGN
 	/// <summary>Locate tools started with CommandState.StartLocate.</summary>
 	public interface ILocateCommandEvents
 	{
+		void Accept(Element element, ref Point3d point, View view);
 		void Cleanup();
+		void LocateFailed();
+		void LocateFilter(Element element, ref Point3d point, ref bool accepted);
 		void LocateReset();
 		void Start();
 	}

@@ -152,5 +152,33 @@ namespace Map.Tests
 			block.CopyByteArray(ref bytes, false);
 			Assert.Equal("<Parcel><Owner>Ann</Owner></Parcel>", System.Text.Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'));
 		}
+			[Fact]
+		public void RastersAndReferencesAreAttachedOnceAndDetachedFromTheAddInSide()
+		{
+			IHost addInHost = PipelineTests.AddInSide(new ConnectHost(app));
+			var model = addInHost.ActiveModel;
+			var ortho = addInHost.CreateRaster();
+			ortho.File = Path.Combine(folder, "ortho.tif");
+			File.WriteAllBytes(ortho.File, new byte[0]);
+			var missing = addInHost.CreateRaster();
+			missing.File = Path.Combine(folder, "missing.tif");
+
+			model.AddRaster(ortho);
+			model.AddRaster(ortho, false, true);
+			model.AddRaster(missing);
+			Assert.Equal(new[] { ortho.File }, model.Rasters.Select(r => r.File));
+			Assert.Equal(MsdMessageCenterPriority.Error, Assert.Single(app.MessageCenter.Messages).Priority);
+			Assert.Equal("Raster", app.ActiveModelReference.Scan(null).BuildArrayFromContents().Single().Level.Name);
+			model.RemoveRaster(ortho);
+			Assert.Empty(model.Rasters);
+
+			var sheets = Path.Combine(folder, "sheets.dgn");
+			model.AddReference(sheets, "", "Sheets");
+			model.AddReference(sheets, "", "Sheets");
+			model.AddReference(sheets, "Sheet 2", "Second sheet");
+			Assert.Equal(new[] { "sheets.dgn", "Sheet 2" }, app.ActiveModelReference.Attachments.Cast<Attachment>().Select(a => a.LogicalName));
+			model.RemoveReference("sheets.dgn");
+			Assert.Equal("Sheet 2", Assert.Single(app.ActiveModelReference.Attachments.Cast<Attachment>()).LogicalName);
+		}
 	}
 }

@@ -211,5 +211,51 @@ namespace Map.Tests
 			Assert.Equal(-5, buffer.Range.Low.Y, 6);
 			Assert.Equal(new[] { near.ID }, app.ActiveModelReference.GetSelectedElements().BuildArrayFromContents().Select(e => e.ID));
 		}
+			[Fact]
+		public void LocateRaisesOnlyAPickedElementWithXmlDataToTheAddIn()
+		{
+			var host = new V8iHost(app);
+			IHost addInHost = PipelineTests.AddInSide(host);
+			var bare = new[] { app.Point3dFromXY(0, 0), app.Point3dFromXY(5, 5) };
+			var plain = app.CreateLineElement1(null, ref bare);
+			app.ActiveModelReference.AddElement(plain);
+			var road = new Map.Host.Bentley.Common.Line(host) { ID = Guid.NewGuid(), GeometryFeature = host.CreateFeature() };
+			road.Points.Add(new Point(0, 10));
+			road.Points.Add(new Point(20, 10));
+			road.Data = new DataItem("Road", "", DataItemType.Data);
+			road.Data.Data.Add(new DataItem("Name", "Main Street", DataItemType.Data));
+			host.ActiveModel.AddGeometry(road);
+			var element = app.ActiveModelReference.GetElementByID(((Model)host.ActiveModel).cacheGeometry[road.ID]);
+			var located = new List<IGeometry>();
+			addInHost.GeometryLocated += (s, e) => located.Add(e.Geometry);
+
+			addInHost.StartLocate(DataItemType.Data);
+			app.CommandState.Pick(plain, app.Point3dFromXY(1, 1));
+			Assert.Empty(located);
+			Assert.IsType<LocateElement>(app.CommandState.Current);
+			app.CommandState.Pick(element, app.Point3dFromXY(10, 10));
+
+			var data = Assert.Single(located).Data;
+			Assert.Equal("Road", data.Name);
+			Assert.Equal(new[] { "Name=Main Street" }, data.Data.Select(d => d.Name + "=" + d.Content));
+		}
+
+		[Fact]
+		public void FloodDrawsTheAreaAroundAPointOnTheFeaturesLevel()
+		{
+			IHost addInHost = PipelineTests.AddInSide(new V8iHost(app));
+			Shape(app.ActiveSettings.Level, 0, 0, 10, 0, 10, 10, 0, 10, 0, 0);
+			var feature = addInHost.CreateFeature();
+			feature.Name = "Areas";
+
+			var area = addInHost.ActiveModel.Flood(Moq.Mock.Of<IPoint>(p => p.X == 5 && p.Y == 5), feature);
+			var outside = addInHost.ActiveModel.Flood(Moq.Mock.Of<IPoint>(p => p.X == 50 && p.Y == 5), feature);
+
+			Assert.Equal(100, area.Area, 6);
+			Assert.Equal((10.0, 10.0), (area.BoundingBox.High.X, area.BoundingBox.High.Y));
+			var drawn = Assert.IsType<ComplexShapeElement>(app.ActiveModelReference.Scan(null).BuildArrayFromContents().Last());
+			Assert.Equal("Areas", drawn.Level.Name);
+			Assert.Null(outside);
+		}
 	}
 }
