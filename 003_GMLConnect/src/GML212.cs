@@ -355,11 +355,13 @@ namespace GML.Connect
                     xmltextWriter.WriteStartElement("gml:polygonMember");
                     xmltextWriter.WriteStartElement("gml:Polygon");
                 }
-                // Each child writes its own boundary into the one open Polygon. This is why
+                // Each closed child or nested cell writes its own boundary into the one open
+                // Polygon; open elements have no ring and are skipped. This is why
                 // ComplexShape, Shape and Ellipse skip their Polygon tag when segment is true.
                 foreach (Element subelement in cell.GetSubElements().BuildArrayFromContents())
                 {
-                    GetGML(subelement, true);
+                    if (subelement.Type == MsdElementType.Shape || subelement.Type == MsdElementType.ComplexShape || subelement.Type == MsdElementType.Ellipse || subelement.Type == MsdElementType.CellHeader || subelement.Type == MsdElementType.SharedCell)
+                        GetGML(subelement, true);
                 }
                 if (!patch)
                 {
@@ -368,9 +370,9 @@ namespace GML.Connect
                     xmltextWriter.WriteEndElement();
                 }
             }
-            else
+            else if (!patch)
             {
-                // This branch ignores patch, so a point cell nested inside a region opens a Point
+                // A point cell nested inside a region writes nothing, since a Point cannot sit
                 // within the open Polygon. Its coordinates have no leading space.
                 xmltextWriter.WriteStartElement("gml:Point");
                 xmltextWriter.WriteStartElement("gml:coordinates");
