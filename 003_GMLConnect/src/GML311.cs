@@ -71,7 +71,17 @@ namespace GML.Connect
 					CellHeader(ele, segment);
 					break;
 				case MsdElementType.Arc:
+					if (!segment)
+					{
+						xmltextWriter.WriteStartElement("gml:Curve");
+						xmltextWriter.WriteStartElement("gml:segments");
+					}
 					Arc(ele);
+					if (!segment)
+					{
+						xmltextWriter.WriteEndElement();
+						xmltextWriter.WriteEndElement();
+					}
 					break;
 				case MsdElementType.Curve:
 					Curve(ele);
@@ -127,13 +137,6 @@ namespace GML.Connect
 			// curve.
 			Point3d tp = a.ProjectPointOnPerpendicular2(ref ap, ref mp);
 
-			//line for checking
-			Point3d[] pts = new List<Point3d>() { centre, tp }.ToArray();
-			LineElement z = app.CreateLineElement1(null, ref pts);
-			app.ActiveModelReference.AddElement(z);
-
-			xmltextWriter.WriteStartElement("gml:Curve");
-			xmltextWriter.WriteStartElement("gml:segments");
 			xmltextWriter.WriteStartElement("gml:Arc");
 
 			//arc outline, untested for full circles
@@ -147,8 +150,6 @@ namespace GML.Connect
 			xmltextWriter.WriteString(a.EndPoint.X.ToString(nfi) + " " + a.EndPoint.Y.ToString(nfi));
 			xmltextWriter.WriteEndElement();
 
-			xmltextWriter.WriteEndElement();
-			xmltextWriter.WriteEndElement();
 			xmltextWriter.WriteEndElement();
 		}
 
@@ -291,6 +292,7 @@ namespace GML.Connect
 				}
 
 				xmltextWriter.WriteStartElement("gml:Ring");
+				xmltextWriter.WriteStartElement("gml:curveMember");
 				xmltextWriter.WriteStartElement("gml:Curve");
 				// A closed ring is built from two three-point arcs: x1-x2-x3 and x3-x4-x1, so the
 				// last point meets the first.
@@ -317,7 +319,8 @@ namespace GML.Connect
 				xmltextWriter.WriteString(x1.X.ToString(nfi) + " " + x1.Y.ToString(nfi));
 				xmltextWriter.WriteEndElement();
 			
-				// Closes segments, Curve, Ring and interior/exterior in reverse order of opening.
+				// Closes Arc, segments, Curve, curveMember, Ring and interior/exterior in reverse order of opening.
+				xmltextWriter.WriteEndElement();
 				xmltextWriter.WriteEndElement();
 				xmltextWriter.WriteEndElement();
 				xmltextWriter.WriteEndElement();
