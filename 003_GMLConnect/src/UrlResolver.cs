@@ -59,6 +59,11 @@ namespace GML.Connect
                 dir = Path.GetFullPath(dir + "\\" + relative).TrimEnd('\\');
 
                 absolutePath = Path.GetFullPath(dir + "\\" + name);
+                var cacheRoot = Path.GetFullPath(cachePath + ".").TrimEnd('\\') + "\\";
+                if (!absolutePath.StartsWith(cacheRoot, StringComparison.OrdinalIgnoreCase))
+                {
+                    throw new ArgumentException("Schema reference resolves outside the schema cache.", "relativeUri");
+                }
                 // The base file must have been resolved by this same instance first. Otherwise the
                 // lookup throws KeyNotFoundException.
                 var baseValue = schemas[Path.GetFullPath(baseUri.AbsolutePath)];
