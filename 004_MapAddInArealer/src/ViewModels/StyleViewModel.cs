@@ -143,6 +143,7 @@ namespace Map.AddIn.Arealer.ViewModels
                 catch (Exception ex)
                 {
                     AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
+                    _Current = _Current + 1;
                 }
 
 
@@ -518,9 +519,9 @@ namespace Map.AddIn.Arealer.ViewModels
         }
         private void RemoveStyle()
         {
-            // Removes only the view model; the underlying row stays in the data set and is still
-            // written on Save.
+            // Removes the view model and deletes the underlying row, so it is not written on Save.
             parent.Styles.Remove(this);
+            row.Delete();
         }
     }
 }
