@@ -24,8 +24,8 @@ namespace Map.AddIn.Arealer.ViewModels
         private Dispatcher currentDispatcher;
 
         /// <summary>
-        /// Loads styles from the file named by the host variable; if it is unset, no data set
-        /// exists and Save or Add would fail on null.
+        /// Loads styles from the file named by the host variable; if it is unset or cannot be read,
+        /// no data set exists and Save and Add do nothing.
         /// </summary>
         public UiViewModel()
         {
@@ -35,6 +35,11 @@ namespace Map.AddIn.Arealer.ViewModels
                 // Sorts the default view by Order, so the list shows styles in configured order
                 // regardless of insertion order.
                 CollectionViewSource.GetDefaultView(this.Styles).SortDescriptions.Add(new SortDescription("Order", ListSortDirection.Ascending));
+                currentDispatcher = Dispatcher.CurrentDispatcher;
+                bw.WorkerReportsProgress = true;
+                bw.ProgressChanged += bw_ProgressChanged;
+                bw.DoWork += bw_DoWork;
+                bw.RunWorkerCompleted += bw_RunWorkerCompleted;
                 configFile = AddIn.Host.ReadVariable("ADDINDK_AREALER_CONFIG");
                 if (configFile == "")
                 {
@@ -52,14 +57,11 @@ namespace Map.AddIn.Arealer.ViewModels
                         this.Styles.Add(new StyleViewModel(row, this));
                     }
                 }
-                currentDispatcher = Dispatcher.CurrentDispatcher;
-                bw.WorkerReportsProgress = true;
-                bw.ProgressChanged += bw_ProgressChanged;
-                bw.DoWork += bw_DoWork;
 
             }
             catch (Exception ex)
             {
+                ds = null;
                 AddIn.Host.WriteMessage(ex.Message, ex.StackTrace, MessagePriority.High);
             }
         }
@@ -76,6 +78,8 @@ namespace Map.AddIn.Arealer.ViewModels
 
         private void Save()
         {
+            if (ds == null)
+                return;
             ds.WriteXml(configFile);
         }
 
@@ -91,6 +95,8 @@ namespace Map.AddIn.Arealer.ViewModels
 
         private void Add()
         {
+            if (ds == null)
+                return;
             // The row must be added to the table, not only wrapped, or Save would not write it.
             DataSetConfiguration.StyleRow styleRow = ds.Style.NewStyleRow();
             styleRow.Name = "New";
@@ -137,6 +143,8 @@ namespace Map.AddIn.Arealer.ViewModels
         }
         private void Export()
         {
+            if (bw.IsBusy)
+                return;
             bw.RunWorkerAsync();
         }
 
@@ -189,31 +197,43 @@ namespace Map.AddIn.Arealer.ViewModels
         {
             CreateExcelDoc excel = new CreateExcelDoc();
             excel.visible = false;
-            int current = 1;
-            int c = 0;
-            int count = 0;
-            foreach (StyleViewModel style in this.Styles)
+            try
             {
-                count = count + style.Arealer.Count;
-            }
-            // Layout: a row with the style name, then one row per area with name in column 1 and
-            // area in column 2.
-            foreach (StyleViewModel style in this.Styles)
-            {
-                excel.AddText(current, 1, style.Name);
-                current++;
-                foreach (Areal areal in style.Arealer)
+                int current = 1;
+                int c = 0;
+                int count = 0;
+                foreach (StyleViewModel style in this.Styles)
                 {
-                    excel.AddText(current, 1, areal.Name);
-                    excel.AddText(current, 2, areal.Area);
+                    count = count + style.Arealer.Count;
+                }
+                // Layout: a row with the style name, then one row per area with name in column 1 and
+                // area in column 2.
+                foreach (StyleViewModel style in this.Styles)
+                {
+                    excel.AddText(current, 1, style.Name);
                     current++;
-                    c++;
-                    // Percentage of all areas across styles, 0 to 100; e.g. 3 of 12 gives 25.
-                    int percent = (int)(((float)c / (float)count) * 100);
-                    bw.ReportProgress(percent);
+                    foreach (Areal areal in style.Arealer)
+                    {
+                        excel.AddText(current, 1, areal.Name);
+                        excel.AddText(current, 2, areal.Area);
+                        current++;
+                        c++;
+                        // Percentage of all areas across styles, 0 to 100; e.g. 3 of 12 gives 25.
+                        int percent = (int)(((float)c / (float)count) * 100);
+                        bw.ReportProgress(percent);
+                    }
                 }
             }
-            excel.visible = true;
+            finally
+            {
+                excel.visible = true;
+            }
+        }
+
+        private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+                AddIn.Host.WriteMessage(e.Error.Message, e.Error.StackTrace, MessagePriority.High);
         }
 
         private void bw_ProgressChanged(object sender, ProgressChangedEventArgs e)
