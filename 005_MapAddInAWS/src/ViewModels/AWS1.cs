@@ -267,6 +267,10 @@ namespace Map.AddIn.AWS.ViewModels
 
         private void findaddressservice1_FindAddressAccessCompleted(object sender, aws2.FindAddressService.FindAddressAccessCompletedEventArgs e)
         {
+            if (e.Cancelled || !addressState.Equals(e.UserState))
+            {
+                return;
+            }
             try
             {
                 if (e.Error == null)
