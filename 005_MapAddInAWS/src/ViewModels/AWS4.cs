@@ -34,6 +34,7 @@ namespace Map.AddIn.AWS.ViewModels
             nfi.NumberDecimalSeparator = ".";
             nfi.NumberGroupSeparator = ",";
 
+            wc.Encoding = Encoding.UTF8;
             wc.DownloadStringCompleted += wc_DownloadStringCompleted;
             // Municipalities are fetched once on construction; the list stays null until the reply
             // arrives.
