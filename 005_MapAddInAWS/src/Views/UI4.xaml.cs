@@ -22,8 +22,8 @@ namespace Map.AddIn.AWS.Views
     public partial class UI4 : UserControl
     {
         /// <summary>
-        /// One client serves every request, so each new request cancels the one in flight before
-        /// starting.
+        /// Each new request cancels the one in flight before starting; autocomplete requests then
+        /// start on a fresh client.
         /// </summary>
         private WebClient wc = new WebClient();
         /// <summary>
@@ -58,9 +58,9 @@ namespace Map.AddIn.AWS.Views
                 {
                     if (e.Error == null)
                     {
-                        // Re-encodes the downloaded string with the client's encoding so the JSON
+                        // Re-encodes the downloaded string as UTF-8 so the JSON
                         // serializer can read it as a stream.
-                        Stream s = new MemoryStream(wc.Encoding.GetBytes(e.Result));
+                        Stream s = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(e.Result));
                         if (e.UserState == pointState)
                         {
                             DataContractJsonSerializer ser = new DataContractJsonSerializer(typeof(adgangsadresse));
@@ -140,6 +140,8 @@ namespace Map.AddIn.AWS.Views
             // Cancelling first keeps a slow earlier reply from overwriting the list for the
             // current text.
             wc.CancelAsync();
+            wc = new WebClient();
+            wc.DownloadStringCompleted += wc_DownloadStringCompleted;
             wc.DownloadStringAsync(new Uri(url));
         }
 
