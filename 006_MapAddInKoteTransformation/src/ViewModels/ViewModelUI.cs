@@ -512,6 +512,7 @@ namespace Map.AddIn.KoteTransformation.ViewModels
                     dummyKoter.Add(dk);
             }
             // find transformation
+            transformation = null;
             foreach (var trans in AddIn.Host.Transformations)
             {
                 if (trans.MapCoordinateSystem.EPSG == AddIn.Host.ActiveModel.CurrentCoordinateSystem.EPSG &&
@@ -520,6 +521,11 @@ namespace Map.AddIn.KoteTransformation.ViewModels
                     transformation = trans;
                     break;
                 }
+            }
+            if (CheckKMS && transformation == null)
+            {
+                AddIn.Host.WriteMessage("Ingen transformation fundet", "Vælg koordinatsystem", MessagePriority.Medium);
+                return;
             }
             TransformEnabled = false;
             ReportEnabled = false;
