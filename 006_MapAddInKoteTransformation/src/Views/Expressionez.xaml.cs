@@ -41,9 +41,16 @@ namespace Map.AddIn.KoteTransformation.Views
             // zoom til område
             if (lv.SelectedItems.Count > 0)
             {
-                // The first selected row seeds the bounding box, so it is cast as a point even
-                // when its geometry is of another type.
-                IPoint p = (lv.SelectedItems[0] as Map.AddIn.KoteTransformation.Models.KoteRow).Geometry as IPoint;
+                // The first selected row whose geometry is a point seeds the bounding box.
+                IPoint p = null;
+                foreach (Map.AddIn.KoteTransformation.Models.KoteRow row in lv.SelectedItems)
+                {
+                    p = row.Geometry as IPoint;
+                    if (p != null)
+                        break;
+                }
+                if (p == null)
+                    return;
                 double maxX = p.X, minX = p.X, maxY = p.Y, minY = p.Y;
                 foreach (Map.AddIn.KoteTransformation.Models.KoteRow kr in lv.SelectedItems)
                 {
