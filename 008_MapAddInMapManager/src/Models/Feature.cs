@@ -235,6 +235,9 @@ namespace Map.AddIn.MapManager.Models
             }
             else
             {
+                wmsImage.Close();
+                wmsImage = null;
+                AddIn.Host.WriteMessage(e.Error.Message, e.Error.StackTrace, MessagePriority.High);
                 Progress = 0;
             }
         }
@@ -413,7 +416,7 @@ namespace Map.AddIn.MapManager.Models
                 ushort SRS = Convert.ToUInt16(srs.Substring(5));
                 // GeoKey directory has 6 entries of 4 shorts each, 24 values in all. The tag is
                 // registered for 36 values in TagExtender.
-                ushort[] geoKeys = {  1, 1, 0, 8, 
+                ushort[] geoKeys = {  1, 1, 0, 5, 
 					                1024, 0, 1, 1,
                                     1025, 0, 1, 1,
 					                2054, 0, 1, 9102,
@@ -435,7 +438,7 @@ namespace Map.AddIn.MapManager.Models
                 wmsImage.SetField(TiffTag.TILELENGTH, 256);
                 wmsImage.SetField(TiffTag.GEOTIFF_MODELPIXELSCALETAG, 3, pixSc);
                 wmsImage.SetField(TiffTag.GEOTIFF_MODELTIEPOINTTAG, 6, geoMat);
-                wmsImage.SetField(GEOTIFF_GeoKeyDirectoryTag, 36, geoKeys);
+                wmsImage.SetField(GEOTIFF_GeoKeyDirectoryTag, 24, geoKeys);
                 wmsImage.SetField(GEOTIFF_GeoDoubleParamsTag, 3, geoDouble);
 
                 downloadWMS(inherit);
@@ -842,8 +845,8 @@ namespace Map.AddIn.MapManager.Models
         }
 
         /// <summary>
-        /// Counts the decimal digits of z, with a minimum of 1. Example: 1000 gives 4, 10 gives 2,
-        /// and 5 gives 1. Recursion ends once the value drops below 10.
+        /// Counts the digits of z after the first, with a minimum of 1, so a power of ten gives its
+        /// exponent. Example: 1000 gives 3, 100 gives 2, and 10 or 5 gives 1.
         /// </summary>
         private int getTrim(double z)
         {
@@ -916,9 +919,9 @@ namespace Map.AddIn.MapManager.Models
             }
             else if(coordinateSystem == "EPSG:25832" || coordinateSystem == "EPSG:25833")
             {
-                // trim is 10 raised to the number of decimal digits in factor. Example: factor
-                // 1000 gives getTrim 4 and trim 10000, so x = 612000 becomes 61 (61.2 rounded by
-                // F0). factor 0 makes both the floor calls and the loop steps below fail.
+                // trim is 10 raised to getTrim(factor), which is factor itself for a power of ten,
+                // so each tile gets its own name. Example: factor 1000 gives trim 1000, so x =
+                // 612000 becomes 612. factor 0 makes both the floor calls and the loop steps fail.
                 double trim = Math.Pow(10, getTrim(factor));
 
                 int x0 = Convert.ToInt32(Math.Floor(xLow / factor) * factor);
