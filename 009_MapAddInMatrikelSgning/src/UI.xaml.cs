@@ -99,7 +99,7 @@ namespace Map.AddIn.MatrikelSøgning
             
                 if (e.Error == null)
                 {
-                    if (!e.Cancelled)
+                    if (!e.Cancelled && sender == clientEjerlav)
                     {
                         Stream s = new MemoryStream(clientKommuner.Encoding.GetBytes(e.Result));
                         DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(Ejerlav));
@@ -125,7 +125,7 @@ namespace Map.AddIn.MatrikelSøgning
            
                 if (e.Error == null)
                 {
-                    if (!e.Cancelled)
+                    if (!e.Cancelled && sender == clientMatrikel)
                     {
                         Stream s = new MemoryStream(clientKommuner.Encoding.GetBytes(e.Result));
                         DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(Matrikel));
@@ -157,6 +157,8 @@ namespace Map.AddIn.MatrikelSøgning
                 Kommune kommune = comboBoxKommune.SelectedItem as Kommune;
                 comboBoxEjerlav.Text = "Henter ejerlav, vent venligst...";
                 clientEjerlav.CancelAsync();
+                clientEjerlav = new WebClient();
+                clientEjerlav.DownloadStringCompleted += new DownloadStringCompletedEventHandler(clientEjerlav_DownloadStringCompleted);
                 // Credentials are URL-escaped. hits=10000 sets how many districts the service
                 // returns at most.
                 clientEjerlav.DownloadStringAsync(new Uri("https://api.dataforsyningen.dk/RestGeokeys_v2?hits=10000&method=ejerlav&komkode=" + kommune.Kode + "&login=" + Uri.EscapeDataString(login ?? "") + "&password=" + Uri.EscapeDataString(password ?? "")));
@@ -172,6 +174,8 @@ namespace Map.AddIn.MatrikelSøgning
              comboBoxMatrikel.Text = "Henter matrikelnumre, vent venligst...";
              FeatureProperties ejerlav = comboBoxEjerlav.SelectedItem as FeatureProperties;
              clientMatrikel.CancelAsync();
+             clientMatrikel = new WebClient();
+             clientMatrikel.DownloadStringCompleted += new DownloadStringCompletedEventHandler(clientMatrikel_DownloadStringCompleted);
              // The chosen district's Kode becomes ejkode.
              clientMatrikel.DownloadStringAsync(new Uri("https://api.dataforsyningen.dk/RestGeokeys_v2?hits=10000&method=matrikelnr&ejkode=" + ejerlav.Kode + "&login=" + Uri.EscapeDataString(login ?? "") + "&password=" + Uri.EscapeDataString(password ?? "")));
              }
