@@ -18,7 +18,7 @@ namespace Map.AddIn.WFSInformation
         // An empty variable falls back to GetInformation.xslt under the common application data
         // folder.
         xsltGetInformation = AddIn.Host.ReadVariable("ADDINDK_WFS_GETINFORMATION");
-        if (xsltGetInformation == "")
+        if (string.IsNullOrEmpty(xsltGetInformation))
         {
             xsltGetInformation = System.Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) +
                 "\\Velvilio\\GetInformation.xslt";
