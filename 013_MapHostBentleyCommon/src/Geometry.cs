@@ -124,6 +124,10 @@ namespace Map.Host.Bentley.Common
                     data = value;
                     if (data.DataType == DataItemType.XData)
                     {
+                        if (hostElement.HasXData(data.Name))
+                        {
+                            hostElement.DeleteXData(data.Name);
+                        }
                         XDataObject xdata = hostElement.GetXData1(data.Name);
                         xdata.AppendXDatum(MsdXDatumType.msdXDatumTypeControlString, "{");
                         xdata.AppendXDatum(MsdXDatumType.msdXDatumTypeString, data.Content);
@@ -159,7 +163,15 @@ namespace Map.Host.Bentley.Common
         public IFeature ThemeFeature
         {
             get { return this.temaFeature; }
-            set { this.temaFeature = value; }
+            set
+            {
+                this.temaFeature = value;
+                if (this.ThemeChanged != null)
+                {
+                    // Fire event
+                    this.ThemeChanged(this, new HGeometryEventArgs(this));
+                }
+            }
         }
         /// <summary>
         /// Get or set the selected state of this geometry instance

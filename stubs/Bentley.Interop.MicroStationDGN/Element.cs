@@ -149,6 +149,8 @@ namespace Bentley.Interop.MicroStationDGN
 		}
 
 		public bool HasAnyXData() { return xdata.Count > 0; }
+		public bool HasXData(string applicationName) { return xdata.ContainsKey(applicationName); }
+		public void DeleteXData(string applicationName) { xdata.Remove(applicationName); }
 		public string[] GetXDataApplicationNames() { return xdata.Keys.ToArray(); }
 		public XDataObject GetXData1(string applicationName) { return xdata.TryGetValue(applicationName, out var x) ? x : new XDataObject(); }
 		public void SetXData1(string applicationName, XDataObject data) { xdata[applicationName] = data; }
