@@ -82,6 +82,10 @@ namespace Map.Host.Connect.Common
                     // item types only raise DataChanged.
                     if (data.DataType == DataItemType.XData)
                     {
+                        if (hostElement.HasXData(data.Name))
+                        {
+                            hostElement.DeleteXData(data.Name);
+                        }
                         XDataObject xObj = hostElement.GetXData1(data.Name);
                         xObj.AppendXDatum(MsdXDatumType.msdXDatumTypeControlString, "{");
                         xObj.AppendXDatum(MsdXDatumType.msdXDatumTypeString, data.Content);
