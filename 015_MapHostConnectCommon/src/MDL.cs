@@ -25,6 +25,11 @@ namespace Map.Host.Connect.Common
 		ref Int32 ggNum, ref Int32 elementClass, ref Int32 locked, ref Int32 newElm,
 		ref Int32 modified, ref Int32 viewIndepend, ref Int32 solidHole);
 
+		[DllImport("stdmdlbltin.dll", EntryPoint = "mdlElmdscr_setProperties")]
+		private static extern void mdlElmdscr_setProperties(Int64 edP, IntPtr level,
+		IntPtr ggNum, IntPtr elementClass, IntPtr locked, IntPtr newElm,
+		IntPtr modified, IntPtr viewIndepend, ref Int32 solidHole);
+
 		/// <summary>
 		/// allocates a MicroStation Element Descriptor and removes it from the free list
 		/// Returns SUCCESS or error code
@@ -255,18 +260,27 @@ namespace Map.Host.Connect.Common
 			Point3d normal = new Point3d() { X = 0, Y = 0, Z = 1 };
 			int edP = 0;
 			int elementHeader = 0;
-			// Buffer the native call fills as the multiline element; it stays pinned by VarPtr and
-			// is never unpinned, so each call leaves 65000 bytes fixed in memory.
+			// Buffer the native call fills as the multiline element; it stays pinned only for the
+			// duration of this call.
 			var data = new byte[65000];
+			var dataHandle = GCHandle.Alloc(data, GCHandleType.Pinned);
 
 			// Only points[0] is passed by reference, so the native side reads points.Length
 			// consecutive points from the array; an empty array throws here before any native
 			// call.
-			if (MDL.mdlMline_create(VarPtr(data), seed, ref normal, ref points[0], points.Length) == 0)
+			try
 			{
-				//Create ElemDscr
-				if (MDL.mdlElmdscr_new(ref edP, elementHeader, VarPtr(data)) == 0)
-					return app.MdlCreateElementFromElementDescrP(edP);
+				int dataPtr = dataHandle.AddrOfPinnedObject().ToInt32();
+				if (MDL.mdlMline_create(dataPtr, seed, ref normal, ref points[0], points.Length) == 0)
+				{
+					//Create ElemDscr
+					if (MDL.mdlElmdscr_new(ref edP, elementHeader, dataPtr) == 0)
+						return app.MdlCreateElementFromElementDescrP(edP);
+				}
+			}
+			finally
+			{
+				dataHandle.Free();
 			}
 			// Any nonzero native result ends here, so callers must handle a null element.
 			return null;
@@ -338,7 +352,7 @@ namespace Map.Host.Connect.Common
 
 		/// <summary>
 		/// Only closed elements are changed; open elements and exceptions both return false. The
-		/// other zeroed property arguments are passed along with solidHole in one native call.
+		/// other property arguments are passed as null, so only solidHole is set in the native call.
 		/// </summary>
 		public static bool SetSolidHole(ref Element oElement, ref int solidHole)
 		{
@@ -346,20 +360,12 @@ namespace Map.Host.Connect.Common
 			{
 				if (oElement.IsClosedElement())
 				{
-					int ggNum = 0;
-					int elClass = 0;
-					int oLevel = 0;
-					int oLocked = 0;
-					int oNew = 0;
-					int oModified = 0;
-					int oIndependent = 0;
-
 					// The false argument asks for the element's own descriptor and not a copy, so
 					// the change affects this element.
 					Int64 oPtr = oElement.MdlElementDescrP(false);
-					MDL.mdlElmdscr_setProperties(oPtr, ref oLevel,
-					ref ggNum, ref elClass, ref oLocked, ref oNew,
-					ref oModified, ref oIndependent, ref solidHole);
+					MDL.mdlElmdscr_setProperties(oPtr, IntPtr.Zero,
+					IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero,
+					IntPtr.Zero, IntPtr.Zero, ref solidHole);
 
 					return true;
 				}
