@@ -67,7 +67,17 @@ namespace GML.Connect
             switch (ele.Type)
             {
                 case MsdElementType.Arc:
+                    if (!segment)
+                    {
+                        xmltextWriter.WriteStartElement("gml:Curve");
+                        xmltextWriter.WriteStartElement("gml:segments");
+                    }
                     Arc(ele);
+                    if (!segment)
+                    {
+                        xmltextWriter.WriteEndElement();
+                        xmltextWriter.WriteEndElement();
+                    }
                     break;
                 case MsdElementType.CellHeader:
                     CellHeader(ele, segment);
@@ -125,18 +135,7 @@ namespace GML.Connect
             var m = app.Point3dAdd(ref mid, ref centerPoint);
             var matrix = app.Matrix3dIdentity();
             var midPoint = arc.ProjectPointOnPerpendicular2(ref m, ref matrix);
-            var pts = new[]
-            {
-                centerPoint,
-                midPoint
-            };
-            // Adds a line from the centre to the computed mid point into the active model, so each
-            // arc export changes the drawing.
-            var dummy = app.CreateLineElement1(null, ref pts);
-            app.ActiveModelReference.AddElement(dummy);
 
-            xmltextWriter.WriteStartElement("gml:Curve");
-            xmltextWriter.WriteStartElement("gml:segments");
             xmltextWriter.WriteStartElement("gml:Arc");
             xmltextWriter.WriteStartElement("gml:pos");
             xmltextWriter.WriteString(arc.StartPoint.X.ToString(nfi) + " " + arc.StartPoint.Y.ToString(nfi));
@@ -146,8 +145,6 @@ namespace GML.Connect
             xmltextWriter.WriteEndElement();
             xmltextWriter.WriteStartElement("gml:pos");
             xmltextWriter.WriteString(arc.EndPoint.X.ToString(nfi) + " " + arc.EndPoint.Y.ToString(nfi));
-            xmltextWriter.WriteEndElement();
-            xmltextWriter.WriteEndElement();
             xmltextWriter.WriteEndElement();
             xmltextWriter.WriteEndElement();
         }
@@ -304,6 +301,7 @@ namespace GML.Connect
                     xmltextWriter.WriteStartElement("gml:exterior");
                 }
                 xmltextWriter.WriteStartElement("gml:Ring");
+                xmltextWriter.WriteStartElement("gml:curveMember");
                 xmltextWriter.WriteStartElement("gml:Curve");
                 xmltextWriter.WriteStartElement("gml:segments");
                 // Inside a patch, the closed boundary is split into two half arcs, p1→p2→p3 and
@@ -329,7 +327,9 @@ namespace GML.Connect
                 xmltextWriter.WriteStartElement("gml:pos");
                 xmltextWriter.WriteString(p11.X.ToString(nfi) + " " + p11.Y.ToString(nfi));
                 xmltextWriter.WriteEndElement();
-                // Closes the second Arc and then segments, Curve, Ring and interior/exterior.
+                // Closes the second Arc and then segments, Curve, curveMember, Ring and
+                // interior/exterior.
+                xmltextWriter.WriteEndElement();
                 xmltextWriter.WriteEndElement();
                 xmltextWriter.WriteEndElement();
                 xmltextWriter.WriteEndElement();
