@@ -439,9 +439,11 @@ namespace GML.Connect
 				Element[] el = c.GetSubElements().BuildArrayFromContents();
 				foreach (Element ei in el)
 				{
-					// Children are written as rings, so each one adds an exterior or interior
-					// inside the shared patch.
-					GetGML(ei, true);
+					// Closed children and nested cells are written as rings, so each one adds an
+					// exterior or interior inside the shared patch; open elements have no ring and
+					// are skipped.
+					if (ei.Type == MsdElementType.Shape || ei.Type == MsdElementType.ComplexShape || ei.Type == MsdElementType.Ellipse || ei.Type == MsdElementType.CellHeader || ei.Type == MsdElementType.SharedCell)
+						GetGML(ei, true);
 				}
 
 				if (!patch)
@@ -453,9 +455,10 @@ namespace GML.Connect
 			}
 
 			//point e.g. Cell Library Point
-			else //DgnElementType.msdElementTypeCellHeader or SharedCell
+			else if (!patch) //DgnElementType.msdElementTypeCellHeader or SharedCell
 			{
-				// Only the cell origin is written; the cell's contents are not converted.
+				// Only the cell origin is written; the cell's contents are not converted. Nested
+				// inside a region it writes nothing, since a Point cannot sit within the patch.
 				xmltextWriter.WriteStartElement("gml:Point");
 				xmltextWriter.WriteStartElement("gml:pos");
 				xmltextWriter.WriteString(c.Origin.X.ToString(nfi) + " " + c.Origin.Y.ToString(nfi));

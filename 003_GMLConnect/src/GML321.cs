@@ -442,7 +442,8 @@ namespace GML.Connect
                 var subelements = cell.GetSubElements().BuildArrayFromContents();
                 foreach (var subelement in subelements)
                 {
-                    GetGML(subelement, true);
+                    if (subelement.Type == MsdElementType.Shape || subelement.Type == MsdElementType.ComplexShape || subelement.Type == MsdElementType.Ellipse || subelement.Type == MsdElementType.CellHeader || subelement.Type == MsdElementType.SharedCell)
+                        GetGML(subelement, true);
                 }
                 if (!patch)
                 {
@@ -451,8 +452,10 @@ namespace GML.Connect
                     xmltextWriter.WriteEndElement();
                 }
             }
-            else
+            else if (!patch)
             {
+                // A point cell nested inside a region writes nothing, since a Point cannot sit
+                // within the open patch.
                 xmltextWriter.WriteStartElement("gml:Point");
                 xmltextWriter.WriteStartElement("gml:pos");
                 xmltextWriter.WriteString(cell.Origin.X.ToString(nfi) + " " + cell.Origin.Y.ToString(nfi));
