@@ -38,6 +38,9 @@ namespace Map.AddIn.MatrikelSøgning
         {
             InitializeComponent();
 
+            // The replies are UTF-8 JSON, and all three handlers turn the text back into bytes with
+            // this client's encoding.
+            clientKommuner.Encoding = Encoding.UTF8;
             // The clients start downloads on the UI thread, so their completion events arrive
             // there and can set the combo boxes directly.
             clientKommuner.DownloadStringCompleted += new DownloadStringCompletedEventHandler(clientKommuner_DownloadStringCompleted);
