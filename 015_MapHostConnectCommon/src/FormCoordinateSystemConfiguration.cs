@@ -31,6 +31,7 @@ namespace Map.Host.Connect.Common
         /// </summary>
         private void FormCoordinateSystemConfiguration_FormClosing(object sender, FormClosingEventArgs e)
         {
+            this.Validate();
             if(this.dataSetCoordinateSystems.HasChanges())
             {
                 if (MessageBox.Show("Do you want to save your changes", "You made changes", MessageBoxButtons.YesNo) == DialogResult.Yes)
