@@ -64,7 +64,7 @@ namespace Map.Host.Bentley.Common
             }
             set
             {
-                temaFeature = value;
+                base.ThemeFeature = value;
                 //update spec of outer- polygon
                 Shape osh=null;
                 // Only the first shape flagged as outer boundary is recoloured; inner shapes keep

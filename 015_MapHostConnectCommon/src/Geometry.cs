@@ -125,6 +125,10 @@ namespace Map.Host.Connect.Common
             set 
             {
                 temaFeature = value; 
+                if (ThemeChanged != null)
+                {
+                    ThemeChanged(this, new HGeometryEventArgs(this));
+                }
             }
         }
 
