@@ -11,9 +11,9 @@ namespace Map.Host.Bentley.Common.Utilities.MicroStationNative
 	public static class MDL
 	{
 		[DllImport("stdmdlbltin.dll")]
-		public static extern void mdlElmdscr_setProperties(Int32 edP, ref Int32 level,
-		ref Int32 ggNum, ref Int32 elementClass, ref Int32 locked, ref Int32 newElm,
-		ref Int32 modified, ref Int32 viewIndepend, ref Int32 solidHole);
+		public static extern void mdlElmdscr_setProperties(Int32 edP, IntPtr level,
+		IntPtr ggNum, IntPtr elementClass, IntPtr locked, IntPtr newElm,
+		IntPtr modified, IntPtr viewIndepend, ref Int32 solidHole);
 
 		[DllImport("stdmdlbltin.dll")]
 		public static extern Int32 mdlModelRef_getModelFlag(Int32 modelRef, Int32 flagNum);
@@ -43,18 +43,11 @@ namespace Map.Host.Bentley.Common.Utilities.MicroStationNative
 			{
 				if (oElement.IsClosedElement())
 				{
-					int ggNum = 0;
-					int elClass = 0;
-					int oLevel = 0;
-					int oLocked = 0;
-					int oNew = 0;
-					int oModified = 0;
-					int oIndependent = 0;
-
 					Int32 oPtr = (Int32)oElement.MdlElementDescrP(false);
-					MDL.mdlElmdscr_setProperties(oPtr, ref oLevel,
-					ref ggNum, ref elClass, ref oLocked, ref oNew,
-					ref oModified, ref oIndependent, ref solidHole);
+					// The other properties are passed as null, so only solidHole is set.
+					MDL.mdlElmdscr_setProperties(oPtr, IntPtr.Zero,
+					IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero,
+					IntPtr.Zero, IntPtr.Zero, ref solidHole);
 
 					return true;
 				}
