@@ -152,7 +152,7 @@ namespace Bentley.Interop.MicroStationDGN
 		public bool HasXData(string applicationName) { return xdata.ContainsKey(applicationName); }
 		public void DeleteXData(string applicationName) { xdata.Remove(applicationName); }
 		public string[] GetXDataApplicationNames() { return xdata.Keys.ToArray(); }
-		public XDataObject GetXData1(string applicationName) { return xdata.TryGetValue(applicationName, out var x) ? x : new XDataObject(); }
+		public XDataObject GetXData1(string applicationName) { return xdata.TryGetValue(applicationName, out var x) ? x : new XDataObject(applicationName); }
 		public void SetXData1(string applicationName, XDataObject data) { xdata[applicationName] = data; }
 		public XDatum[] GetXData(string applicationName) { return GetXData1(applicationName).Data.ToArray(); }
 
@@ -497,9 +497,12 @@ namespace Bentley.Interop.MicroStationDGN
 		public object Value { get; }
 	}
 
+	/// <summary>A new object starts with its application's name, the datum the hosts read as the
+	/// item's name.</summary>
 	public class XDataObject
 	{
 		internal readonly List<XDatum> Data = new List<XDatum>();
+		internal XDataObject(string applicationName) { AppendXDatum(MsdXDatumType.msdXDatumTypeString, applicationName); }
 		public void AppendXDatum(MsdXDatumType type, object value) { Data.Add(new XDatum(type, value)); }
 	}
 }

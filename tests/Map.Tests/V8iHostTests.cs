@@ -241,6 +241,22 @@ namespace Map.Tests
 		}
 
 		[Fact]
+		public void XDataSetAgainReplacesTheFirstAndIsReadBack()
+		{
+			var ends = new[] { app.Point3dFromXY(0, 0), app.Point3dFromXY(5, 5) };
+			var line = app.CreateLineElement1(null, ref ends);
+			var written = new Point(0, 0) { HostElement = line };
+			written.Data = new DataItem("Parcel", "12a", DataItemType.XData);
+			written.Data = new DataItem("Parcel", "12b", DataItemType.XData);
+
+			// What the host reads from an element located with the XData filter.
+			var read = new Point(0, 0) { HostElement = line };
+			read.GetXData();
+
+			Assert.Equal(("Parcel", "12b"), (read.Data.Name, read.Data.Content));
+		}
+
+		[Fact]
 		public void FloodDrawsTheAreaAroundAPointOnTheFeaturesLevel()
 		{
 			IHost addInHost = PipelineTests.AddInSide(new V8iHost(app));
