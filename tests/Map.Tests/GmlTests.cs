@@ -70,6 +70,44 @@ namespace Map.Tests
 		}
 
 		[Theory]
+		[InlineData("2.1.2", "MultiPolygon/polygonMember/Polygon", "outerBoundaryIs")]
+		[InlineData("3.1.1", "Surface/patches/PolygonPatch", "exterior")]
+		[InlineData("3.2.1", "Surface/patches/PolygonPatch", "exterior")]
+		public void RegionCellWritesOnlyTheRingsOfItsClosedChildren(string version, string path, string outer)
+		{
+			var ends = new[] { app.Point3dFromXY(0, 0), app.Point3dFromXY(5, 5) };
+			Element[] none = { };
+			var origin = app.Point3dFromXY(1, 1);
+			Element[] children = { Shape(false, 0, 0, 10, 0, 10, 10, 0, 0), app.CreateLineElement1(null, ref ends), app.CreateCellElement1("TREE", ref none, ref origin, true) };
+			origin = app.Point3dZero();
+			var cell = app.CreateCellElement1("", ref children, ref origin, false);
+
+			var polygon = path.Split('/').Aggregate(Read(Make(version).ElementToGML(cell)), (e, name) => Assert.Single(e.Elements(Gml + name)));
+
+			Assert.Equal(Gml + outer, Assert.IsType<XElement>(Assert.Single(polygon.Nodes())).Name);
+		}
+
+		[Theory]
+		[InlineData("3.1.1")]
+		[InlineData("3.2.1")]
+		public void ArcsAreCurveSegmentsAndTheExportDrawsNothing(string version)
+		{
+			var ends = new[] { app.Point3dFromXY(0, 0), app.Point3dFromXY(10, 0) };
+			ChainableElement[] chain = { app.CreateLineElement1(null, ref ends), new ArcElement(app.Point3dFromXY(10, 10), app.Point3dFromXY(10, 0), System.Math.PI / 2) };
+			Element[] rings = { new EllipseElement(app.Point3dZero(), 5, 5, app.Matrix3dIdentity()) };
+			var origin = app.Point3dZero();
+
+			var curve = Read(Make(version).ElementToGML(app.CreateComplexStringElement1(ref chain)));
+			var patch = Read(Make(version).ElementToGML(app.CreateCellElement1("", ref rings, ref origin, false)));
+
+			var segments = Assert.Single(Assert.Single(curve.Elements(Gml + "Curve")).Elements(Gml + "segments"));
+			Assert.Equal(new[] { "LineStringSegment", "Arc" }, segments.Elements().Select(e => e.Name.LocalName));
+			var ring = "Surface/patches/PolygonPatch/exterior/Ring/curveMember/Curve/segments".Split('/').Aggregate(patch, (e, name) => Assert.Single(e.Elements(Gml + name)));
+			Assert.Equal(new[] { "Arc", "Arc" }, ring.Elements().Select(e => e.Name.LocalName));
+			Assert.Empty(app.ActiveModelReference.Scan(null).BuildArrayFromContents());
+		}
+
+		[Theory]
 		[InlineData("2.1.2", "12.000,34.000")]
 		[InlineData("3.1.1", "12 34")]
 		[InlineData("3.2.1", "12 34")]
