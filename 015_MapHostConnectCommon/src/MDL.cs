@@ -244,8 +244,8 @@ namespace Map.Host.Connect.Common
 		/// <summary>
 		/// Values meant for the solid-hole argument of SetSolidHole: 0 for solid, 1 for hole.
 		/// </summary>
-		private const int Solid = 0;
-		private const int Hole = 1;
+		internal const int Solid = 0;
+		internal const int Hole = 1;
 
 		/// <summary>
 		/// Creates a Multiline element using an array of points

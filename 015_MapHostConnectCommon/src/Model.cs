@@ -712,7 +712,7 @@ namespace Map.Host.Connect.Common
                         ele.Color = App.ByLevelColor();
                         ele.Transparency = 0.5;
 
-                        int solidHole = 1;
+                        int solidHole = MDL.Hole;
                         MDL.SetSolidHole(ref hole, ref solidHole);
 
                         eles.Add(hole);
@@ -2545,7 +2545,7 @@ namespace Map.Host.Connect.Common
                         Bentley.Interop.MicroStationDGN.Element ele = cpShape;
                         if (shape.IsOuterBoundary == false)
                         {
-                            int solidHole = 1;
+                            int solidHole = MDL.Hole;
                             MDL.SetSolidHole(ref ele, ref solidHole);
                         }
 
@@ -2616,7 +2616,7 @@ namespace Map.Host.Connect.Common
                         Bentley.Interop.MicroStationDGN.Element ele2 = shapeElement;
                         if (shape.IsOuterBoundary == false)
                         {
-                            int solidHole = 1;
+                            int solidHole = MDL.Hole;
                             MDL.SetSolidHole(ref ele2, ref solidHole);
                         }
 
