@@ -474,7 +474,7 @@ namespace Map.AddIn.KoteTransformation.ViewModels
         private void bw_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             // The progress bar runs from 0 to 1, so the 0 to 100 percentage is divided by 100.
-            Progress = (double)e.ProgressPercentage / (double)100;
+            Progress = e.ProgressPercentage / 100.0;
         }
         #endregion
         #region Events
