@@ -48,6 +48,7 @@ namespace Map.AddIn.LodsEjerListe.ViewModels {
             this.bw.WorkerReportsProgress = true;
             this.bw.ProgressChanged += new ProgressChangedEventHandler(bw_ProgressChanged);
             bw.DoWork += new DoWorkEventHandler(bw_DoWork);
+            bw.RunWorkerCompleted += bw_RunWorkerCompleted;
         }
 
         public GridView QueryView { get; set; }
@@ -125,8 +126,10 @@ namespace Map.AddIn.LodsEjerListe.ViewModels {
 
         private void excel() {
 
+            // A click while an export runs does nothing.
+            if (bw.IsBusy)
+                return;
             Progress = 0;
-            // RunWorkerAsync throws if an export is already running.
             bw.RunWorkerAsync();
         }
 
@@ -158,30 +161,38 @@ namespace Map.AddIn.LodsEjerListe.ViewModels {
 
         void bw_DoWork(object sender, DoWorkEventArgs e) {
             CreateExcelDoc ced = new CreateExcelDoc();
-            // Total cells including the header row, e.g. 10 rows by 4 columns gives 44 steps; zero
-            // columns makes this 0 and the percentages divide by zero.
-            int count = (QueryItems.Rows.Count + 1) * (QueryItems.Columns.Count);
-            int num = 0;
-            for (int i = 0; i < QueryItems.Columns.Count; i++) {
-                num++;
-                ced.AddText(1, i + 1, QueryItems.Columns[i].ColumnName);
-                bw.ReportProgress((int)((float)num / (float)count * 100f));
-                // ProgressText is raised from the worker thread, unlike Progress which goes
-                // through ReportProgress.
-                ProgressText = num.ToString() + " / " + count.ToString();
-            }
-            // Reports one step's share after the header row, which can move the bar backwards.
-            bw.ReportProgress((int)(1.0f / (float)count * 100f));
-            for (int i = 0; i < QueryItems.Rows.Count; i++) {
-                for (int j = 0; j < QueryItems.Columns.Count; j++) {
+            try {
+                // Total cells including the header row, e.g. 10 rows by 4 columns gives 44 steps;
+                // zero columns makes this 0 and the percentages divide by zero.
+                int count = (QueryItems.Rows.Count + 1) * (QueryItems.Columns.Count);
+                int num = 0;
+                for (int i = 0; i < QueryItems.Columns.Count; i++) {
                     num++;
-                    // Spreadsheet cells are 1-based and row 1 holds the headers, hence i + 2.
-                    ced.AddText(i + 2, j + 1, QueryItems.Rows[i][j].ToString());
+                    ced.AddText(1, i + 1, QueryItems.Columns[i].ColumnName);
                     bw.ReportProgress((int)((float)num / (float)count * 100f));
+                    // ProgressText is raised from the worker thread, unlike Progress which goes
+                    // through ReportProgress.
                     ProgressText = num.ToString() + " / " + count.ToString();
                 }
+                // Reports one step's share after the header row, which can move the bar backwards.
+                bw.ReportProgress((int)(1.0f / (float)count * 100f));
+                for (int i = 0; i < QueryItems.Rows.Count; i++) {
+                    for (int j = 0; j < QueryItems.Columns.Count; j++) {
+                        num++;
+                        // Spreadsheet cells are 1-based and row 1 holds the headers, hence i + 2.
+                        ced.AddText(i + 2, j + 1, QueryItems.Rows[i][j].ToString());
+                        bw.ReportProgress((int)((float)num / (float)count * 100f));
+                        ProgressText = num.ToString() + " / " + count.ToString();
+                    }
+                }
+            } finally {
+                ced.Visible = true;
             }
-            ced.Visible = true;
+        }
+
+        void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
+            if (e.Error != null)
+                AddIn.Host.WriteMessage(e.Error.Message, e.Error.StackTrace, MessagePriority.High);
         }
 
         private DelegateCommand queryCommand;
