@@ -416,6 +416,8 @@ namespace Map.AddIn.KoteTransformation.ViewModels
 
         private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+                AddIn.Host.WriteMessage(e.Error.Message, e.Error.StackTrace, MessagePriority.High);
             TransformEnabled = true;
             ReportEnabled = true;
         }
@@ -427,47 +429,53 @@ namespace Map.AddIn.KoteTransformation.ViewModels
         {
             CreateExcelDoc doc = new CreateExcelDoc();
             doc.visible = false;
-            // Header information
-            if (Properties.Settings.Default.BrugKmsTrans)
+            try
             {
-                doc.AddText(1, 1, "Koter transformeret med KMS TRANS");
-                doc.AddText(2, 1, "Input:");
-                doc.AddText(2, 2, Input);
-                doc.AddText(3, 1, "Output:");
-                doc.AddText(3, 2, Output);
+                // Header information
+                if (Properties.Settings.Default.BrugKmsTrans)
+                {
+                    doc.AddText(1, 1, "Koter transformeret med KMS TRANS");
+                    doc.AddText(2, 1, "Input:");
+                    doc.AddText(2, 2, Input);
+                    doc.AddText(3, 1, "Output:");
+                    doc.AddText(3, 2, Output);
+                }
+                else
+                {
+                    doc.AddText(1, 1, "Koter transformeret med fast offset");
+                    doc.AddText(2, 1, "Offset:");
+                    doc.AddText(2, 2, OffsetZ.ToString());
+                }
+                // table 
+                doc.AddText(5, 1, "ID");
+                doc.AddText(5, 2, "X");
+                doc.AddText(5, 3, "Y");
+                doc.AddText(5, 4, "Input Kote");
+                doc.AddText(5, 5, "Output Kote");
+                doc.AddText(5, 6, "Offset");
+                // indhold
+                int a = 6;
+                for (int i = 0; i < Koter.Count; i++)
+                {
+                    if (bw.CancellationPending)
+                        break;
+                    var row = Koter[i];
+                    int y = a + i;
+                    doc.AddText(y, 1, row.ID);
+                    doc.AddText(y, 2, row.X);
+                    doc.AddText(y, 3, row.Y);
+                    doc.AddText(y, 4, row.InputKote);
+                    doc.AddText(y, 5, row.OutputKote);
+                    doc.AddText(y, 6, row.Offset);
+                    // update progress
+                    int percent = (int)(((float)i / (float)Koter.Count) * 100);
+                    bw.ReportProgress(percent);
+                }
             }
-            else
+            finally
             {
-                doc.AddText(1, 1, "Koter transformeret med fast offset");
-                doc.AddText(2, 1, "Offset:");
-                doc.AddText(2, 2, OffsetZ.ToString());
+                doc.visible = true;
             }
-            // table 
-            doc.AddText(5, 1, "ID");
-            doc.AddText(5, 2, "X");
-            doc.AddText(5, 3, "Y");
-            doc.AddText(5, 4, "Input Kote");
-            doc.AddText(5, 5, "Output Kote");
-            doc.AddText(5, 6, "Offset");
-            // indhold
-            int a = 6;
-            for (int i = 0; i < Koter.Count; i++)
-            {
-                if (bw.CancellationPending)
-                    break;
-                var row = Koter[i];
-                int y = a + i;
-                doc.AddText(y, 1, row.ID);
-                doc.AddText(y, 2, row.X);
-                doc.AddText(y, 3, row.Y);
-                doc.AddText(y, 4, row.InputKote);
-                doc.AddText(y, 5, row.OutputKote);
-                doc.AddText(y, 6, row.Offset);
-                // update progress
-                int percent = (int)(((float)i / (float)Koter.Count) * 100);
-                bw.ReportProgress(percent);
-            }
-            doc.visible = true;
             ReportEnabled = true;
             TransformEnabled = true;
         }
