@@ -41,7 +41,7 @@ namespace Map.AddIn.Arealer.ViewModels
                 bw.DoWork += bw_DoWork;
                 bw.RunWorkerCompleted += bw_RunWorkerCompleted;
                 configFile = AddIn.Host.ReadVariable("ADDINDK_AREALER_CONFIG");
-                if (configFile == "")
+                if (string.IsNullOrEmpty(configFile))
                 {
                     AddIn.Host.WriteMessage("Konfigurationsfil ikke angivet", "Variablen ADDIN_AREALER_CONFIG skal pege på konfigurationsfil!", MessagePriority.High);
                 }
