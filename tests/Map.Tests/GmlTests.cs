@@ -28,6 +28,12 @@ namespace Map.Tests
 			return XElement.Parse("<root xmlns:gml=\"http://www.opengis.net/gml\">" + gml + "</root>");
 		}
 
+		/// <summary>The one element at the end of a path of gml names, each step holding exactly one.</summary>
+		static XElement Single(XElement root, string path)
+		{
+			return path.Split('/').Aggregate(root, (e, name) => Assert.Single(e.Elements(Gml + name)));
+		}
+
 		ShapeElement Shape(bool hole, params double[] xy)
 		{
 			var points = Enumerable.Range(0, xy.Length / 2).Select(i => app.Point3dFromXY(xy[2 * i], xy[2 * i + 1])).ToArray();
@@ -62,7 +68,7 @@ namespace Map.Tests
 			var origin = app.Point3dZero();
 			var cell = app.CreateCellElement1("", ref rings, ref origin, false);
 
-			var polygon = path.Split('/').Aggregate(Read(Make(version).ElementToGML(cell)), (e, name) => Assert.Single(e.Elements(Gml + name)));
+			var polygon = Single(Read(Make(version).ElementToGML(cell)), path);
 
 			Assert.Equal(new[] { outer, inner }, polygon.Elements().Select(e => e.Name.LocalName));
 			var hole = string.Join(" ", polygon.Elements().Last().Descendants().Where(e => !e.HasElements).Select(e => e.Value.Trim()));
@@ -82,7 +88,7 @@ namespace Map.Tests
 			origin = app.Point3dZero();
 			var cell = app.CreateCellElement1("", ref children, ref origin, false);
 
-			var polygon = path.Split('/').Aggregate(Read(Make(version).ElementToGML(cell)), (e, name) => Assert.Single(e.Elements(Gml + name)));
+			var polygon = Single(Read(Make(version).ElementToGML(cell)), path);
 
 			Assert.Equal(Gml + outer, Assert.IsType<XElement>(Assert.Single(polygon.Nodes())).Name);
 		}
@@ -100,9 +106,9 @@ namespace Map.Tests
 			var curve = Read(Make(version).ElementToGML(app.CreateComplexStringElement1(ref chain)));
 			var patch = Read(Make(version).ElementToGML(app.CreateCellElement1("", ref rings, ref origin, false)));
 
-			var segments = Assert.Single(Assert.Single(curve.Elements(Gml + "Curve")).Elements(Gml + "segments"));
+			var segments = Single(curve, "Curve/segments");
 			Assert.Equal(new[] { "LineStringSegment", "Arc" }, segments.Elements().Select(e => e.Name.LocalName));
-			var ring = "Surface/patches/PolygonPatch/exterior/Ring/curveMember/Curve/segments".Split('/').Aggregate(patch, (e, name) => Assert.Single(e.Elements(Gml + name)));
+			var ring = Single(patch, "Surface/patches/PolygonPatch/exterior/Ring/curveMember/Curve/segments");
 			Assert.Equal(new[] { "Arc", "Arc" }, ring.Elements().Select(e => e.Name.LocalName));
 			Assert.Empty(app.ActiveModelReference.Scan(null).BuildArrayFromContents());
 		}
