@@ -2651,6 +2651,7 @@ namespace Map.Host.Bentley.Common
          catch
          {
          }
+         lastHighLight.Clear();
       }
       
       /// <summary>

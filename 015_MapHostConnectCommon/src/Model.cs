@@ -2645,6 +2645,7 @@ namespace Map.Host.Connect.Common
                 }
             }
             catch { }
+            this.lastHighLight.Clear();
         }
 
         /// <summary>
