@@ -3649,10 +3649,9 @@ namespace Map.Host.Bentley.Common
                      {
                         if (link.IsInformation)
                         {
-                           // Here the mslink goes in Name and the entity number in Content, which
-                           // is the reverse of the order that SetData expects for Information
-                           // data.
-                           point.Data = new DataItem(link.Mslink.ToString(), link.EntityNumber.ToString(), DataItemType.DatabaseLink);
+                           // The entity number goes in Name and the mslink in Content, as SetData
+                           // reads them.
+                           point.Data = new DataItem(link.EntityNumber.ToString(), link.Mslink.ToString(), DataItemType.DatabaseLink);
                            break;
                         }
                      }

@@ -3631,9 +3631,9 @@ namespace Map.Host.Connect.Common
                             {
                                 if (db.IsInformation == true)
                                 {
-                                    // Unlike the reader in GetSelectedElements, the MSLINK goes
-                                    // into Name and the entity number into Content here.
-                                    point.Data = new DataItem(db.Mslink.ToString(), db.EntityNumber.ToString(), DataItemType.DatabaseLink);
+                                    // As in GetSelectedElements, the entity number goes into
+                                    // Name and the MSLINK into Content.
+                                    point.Data = new DataItem(db.EntityNumber.ToString(), db.Mslink.ToString(), DataItemType.DatabaseLink);
                                     break;
                                 }
                             }

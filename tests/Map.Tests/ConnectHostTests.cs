@@ -93,6 +93,7 @@ namespace Map.Tests
 			Assert.Equal(new[] { "Species=Oak" }, point.Data.Data.Select(d => d.Name + "=" + d.Content));
 			Assert.Equal(2, points.Count);
 			Assert.Equal(DataItemType.DatabaseLink, points[1].Data.DataType);
+			Assert.Equal(("17", "4711"), (points[1].Data.Name, points[1].Data.Content));
 			Assert.True(tree.IsHighlighted);
 			Assert.Same(tree, Assert.Single(app.ActiveModelReference.GetSelectedElements().BuildArrayFromContents()));
 		}

@@ -96,6 +96,7 @@ namespace Map.Tests
 			Assert.Equal(2, points.Count);
 			Assert.Equal(new[] { "Species", "Height" }, points[0].Geometries.Cast<IAnnotation>().Select(a => a.Name));
 			Assert.Equal(DataItemType.DatabaseLink, points[1].Data.DataType);
+			Assert.Equal(("17", "4711"), (points[1].Data.Name, points[1].Data.Content));
 		}
 
 		[Fact]
