@@ -3313,11 +3313,15 @@ namespace Map.Host.Bentley.Common
       {
          try
          {
-            // Detach acts on the selected rasters. A Raster carrying a host raster is added to the
-            // current selection. For any other IRaster the selection is reset so only rasters with
+            // Detach acts on the selected rasters. A Raster carrying a host raster becomes the only
+            // selected one. For any other IRaster the selection is reset so only rasters with
             // a matching full path are selected.
             if (raster is Raster)
             {
+               foreach (Bentley.Interop.MicroStationDGN.Raster r in this.App.RasterManager.Rasters)
+               {
+                  r.ExtendedInformation.IsSelected = false;
+               }
                (raster as Raster).HostRaster.ExtendedInformation.IsSelected = true;
             }
             else

@@ -3285,8 +3285,8 @@ namespace Map.Host.Connect.Common
         }
 
         /// <summary>
-        /// Detach acts on the selected rasters, so the target is marked selected first. Without a
-        /// HostRaster link the selection is rebuilt by path, so only the matching raster is
+        /// Detach acts on the selected rasters, so the target is made the only selected one first.
+        /// Without a HostRaster link the selection is rebuilt by path, so only the matching raster is
         /// detached.
         /// </summary>
         public void RemoveRaster(IRaster raster)
@@ -3295,6 +3295,10 @@ namespace Map.Host.Connect.Common
             {
                 if (raster is Raster)
                 {
+                    foreach (Bentley.Interop.MicroStationDGN.Raster item in App.RasterManager.Rasters)
+                    {
+                        item.ExtendedInformation.IsSelected = false;
+                    }
                     (raster as Raster).HostRaster.ExtendedInformation.IsSelected = true;
                 }
                 else

@@ -170,8 +170,13 @@ namespace Map.Tests
 			Assert.Equal(new[] { ortho.File }, model.Rasters.Select(r => r.File));
 			Assert.Equal(MsdMessageCenterPriority.Error, Assert.Single(app.MessageCenter.Messages).Priority);
 			Assert.Equal("Raster", app.ActiveModelReference.Scan(null).BuildArrayFromContents().Single().Level.Name);
+			var map = addInHost.CreateRaster();
+			map.File = Path.Combine(folder, "map.tif");
+			File.WriteAllBytes(map.File, new byte[0]);
+			model.AddRaster(map);
+			foreach (Bentley.Interop.MicroStationDGN.Raster selected in app.RasterManager.Rasters) selected.ExtendedInformation.IsSelected = true;
 			model.RemoveRaster(ortho);
-			Assert.Empty(model.Rasters);
+			Assert.Equal(new[] { map.File }, model.Rasters.Select(r => r.File));
 
 			var sheets = Path.Combine(folder, "sheets.dgn");
 			model.AddReference(sheets, "", "Sheets");
