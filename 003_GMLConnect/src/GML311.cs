@@ -267,7 +267,9 @@ namespace GML.Connect
 			if (!patch)
 			{
 				// GML Circle is defined by three points on its circumference, so the fourth
-				// quadrant point is not needed here.
+				// quadrant point is not needed here. Like an Arc, it is a segment of a Curve.
+				xmltextWriter.WriteStartElement("gml:Curve");
+				xmltextWriter.WriteStartElement("gml:segments");
 				xmltextWriter.WriteStartElement("gml:Circle");
 				xmltextWriter.WriteStartElement("gml:pos");
 				xmltextWriter.WriteString(x1.X.ToString(nfi) + " " + x1.Y.ToString(nfi));
@@ -277,6 +279,8 @@ namespace GML.Connect
 				xmltextWriter.WriteEndElement();
 				xmltextWriter.WriteStartElement("gml:pos");
 				xmltextWriter.WriteString(x3.X.ToString(nfi) + " " + x3.Y.ToString(nfi));
+				xmltextWriter.WriteEndElement();
+				xmltextWriter.WriteEndElement();
 				xmltextWriter.WriteEndElement();
 				xmltextWriter.WriteEndElement();
 			}

@@ -274,10 +274,13 @@ namespace GML.Connect
             var p22 = app.Point3dAdd(ref center, ref p2);
             var p33 = app.Point3dAdd(ref center, ref p3);
             var p44 = app.Point3dAdd(ref center, ref p4);
-            // At top level, only the first three points are written as a gml:Circle. Three points
-            // fix a circle, so the SecondaryRadius of a true ellipse is not represented.
+            // At top level, only the first three points are written as a gml:Circle, the one
+            // segment of a gml:Curve. Three points fix a circle, so the SecondaryRadius of a true
+            // ellipse is not represented.
             if (!patch)
             {
+                xmltextWriter.WriteStartElement("gml:Curve");
+                xmltextWriter.WriteStartElement("gml:segments");
                 xmltextWriter.WriteStartElement("gml:Circle");
                 xmltextWriter.WriteStartElement("gml:pos");
                 xmltextWriter.WriteString(p11.X.ToString(nfi) + " " + p11.Y.ToString(nfi));
@@ -287,6 +290,8 @@ namespace GML.Connect
                 xmltextWriter.WriteEndElement();
                 xmltextWriter.WriteStartElement("gml:pos");
                 xmltextWriter.WriteString(p33.X.ToString(nfi) + " " + p33.Y.ToString(nfi));
+                xmltextWriter.WriteEndElement();
+                xmltextWriter.WriteEndElement();
                 xmltextWriter.WriteEndElement();
                 xmltextWriter.WriteEndElement();
             }

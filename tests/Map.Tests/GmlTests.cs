@@ -110,6 +110,7 @@ namespace Map.Tests
 			Assert.Equal(new[] { "LineStringSegment", "Arc" }, segments.Elements().Select(e => e.Name.LocalName));
 			var ring = Single(patch, "Surface/patches/PolygonPatch/exterior/Ring/curveMember/Curve/segments");
 			Assert.Equal(new[] { "Arc", "Arc" }, ring.Elements().Select(e => e.Name.LocalName));
+			Single(Read(Make(version).ElementToGML(new EllipseElement(app.Point3dZero(), 5, 5, app.Matrix3dIdentity()))), "Curve/segments/Circle");
 			Assert.Empty(app.ActiveModelReference.Scan(null).BuildArrayFromContents());
 		}
 
