@@ -31,8 +31,8 @@ namespace Map.AddIn.LodsEjerListe.ViewModels {
 
         public QueryOISViewModel(UIViewModel parent) {
             this.sqlTemplateFile = AddIn.Host.ReadVariable("ADDINDK_OIS_SQLTEMPLATE");
-            // An empty or missing template path leaves the template set empty; saving then writes
-            // to that same path.
+            // An empty or missing template path leaves the template set empty. A missing file is
+            // written on save; with no path set, templates are kept for this session only.
             if (this.sqlTemplateFile != "" && File.Exists(this.sqlTemplateFile)) {
                 this.sqlTemplate.ReadXml(this.sqlTemplateFile);
                 OnPropertyChanged("Templates");
@@ -91,7 +91,8 @@ namespace Map.AddIn.LodsEjerListe.ViewModels {
             // each save.
             if (!String.IsNullOrEmpty(NyTemplateNavn) && Query != null) {
                 this.sqlTemplate.Template.AddTemplateRow(NyTemplateNavn, Query);
-                this.sqlTemplate.WriteXml(sqlTemplateFile);
+                if (!String.IsNullOrEmpty(sqlTemplateFile))
+                    this.sqlTemplate.WriteXml(sqlTemplateFile);
                 OnPropertyChanged("Templates");
             }
         }
@@ -110,7 +111,8 @@ namespace Map.AddIn.LodsEjerListe.ViewModels {
             DataSetTemplates.TemplateRow tr = sqlTemplate.Template.FindById(Template);
             if (tr != null) {
                 this.sqlTemplate.Template.RemoveTemplateRow(tr);
-                this.sqlTemplate.WriteXml(sqlTemplateFile);
+                if (!String.IsNullOrEmpty(sqlTemplateFile))
+                    this.sqlTemplate.WriteXml(sqlTemplateFile);
                 OnPropertyChanged("Templates");
             }
         }
