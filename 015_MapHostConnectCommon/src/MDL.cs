@@ -38,7 +38,7 @@ namespace Map.Host.Connect.Common
 		/// <param name="elemHeader"></param>
 		/// <param name="element"></param>
 		[DllImport("stdmdlbltin.dll")]
-		public static extern Int32 mdlElmdscr_new(ref Int32 elDescrPP, Int32 elemHeader, Int32 element);
+		public static extern Int32 mdlElmdscr_new(ref Int64 elDescrPP, Int64 elemHeader, Int64 element);
 
 		/// <summary>
 		/// Frees all the MicroStation Element Descriptors in the free and used lists
@@ -230,7 +230,7 @@ namespace Map.Host.Connect.Common
 		/// <param name="points"></param>
 		/// <param name="nPoints"></param>
 		[DllImport("stdmdlbltin.dll")]
-		public static extern Int32 mdlMline_create(Int32 mline, Int32 seed, ref Point3d normal,
+		public static extern Int32 mdlMline_create(Int64 mline, Int32 seed, ref Point3d normal,
 			ref Point3d points, Int32 nPoints); 
 		#endregion
 		#endregion
@@ -258,7 +258,7 @@ namespace Map.Host.Connect.Common
 			//Create Multiline
 			int seed = 0;
 			Point3d normal = new Point3d() { X = 0, Y = 0, Z = 1 };
-			int edP = 0;
+			Int64 edP = 0;
 			int elementHeader = 0;
 			// Buffer the native call fills as the multiline element; it stays pinned only for the
 			// duration of this call.
@@ -270,7 +270,7 @@ namespace Map.Host.Connect.Common
 			// call.
 			try
 			{
-				int dataPtr = dataHandle.AddrOfPinnedObject().ToInt32();
+				Int64 dataPtr = dataHandle.AddrOfPinnedObject().ToInt64();
 				if (MDL.mdlMline_create(dataPtr, seed, ref normal, ref points[0], points.Length) == 0)
 				{
 					//Create ElemDscr
@@ -341,12 +341,12 @@ namespace Map.Host.Connect.Common
 		}
 
 		/// <summary>
-		/// Pins the object and returns its address as a 32-bit int; the GCHandle is not kept, so
-		/// the pin is never released, and an address above the 32-bit range would be cut off.
+		/// Pins the object and returns its 64-bit address; the GCHandle is not kept, so the pin is
+		/// never released.
 		/// </summary>
-		private static int VarPtr(object o)
+		private static Int64 VarPtr(object o)
 		{
-			return GCHandle.Alloc(o, GCHandleType.Pinned).AddrOfPinnedObject().ToInt32();
+			return GCHandle.Alloc(o, GCHandleType.Pinned).AddrOfPinnedObject().ToInt64();
 		}
 
 
