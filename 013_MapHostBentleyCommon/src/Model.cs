@@ -2883,12 +2883,12 @@ namespace Map.Host.Bentley.Common
                 Geometry geometry = null;
                 Bentley.Interop.MicroStationDGN.Element selectedElement = selected[i] as Bentley.Interop.MicroStationDGN.Element;
 
-                // Elements from other models of the file are read again through their own model by
-                // ID, so that model's properties and tags are used.
+                // Elements from other models and references are read again through their own model
+                // reference by ID, so that model's properties and tags are used.
                 if (!selectedElement.ModelReference.IsActive)
                 {
                     long id = selectedElement.ID;
-                    Bentley.Interop.MicroStationDGN.ModelReference model = this.App.ActiveDesignFile.Models[selectedElement.ModelReference.Name];
+                    Bentley.Interop.MicroStationDGN.ModelReference model = selectedElement.ModelReference;
                     selectedElement = model.GetElementByID(ref id);
                 }
 

@@ -2875,11 +2875,11 @@ namespace Map.Host.Connect.Common
 
                     Bentley.Interop.MicroStationDGN.Element element = elements[j];
 
-                    // Elements from references are fetched again from the model of the same name
-                    // in the active file by ID, so that model must exist there.
+                    // Elements from other models and references are fetched again by ID through
+                    // their own model reference.
                     if (!element.ModelReference.IsActive)
                     {
-                        element = App.ActiveDesignFile.Models[element.ModelReference.Name].GetElementByID(element.ID);
+                        element = element.ModelReference.GetElementByID(element.ID);
                     }
 
                     Feature f = new Feature(parentHost);
